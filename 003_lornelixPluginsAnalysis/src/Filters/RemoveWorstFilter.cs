@@ -1,0 +1,47 @@
+using System;
+
+using lornelix.Plugins.Analysis;
+
+namespace lornelix.Plugins.Analysis.Filters
+{
+	/// <summary>
+	/// Summary description for RemoveWorstFilter.
+	/// </summary>
+	public class RemoveWorstFilter : AnalysisFilter
+	{
+		int num;
+
+		public RemoveWorstFilter(System.Data.DataTable t, int num)
+			: base(t)
+		{
+			this.num = num;
+		}
+
+		/// <summary>
+		/// Drops the num largest YValue rows and returns the rest in descending XValue order. For
+		/// example, with num=1 and values 10, 50, 30, it keeps 10 and 30. With num or more rows,
+		/// nothing is left.
+		/// </summary>
+		public override void Filter()
+		{
+			System.Data.DataTable a = Analyser.Filter(data, "", "YValue DESC");
+			if (a.Rows.Count <= num)
+			{
+				a.Rows.Clear();
+			}
+			else
+			{
+				for (int i = 0; i < (int)(num); i++)
+				{
+					System.Data.DataRow dr = (System.Data.DataRow)(a.Rows[i]);
+					// Delete only marks the row. Indexes stay stable until AcceptChanges, so the
+					// loop deletes the first num rows, which are the largest.
+					dr.Delete();
+				}
+			}
+			a.AcceptChanges();
+
+			data = Analyser.Filter(a, "", "XValue DESC");
+		}
+	}
+}

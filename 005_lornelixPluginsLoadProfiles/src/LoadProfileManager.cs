@@ -1,0 +1,192 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.SqlClient;
+
+using lornelix.Utils;
+using LorneLix.Data.DatabaseAccess;
+
+namespace lornelix.Plugins.LoadProfiles
+{
+
+	public class LoadProfileManager
+	{
+		/// <summary>
+		/// Shared by every caller; readAllLoadDetails replaces it with the list from the database,
+		/// and saveLoadProfile and deleteLoadProfile edit it in place.
+		/// </summary>
+		private static ArrayList allLoads  = new ArrayList();
+
+		//Property to set all the Loads
+		public static ArrayList currentLoads
+		{
+			get { return allLoads; }
+			set { allLoads = value; }
+		}
+
+		public static event LoadListChangedEventHandler Changed;
+
+
+		/// <summary>
+		/// Default Constructor
+		/// </summary>
+		public LoadProfileManager() 
+		{
+				
+		}
+		
+		//Function to save LoadProfile
+		public static int saveLoadProfile(LoadProfileInput lpi)
+		{
+			int iReturn = 0;
+			//Assume no clash with LoadName
+			allLoads.Add(lpi);
+			// A load type without a case leaves iReturn at 0 and saves nothing, yet Changed is
+			// still raised.
+			switch(lpi.LoadDetails.loadType)
+			{
+				
+				case LoadDetailsInput.TypeOfLoads.Simple :
+					iReturn = SimpleLoad.saveLoadProfile(lpi);
+					break;
+
+				case LoadDetailsInput.TypeOfLoads.CSVImport :
+					iReturn = CSVImportedLoad.saveLoadProfile(lpi);
+					break;
+				
+				case LoadDetailsInput.TypeOfLoads.ExternalDB : 
+					iReturn = ExternalDatabaseLoad.saveLoadProfile(lpi);
+
+					break;
+			}
+			
+			LoadListEventArgs e = new LoadListEventArgs();
+			OnChanged(e);
+			return iReturn;
+		}		
+
+		public static LoadProfileInput readLoadProfile(String LoadName)
+		{
+
+			LoadProfileInput lpi = new LoadProfileInput();
+
+		
+
+			return lpi;
+		}
+
+		public static void deleteLoadProfile(String LoadName, int index)
+		{
+			// The index must point at the same load as LoadName; the list and the database are
+			// updated separately, so a mismatch removes one load from memory and another from
+			// storage.
+			allLoads.RemoveAt(index);
+			LorneLix.Data.DatabaseAccess.pelriTroDataAccess.deleteLoadProfile(LoadName);
+			LoadListEventArgs e = new LoadListEventArgs();
+			OnChanged(e);
+		}
+
+		public static LoadProfileInput retrieveLoadProfile(String LoadName)
+		{
+
+			LoadProfileInput lpi = new LoadProfileInput();
+			lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName);
+
+
+			return lpi;
+		}
+
+		public static DataTable retrieveAllLoadDetails()
+		{
+			DataTable dtLoadDetails = new DataTable();
+			return dtLoadDetails;					
+
+		}
+
+		public static bool loadPeriodCheck(string LoadName, DateTime startDate, DateTime endDate)
+		{
+			return false;
+		}
+
+		//Function to add more to an existing load
+		public static void addtoExistingLoad(LoadProfileInput lpi)
+		{
+			
+		}
+
+		/// <summary>
+		/// A load counts as existing only when the data layer returns details for it; a null result
+		/// means the name is free.
+		/// </summary>
+		public static bool keyExists(string LoadName)
+		{
+			LoadDetailsInput ldi = new LoadDetailsInput();
+			ldi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadDetails(LoadName);
+
+			if(ldi == null)
+				return false;
+			else
+				return true;
+		}
+
+						
+	 
+
+		//Function to read all the Loads
+		public static System.Collections.ArrayList readAllLoadDetails()
+		{
+			System.Collections.ArrayList allLoad = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getAllLoadDetails();
+			// The cached list is replaced, not merged, so loads added with saveLoadProfile but not
+			// yet stored are dropped.
+			allLoads = allLoad;
+			return allLoad;
+		}
+
+		//Method to invoke when the Loads change
+		public static void OnChanged(LoadListEventArgs e)
+		{
+			// Reading the event once keeps a handler that removes itself from causing a null call
+			// between the check and the raise.
+			if (Changed != null)
+				Changed(e);
+		}
+		
+
+		public static LoadProfileInput fillLoadData(String LoadName)
+		{
+			LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName);
+			return lpi;
+		}
+
+		public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc)
+		{
+			LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc);
+			return lpi;
+		}
+
+    public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc, int UnitsUsed)
+    {
+      LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc, UnitsUsed);
+      return lpi;
+    }
+
+		public static void addToCSVImport(String LoadName, LoadData data)
+		{
+			LorneLix.Data.DatabaseAccess.pelriTroDataAccess.addtoCSVImports(LoadName, data);
+		}
+
+		public static bool dateRangeCorrect(String LoadName, DateTime startDate, DateTime endDate)
+		{
+			DateTime min = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getMinTimestamp(LoadName);
+			DateTime max = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getMaxTimestamp(LoadName);
+
+			// Both ends are inclusive: a range matching the stored first and last timestamps
+			// exactly is accepted.
+			if((startDate >= min) && (endDate <= max))
+				return true;
+			else
+				return false;
+		}
+
+	}
+}

@@ -35,6 +35,12 @@ namespace lornelix.Plugins.MarketNotices
             // The data object.
             marketNoticeData = new MarketNoticeData();
 
+            // The poll marshals to the UI thread through this control's handle, made here on the
+            // UI thread, so it works also while the tab has never been shown (no handle of ours).
+            uiThreadControl = new Control();
+            uiThreadControl.CreateControl();
+            components.Add(uiThreadControl);
+
             // Configure the checking for new data.
             checkingWaitEvent = new AutoResetEvent(true);
             checkingRegisteredHandle = null;
@@ -219,7 +225,7 @@ namespace lornelix.Plugins.MarketNotices
                     {
                         // New notices reload the full list, which drops any filter and column sort
                         // the user had applied.
-                        LoadData(marketNoticeData);
+                        this.threadSafe_LoadData(marketNoticeData);
 
                         TabControl owner = Parent?.Parent as TabControl;
                         // The alert only starts when the control sits in a TabControl and its tab
@@ -247,9 +253,9 @@ namespace lornelix.Plugins.MarketNotices
         {
             // BeginInvoke posts StartAlert to the UI thread without waiting. The pool thread
             // therefore does not block on the UI thread while it holds the data lock.
-            if (InvokeRequired)
+            if (uiThreadControl.InvokeRequired)
             {
-                BeginInvoke(new StartAlert_Delegate(StartAlert));
+                uiThreadControl.BeginInvoke(new StartAlert_Delegate(StartAlert));
                 return;
             }
             StartAlert();
@@ -259,6 +265,26 @@ namespace lornelix.Plugins.MarketNotices
         /// Delegate to implement the changing of the StartAlert method into a thread safe mannor.
         /// </summary>
         private delegate void StartAlert_Delegate();
+
+        /// <summary>
+        /// Calls LoadData in a thread safe manner, the same way as threadSafe_StartAlert.
+        /// </summary>
+        private void threadSafe_LoadData(MarketNoticeData data)
+        {
+            // BeginInvoke, not Invoke: the pool thread holds the data lock, which LoadData takes
+            // on the UI thread once the poll has released it.
+            if (uiThreadControl.InvokeRequired)
+            {
+                uiThreadControl.BeginInvoke(new LoadData_Delegate(LoadData), data);
+                return;
+            }
+            LoadData(data);
+        }
+
+        /// <summary>
+        /// Delegate to call LoadData on the UI thread.
+        /// </summary>
+        private delegate void LoadData_Delegate(MarketNoticeData data);
         #endregion CheckForNewData
 
         #region DisplayNotice
@@ -364,7 +390,8 @@ namespace lornelix.Plugins.MarketNotices
             if (pnlSearchAdvanced.Visible)
             {
                 start = TrimTime(dtpStart.Value);
-                end = TrimTime(dtpEnd.Value);
+                // The end date is inclusive, so the limit is the midnight after it.
+                end = TrimTime(dtpEnd.Value).AddDays(1);
             }
 
             return new MarketNoticeSearchCriteria(searchStrings, start, end);
@@ -395,7 +422,7 @@ namespace lornelix.Plugins.MarketNotices
                 // While any criterion is set, the date comparison excludes rows whose
                 // EFFECTIVEDATE is null, because DataTable expressions treat a null comparison as
                 // false.
-                string filter = string.Format("EFFECTIVEDATE >= #{0}# AND EFFECTIVEDATE <= #{1}#", criteria.Start.ToString("dd MMM yyyy HH:mm"), criteria.End.ToString("dd MMM yyyy HH:mm"));
+                string filter = string.Format("EFFECTIVEDATE >= #{0}# AND EFFECTIVEDATE < #{1}#", criteria.Start.ToString("dd MMM yyyy HH:mm"), criteria.End.ToString("dd MMM yyyy HH:mm"));
                 foreach (MarketNoticeData.MARKETNOTICEDATARow row in toSearch.MARKETNOTICEDATA.Select(filter))
                 {
                     if (MatchStringsToMarketNoticeDataRow(criteria.SearchStrings, row))
@@ -949,6 +976,8 @@ namespace lornelix.Plugins.MarketNotices
         private TimeSpan checkingInterval;
         private RegisteredWaitHandle checkingRegisteredHandle;
         private AutoResetEvent checkingWaitEvent;
+        // Has a handle made on the UI thread; the poll calls BeginInvoke on it.
+        private Control uiThreadControl;
 
         private bool _AdvancedShowing;
         private MarketNoticeData marketNoticeData;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using lornelix.GlobalSettings;
-using lornelix.GlobalSettings.StaticFunctions;
 using LorneLix.Data;
 
 namespace lornelix.Plugins.LoadProfiles
@@ -285,7 +283,8 @@ namespace lornelix.Plugins.LoadProfiles
 						processData = manageConflicteddata();
 
 					Cursor.Current = Cursors.WaitCursor;
-					LoadData newData = this.ImportSeries(false);
+					// Cancel in the SeriesSelector imports nothing.
+					LoadData newData = processData ? this.ImportSeries(false) : null;
 					if (newData != null)
 						res = pelriTroDataAccess.addtoCSVImports(lpi.LoadDetails.LoadId,newData);
 					Cursor.Current = Cursors.Arrow;
@@ -409,9 +408,8 @@ namespace lornelix.Plugins.LoadProfiles
 
 		/// <summary>
 		/// Treats the first data row as the earliest reading and the last row as the latest, so the
-		/// file is expected in time order. Returns true only when an overlap was found and the user
-		/// did not cancel the SeriesSelector. It returns false when there is no overlap or the user
-		/// cancels.
+		/// file is expected in time order. Returns false only when an overlap was found and the user
+		/// cancelled the SeriesSelector; otherwise (no overlap, or a series was chosen) true.
 		/// </summary>
 		private bool manageConflicteddata()
 		{
@@ -439,7 +437,7 @@ namespace lornelix.Plugins.LoadProfiles
 
 				for (int i = counter;i<ImportedData.Rows.Count;i++)
 				{
-					if (this.createDateTime(i) >= minLoadDate || this.createDateTime(i) <= maxLoadDate)
+					if (this.createDateTime(i) >= minLoadDate && this.createDateTime(i) <= maxLoadDate)
 					{
 						DataRow newRow = clData.NewRow();
 						DateTime curDate = this.createDateTime(i);
@@ -458,7 +456,11 @@ namespace lornelix.Plugins.LoadProfiles
 					}
 				}
 				if (this.chkHeader.Checked == true)//do not inlude headers when importing
+				{
 					ImportedData.Rows.RemoveAt(0);
+					// the header row is gone, so ImportSeries must not skip the first row again
+					this.chkHeader.Checked = false;
+				}
 
 				SeriesSelector ss = new SeriesSelector(lpi.LoadDetails.LoadId,clData,minImportedDate,maxImportedDate,false,lpInput.LData.Tables[0]);
 				ss.ShowDialog();
@@ -474,6 +476,7 @@ namespace lornelix.Plugins.LoadProfiles
 						
 					return true;
 				}
+				return false;
 			}
 			else if (this.datesConflict(maxImportedDate))
 			{
@@ -488,9 +491,9 @@ namespace lornelix.Plugins.LoadProfiles
 				//now when I remove rows from the imported data, I need to create a separate table with the number of readings that 
 				//are conflicting
 
-				for (int i = 0;i<ImportedData.Rows.Count;i++)
+				for (int i = counter;i<ImportedData.Rows.Count;i++)
 				{
-					if (this.createDateTime(i) >= minLoadDate || this.createDateTime(i) <= maxLoadDate)
+					if (this.createDateTime(i) >= minLoadDate && this.createDateTime(i) <= maxLoadDate)
 					{
 						DataRow newRow = clData.NewRow();
 						DateTime curDate = this.createDateTime(i);
@@ -506,7 +509,11 @@ namespace lornelix.Plugins.LoadProfiles
 					}
 				}
 				if (this.chkHeader.Checked == true)//do not inlude headers when importing
+				{
 					ImportedData.Rows.RemoveAt(0);
+					// the header row is gone, so ImportSeries must not skip the first row again
+					this.chkHeader.Checked = false;
+				}
 
 				// The imported bounds are passed latest first, matching the reversed flag. The
 				// delete below uses the same order.
@@ -521,11 +528,12 @@ namespace lornelix.Plugins.LoadProfiles
 						
 					return true;
 				}
+				return false;
 
 
 			}
 
-			return false;
+			return true;
 		}
 
 		public DataTable createNewConflictingDataTable()

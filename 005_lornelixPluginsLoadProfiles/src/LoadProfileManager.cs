@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 
-using lornelix.Utils;
 using LorneLix.Data.DatabaseAccess;
 
 namespace lornelix.Plugins.LoadProfiles
@@ -81,7 +80,7 @@ namespace lornelix.Plugins.LoadProfiles
 			// updated separately, so a mismatch removes one load from memory and another from
 			// storage.
 			allLoads.RemoveAt(index);
-			LorneLix.Data.DatabaseAccess.pelriTroDataAccess.deleteLoadProfile(LoadName);
+			pelriTroDataAccess.deleteLoadProfile(LoadName);
 			LoadListEventArgs e = new LoadListEventArgs();
 			OnChanged(e);
 		}
@@ -90,7 +89,7 @@ namespace lornelix.Plugins.LoadProfiles
 		{
 
 			LoadProfileInput lpi = new LoadProfileInput();
-			lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName);
+			lpi = pelriTroDataAccess.getLoadProfile(LoadName);
 
 
 			return lpi;
@@ -121,7 +120,7 @@ namespace lornelix.Plugins.LoadProfiles
 		public static bool keyExists(string LoadName)
 		{
 			LoadDetailsInput ldi = new LoadDetailsInput();
-			ldi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadDetails(LoadName);
+			ldi = pelriTroDataAccess.getLoadDetails(LoadName);
 
 			if(ldi == null)
 				return false;
@@ -135,7 +134,7 @@ namespace lornelix.Plugins.LoadProfiles
 		//Function to read all the Loads
 		public static System.Collections.ArrayList readAllLoadDetails()
 		{
-			System.Collections.ArrayList allLoad = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getAllLoadDetails();
+			System.Collections.ArrayList allLoad = pelriTroDataAccess.getAllLoadDetails();
 			// The cached list is replaced, not merged, so loads added with saveLoadProfile but not
 			// yet stored are dropped.
 			allLoads = allLoad;
@@ -154,31 +153,31 @@ namespace lornelix.Plugins.LoadProfiles
 
 		public static LoadProfileInput fillLoadData(String LoadName)
 		{
-			LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName);
+			LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName);
 			return lpi;
 		}
 
 		public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc)
 		{
-			LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc);
+			LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc);
 			return lpi;
 		}
 
     public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc, int UnitsUsed)
     {
-      LoadProfileInput lpi = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc, UnitsUsed);
+      LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc, UnitsUsed);
       return lpi;
     }
 
 		public static void addToCSVImport(String LoadName, LoadData data)
 		{
-			LorneLix.Data.DatabaseAccess.pelriTroDataAccess.addtoCSVImports(LoadName, data);
+			pelriTroDataAccess.addtoCSVImports(LoadName, data);
 		}
 
 		public static bool dateRangeCorrect(String LoadName, DateTime startDate, DateTime endDate)
 		{
-			DateTime min = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getMinTimestamp(LoadName);
-			DateTime max = LorneLix.Data.DatabaseAccess.pelriTroDataAccess.getMaxTimestamp(LoadName);
+			DateTime min = pelriTroDataAccess.getMinTimestamp(LoadName);
+			DateTime max = pelriTroDataAccess.getMaxTimestamp(LoadName);
 
 			// Both ends are inclusive: a range matching the stored first and last timestamps
 			// exactly is accepted.

@@ -133,6 +133,9 @@ namespace lornelix.Plugins.LoadProfiles
 		/// </summary>
 		protected override void DisposeManagedResources()
 		{
+			// The data-access events are static: a disposed plugin must stop listening to them.
+			DataAccessManager.ActiveConnectionStringChanged -= new EventHandler<ActiveConnectionStringChangedEventArgs>(DataAccessManager_ActiveConnectionStringChanged);
+			DataAccessManager.DataSourceStatusChanged -= new EventHandler<DataSourceStatusChangedEventArgs>(DataAccessManager_DataSourceStatusChanged);
 			if(_Interface != null)
 			{
 				_Interface.Dispose();

@@ -1548,15 +1548,19 @@ namespace lornelix.Plugins.LoadProfiles
                     // new base and peak values set below also change what the list shows, even
                     // before anything is written.
                     LoadProfileInput profile = (LoadProfileInput)cmbLoadSelect.SelectedItem;
+                    //read the values from the edit boxes; a value that is not a number throws
+                    //here, before anything is deleted
+                    double baseUse = Convert.ToDouble(txtEditBaseUsage.Text);
+                    double peakUse = Convert.ToDouble(txtEditPeakUsage.Text);
+
                     // The stored profile is deleted by its LoadId and then written again from the
                     // same object, so an edit is a delete followed by a write rather than an
                     // update in place. If the write fails after the delete, the database no longer
                     // holds this load.
                     pelriTroDataAccess.deleteLoadProfile(profile.LoadDetails.LoadId);
 
-                    //read the values from the edit boxes
-                    profile.SimpleBaseComponent = Convert.ToDouble(txtEditBaseUsage.Text);
-                    profile.SimplePeakComponent = Convert.ToDouble(txtEditPeakUsage.Text);
+                    profile.SimpleBaseComponent = baseUse;
+                    profile.SimplePeakComponent = peakUse;
 
                     pelriTroDataAccess.writeLoadProfile(profile);
 

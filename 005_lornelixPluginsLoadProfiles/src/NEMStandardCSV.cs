@@ -260,7 +260,9 @@ namespace lornelix.Plugins.LoadProfiles
 			for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 			{	
 				DataRow dr = lfc.Tables[0].NewRow();
-				dr[0] = CSVData.Tables[meta].Rows[i][0];
+				// The reader keeps the time as text in the current culture; LoadData's own locale is
+				// en-US, so the text is turned back into a time here.
+				dr[0] = Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]);
 				dr[1] = CSVData.Tables[meta].Rows[i][1];
 				lfc.Tables[0].Rows.Add(dr);
 			}

@@ -156,8 +156,10 @@ namespace lornelix.Plugins.LoadProfiles
 				// choice can be made.
 				CSVImportWizard csvw = new CSVImportWizard(load.CSVFilename, load, newLoad);
 				csvw.ShowDialog();
-				// Reached only after the wizard dialog returns without throwing.
-				Dispose();
+				// Reached only after the wizard dialog returns without throwing. Ending the dialog
+				// through DialogResult (not Dispose or Close inside its own loop) gives the main
+				// window back under Mono.
+				DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{
@@ -171,7 +173,7 @@ namespace lornelix.Plugins.LoadProfiles
 			{
 				NEMStandardCSV nsc = new NEMStandardCSV(load, newLoad);
 				nsc.ShowDialog();
-				Dispose();
+				DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{

@@ -515,11 +515,10 @@ namespace lornelix.Plugins.LoadProfiles
 						
                         if (dt.Rows.Count > 0)
 						{
-							// The components are converted with Convert.ToInt32 here, so
-							// fractional stored values are rounded to whole numbers.
-							// getLoadProfile reads the same columns as double.
-							lpi.SimpleBaseComponent = Convert.ToInt32(dt.Rows[0][1]);
-							lpi.SimplePeakComponent = Convert.ToInt32(dt.Rows[0][2]);
+							// Read as double, as getLoadProfile does, so fractional base
+							// and peak values are kept.
+							lpi.SimpleBaseComponent = Convert.ToDouble(dt.Rows[0][1]);
+							lpi.SimplePeakComponent = Convert.ToDouble(dt.Rows[0][2]);
 						}
 						break;
 				}
@@ -720,9 +719,9 @@ namespace lornelix.Plugins.LoadProfiles
                         
                         if (dt.Rows.Count > 0)
                         {
-                            // The values are rounded to integers as in getAllLoadDetails.
-                            lpi.SimpleBaseComponent = Convert.ToInt32(dt.Rows[0][1]);
-                            lpi.SimplePeakComponent = Convert.ToInt32(dt.Rows[0][2]);
+                            // Read as double, as in getAllLoadDetails.
+                            lpi.SimpleBaseComponent = Convert.ToDouble(dt.Rows[0][1]);
+                            lpi.SimplePeakComponent = Convert.ToDouble(dt.Rows[0][2]);
                         }
                         break;
                 }

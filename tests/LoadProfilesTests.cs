@@ -1,0 +1,454 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using lornelix.Data.DataAccess;
+using lornelix.Plugins.LoadProfiles;
+using LorneLix.Data.DatabaseAccess;
+using LorneLix.Licence;
+using MySqlConnector;
+using Xunit;
+
+namespace lornelix.Tests
+{
+	/// <summary>
+	/// The myLoads tab (005) as the host joins it: the plugin is created behind the licence, its Interface
+	/// sits in a tab page of a shown form, and the tests drive the controls its buttons use. Modal dialogs
+	/// (wizards, message boxes) are answered by <see cref="Dialogs"/> as a user would.
+	/// </summary>
+	public class LoadProfilesTests : IDisposable
+	{
+		const string Prefix = "LPTest ";
+		static readonly DateTime Day = new DateTime(2024, 1, 1);
+
+		class TestLicence : ILicence
+		{
+			public string RegisteredTo { get { return "Tests"; } }
+			public int LicenceId { get { return 1; } }
+			public string LicenceName { get { return "Tests"; } }
+			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
+			public string Product { get { return "pelriTro"; } }
+			public string ProgramName { get { return "pelriTro"; } }
+			public string ProgramVersion { get { return "1.0"; } }
+		}
+
+		/// <summary>
+		/// Answers modal forms while the code under test waits in ShowDialog: the next queued step runs on
+		/// the form it names (posted to that form's loop, so nested dialogs are answered too). Message boxes
+		/// no step names are recorded and answered No; other unexpected modal forms are cancelled.
+		/// </summary>
+		class Dialogs : IDisposable
+		{
+			readonly Queue<Tuple<string, Action<Form>>> steps = new Queue<Tuple<string, Action<Form>>>();
+			readonly HashSet<Form> seen = new HashSet<Form>();
+			readonly Timer timer = new Timer { Interval = 50 };
+			public readonly List<string> Messages = new List<string>();
+			public readonly List<string> Errors = new List<string>();
+
+			public Dialogs()
+			{
+				timer.Tick += Tick;
+				timer.Start();
+			}
+
+			public void On(string formType, Action<Form> action)
+			{
+				steps.Enqueue(Tuple.Create(formType, action));
+			}
+
+			/// <summary>Answers the next message box with the given button.</summary>
+			public void Answer(DialogResult result)
+			{
+				On("MessageBoxForm", form => form.DialogResult = result);
+			}
+
+			void Tick(object sender, EventArgs e)
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+				{
+					if (!form.Visible || !form.Modal || seen.Contains(form))
+						continue;
+					seen.Add(form);
+					string type = form.GetType().Name;
+					if (type == "MessageBoxForm")
+						Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+					if (steps.Count > 0 && steps.Peek().Item1 == type)
+					{
+						Action<Form> action = steps.Dequeue().Item2;
+						form.BeginInvoke(new MethodInvoker(() =>
+						{
+							try { action(form); }
+							catch (Exception ex) { Errors.Add(type + ": " + ex); form.DialogResult = DialogResult.Cancel; }
+						}));
+					}
+					else if (type == "MessageBoxForm")
+						form.DialogResult = DialogResult.No;
+					else
+					{
+						Errors.Add("unexpected " + type);
+						form.DialogResult = DialogResult.Cancel;
+					}
+				}
+			}
+
+			public void Dispose()
+			{
+				timer.Dispose();
+			}
+		}
+
+		readonly Dialogs dialogs = new Dialogs();
+		LoadProfilesPlugin plugin;
+		Control ui;
+		Form host;
+		readonly List<string> files = new List<string>();
+
+		public LoadProfilesTests()
+		{
+			DataAccessInitialisation.Init(null, new TestLicence());
+			Execute("DELETE FROM Load_Details WHERE Load_Name LIKE 'LPTest %'");
+		}
+
+		public void Dispose()
+		{
+			if (host != null)
+				host.Dispose();
+			if (plugin != null)
+				plugin.Dispose();
+			dialogs.Dispose();
+			foreach (string file in files)
+				File.Delete(file);
+			Execute("DELETE FROM Load_Details WHERE Load_Name LIKE 'LPTest %'");
+		}
+
+		/// <summary>Creates the plugin and shows its Interface in a tab page, as the host does.</summary>
+		void Open()
+		{
+			plugin = new LoadProfilesPlugin();
+			host = new Form { Size = new System.Drawing.Size(1000, 560) };
+			TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+			TabPage page = new TabPage(plugin.Name);
+			ui = plugin.Interface;
+			ui.Dock = DockStyle.Fill;
+			page.Controls.Add(ui);
+			tabs.TabPages.Add(page);
+			host.Controls.Add(tabs);
+			host.Show();
+			Application.DoEvents();
+		}
+
+		static T Get<T>(object owner, string field)
+		{
+			return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		T Ui<T>(string field)
+		{
+			return Get<T>(ui, field);
+		}
+
+		void Click(string button)
+		{
+			Ui<Button>(button).PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>Selects a stored load on the edit tab.</summary>
+		void Select(string load)
+		{
+			Ui<TabControl>("tabControl1").SelectedIndex = 1;
+			ComboBox loads = Ui<ComboBox>("cmbLoadSelect");
+			loads.SelectedItem = loads.Items.Cast<object>().Single(item => item.ToString() == load);
+			Application.DoEvents();
+		}
+
+		string TempFile(string content)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "lptest-" + Guid.NewGuid().ToString("N") + ".csv");
+			File.WriteAllText(file, content);
+			files.Add(file);
+			return file;
+		}
+
+		/// <summary>A generic CSV: header row, then "yyyy-MM-dd HH:mm,value" per half hour.</summary>
+		string Csv(DateTime first, params double[] values)
+		{
+			StringBuilder text = new StringBuilder("Timestamp,Load\n");
+			for (int i = 0; i < values.Length; i++)
+				text.AppendFormat("{0:yyyy-MM-dd HH:mm},{1}\n", first.AddMinutes(30 * i), values[i].ToString(System.Globalization.CultureInfo.InvariantCulture));
+			return TempFile(text.ToString());
+		}
+
+		/// <summary>Steps of the generic CSV wizard: Date = Time = Field 0, Load = Field 1.</summary>
+		void NormalWizard(int unitIndex)
+		{
+			dialogs.On("WizardChooser", chooser => Get<Button>(chooser, "btnStartNormal").PerformClick());
+			dialogs.On("CSVImportWizard", wizard =>
+			{
+				Get<ComboBox>(wizard, "cmbDate").SelectedIndex = 0;
+				Get<ComboBox>(wizard, "cmbTime").SelectedIndex = 0;
+				Get<ComboBox>(wizard, "cmbSeries").SelectedIndex = 1;
+				if (Get<ComboBox>(wizard, "cmbLoadUnits").Enabled)
+					Get<ComboBox>(wizard, "cmbLoadUnits").SelectedIndex = unitIndex;
+				Get<Button>(wizard, "btnSaveProfile").PerformClick();
+			});
+		}
+
+		static void Execute(string sql, params object[] values)
+		{
+			using (MySqlConnection connection = Connect())
+			using (MySqlCommand command = new MySqlCommand(sql, connection))
+			{
+				for (int i = 0; i < values.Length; i++)
+					command.Parameters.AddWithValue("@p" + i, values[i]);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		static List<object[]> Query(string sql, params object[] values)
+		{
+			List<object[]> rows = new List<object[]>();
+			using (MySqlConnection connection = Connect())
+			using (MySqlCommand command = new MySqlCommand(sql, connection))
+			{
+				for (int i = 0; i < values.Length; i++)
+					command.Parameters.AddWithValue("@p" + i, values[i]);
+				using (MySqlDataReader reader = command.ExecuteReader())
+					while (reader.Read())
+					{
+						object[] row = new object[reader.FieldCount];
+						reader.GetValues(row);
+						rows.Add(row);
+					}
+			}
+			return rows;
+		}
+
+		static MySqlConnection Connect()
+		{
+			MySqlConnection connection = new MySqlConnection(DataAccessManager.DataSources[DataAccessInitialisation.SettingsDataSourceId].ActiveDatabaseType.ActiveConnString.Value);
+			connection.Open();
+			return connection;
+		}
+
+		static void InsertLoad(string name, int type, int units)
+		{
+			Execute("INSERT INTO Load_Details (Load_Name, Load_Region, Load_Substation, Load_Type, Units_Used, Load_NMI) VALUES (@p0, 'VIC1', 'VMEL1', @p1, @p2, 'NMI1')", name, type, units);
+		}
+
+		static void InsertReadings(string name, DateTime first, params double[] values)
+		{
+			for (int i = 0; i < values.Length; i++)
+			{
+				DateTime time = first.AddMinutes(30 * i);
+				Execute("INSERT INTO CSV_Imported_Data_Loads (Load_Name, `Timestamp`, Load_Value, HH) VALUES (@p0, @p1, @p2, @p3)", name, time, values[i], 2 * time.Hour + time.Minute / 30);
+			}
+		}
+
+		static List<Tuple<DateTime, double>> Readings(string name)
+		{
+			return Query("SELECT `Timestamp`, Load_Value FROM CSV_Imported_Data_Loads WHERE Load_Name = @p0 ORDER BY `Timestamp`", name)
+				.Select(r => Tuple.Create((DateTime)r[0], (double)r[1])).ToList();
+		}
+
+		static List<Tuple<DateTime, double>> Series(DateTime first, params double[] values)
+		{
+			return values.Select((v, i) => Tuple.Create(first.AddMinutes(30 * i), v)).ToList();
+		}
+
+		[Fact]
+		public void TheScreenListsTheStoredLoadsAndARegionListsItsSubstations()
+		{
+			InsertLoad(Prefix + "Listed", 1, 3);
+			Execute("INSERT INTO User_Defined_Loads (Load_Name, Load_Base, Load_Peak) VALUES (@p0, 1.4, 2.5)", Prefix + "Listed");
+
+			Open();
+
+			Assert.True(ui.Enabled);
+			Assert.Contains(Prefix + "Listed", Ui<ComboBox>("cmbLoadSelect").Items.Cast<object>().Select(item => item.ToString()));
+			Assert.Equal(new object[] { "NNEW1", "NREF1", "NSYD1" }, Ui<ComboBox>("cmbAvailableSubstations").Items.Cast<object>());
+			Ui<ComboBox>("cmbRegion").SelectedItem = "South Australia";
+			Assert.Equal(new object[] { "SADL1", "SAREF1", "SPTA1" }, Ui<ComboBox>("cmbAvailableSubstations").Items.Cast<object>());
+
+			Select(Prefix + "Listed");
+			Assert.Equal("Victoria", Ui<ComboBox>("cmbEditRegion").SelectedItem);
+			Assert.Equal(1.4.ToString(), Ui<TextBox>("txtEditBaseUsage").Text);
+			Assert.Equal(2.5.ToString(), Ui<TextBox>("txtEditPeakUsage").Text);
+			Assert.Empty(dialogs.Messages);
+		}
+
+		[Fact]
+		public void ASimpleLoadIsSavedAndItsBaseAndPeakEdited()
+		{
+			string name = Prefix + "Simple";
+			Open();
+			Ui<TextBox>("txtLoadName").Text = name;
+			Ui<TextBox>("txtLoadNMI").Text = "4001234567";
+			Ui<TextBox>("txtBaseUsage").Text = 2.5.ToString();
+			Ui<TextBox>("txtPeakUsage").Text = "4";
+
+			Click("btnSave");
+
+			Assert.Equal("NSW1|NREF1|1|3|4001234567", string.Join("|", Query("SELECT Load_Region, Load_Substation, Load_Type, Units_Used, Load_NMI FROM Load_Details WHERE Load_Name = @p0", name).Single()));
+			Assert.Equal(new object[] { 2.5, 4.0 }, Query("SELECT Load_Base, Load_Peak FROM User_Defined_Loads WHERE Load_Name = @p0", name).Single());
+			Assert.Equal("", Ui<TextBox>("txtLoadName").Text);
+
+			Select(name);
+			Ui<TextBox>("txtEditBaseUsage").Text = 3.25.ToString();
+			Ui<TextBox>("txtEditPeakUsage").Text = "5";
+			Click("btnSaveChanges");
+
+			Assert.Equal(new object[] { 3.25, 5.0 }, Query("SELECT Load_Base, Load_Peak FROM User_Defined_Loads WHERE Load_Name = @p0", name).Single());
+			Assert.Single(Query("SELECT 1 FROM Load_Details WHERE Load_Name = @p0", name));
+			Assert.Empty(dialogs.Messages);
+		}
+
+		[Fact]
+		public void EditingWithAValueThatIsNotANumberKeepsTheStoredLoad()
+		{
+			string name = Prefix + "Kept";
+			InsertLoad(name, 1, 3);
+			Execute("INSERT INTO User_Defined_Loads (Load_Name, Load_Base, Load_Peak) VALUES (@p0, 1, 2)", name);
+			Open();
+			Select(name);
+			Ui<TextBox>("txtEditBaseUsage").Text = "lots";
+
+			Assert.Throws<FormatException>(() => Ui<Button>("btnSaveChanges").PerformClick());
+
+			Assert.Equal(new object[] { 1.0, 2.0 }, Query("SELECT Load_Base, Load_Peak FROM User_Defined_Loads WHERE Load_Name = @p0", name).Single());
+		}
+
+		[Fact]
+		public void SavingWithoutANameAsksForOneAndSavesNothing()
+		{
+			Open();
+			Ui<TextBox>("txtBaseUsage").Text = "1";
+			Ui<TextBox>("txtPeakUsage").Text = "1";
+
+			Click("btnSave");
+
+			Assert.Equal(new[] { "Please enter a name for the load." }, dialogs.Messages);
+			Assert.Empty(Query("SELECT 1 FROM Load_Details WHERE Load_Name LIKE 'LPTest %'"));
+		}
+
+		[Fact]
+		public void TheCsvWizardCreatesALoadAndALaterCsvIsAddedToIt()
+		{
+			string name = Prefix + "Csv";
+			Open();
+			Ui<TextBox>("txtLoadName").Text = name;
+			Ui<TextBox>("txtImportFilePath").Text = Csv(Day.AddMinutes(30), 10, 11, 12, 13);
+			NormalWizard(2);
+
+			Click("btnImportCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal("2|3", string.Join("|", Query("SELECT Load_Type, Units_Used FROM Load_Details WHERE Load_Name = @p0", name).Single()));
+			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 12, 13), Readings(name));
+
+			Select(name);
+			Ui<TextBox>("txtAddCSVBrowse").Text = Csv(Day.AddMinutes(150), 14, 15);
+			NormalWizard(2);
+			dialogs.Answer(DialogResult.OK);
+			Click("btnAddCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(new[] { "Saving Load Profile is Complete. The Wizard will now close." }, dialogs.Messages);
+			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 12, 13, 14, 15), Readings(name));
+		}
+
+		[Fact]
+		public void AddingAnOverlappingCsvAsksWhichSeriesToKeep()
+		{
+			string name = Prefix + "Overlap";
+			InsertLoad(name, 2, 3);
+			InsertReadings(name, Day.AddMinutes(30), 10, 11, 12, 13);
+			string later = Csv(Day.AddMinutes(90), 22, 23, 24, 25);
+			Open();
+			Select(name);
+			Ui<TextBox>("txtAddCSVBrowse").Text = later;
+
+			NormalWizard(2);
+			dialogs.On("SeriesSelector", selector => Get<Button>(selector, "button2").PerformClick());
+			Click("btnAddCSV");
+
+			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 12, 13), Readings(name));
+
+			NormalWizard(2);
+			dialogs.On("SeriesSelector", selector => Get<Button>(selector, "btnNewSeries").PerformClick());
+			dialogs.Answer(DialogResult.OK);
+			Click("btnAddCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 22, 23), Readings(name));
+		}
+
+		[Fact]
+		public void TheNem12WizardCreatesALoadFromTheChosenSeries()
+		{
+			string name = Prefix + "Nem12";
+			double[] values = Enumerable.Range(1, 48).Select(i => i / 10.0).ToArray();
+			string nem12 = TempFile("100,NEM12,202401020000,MDPA,RETAILER\n" +
+				"200,6001234567,E1Q1,1,E1,N1,MTR001,KWH,30,20240301\n" +
+				"300,20240101," + string.Join(",", values.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture))) + ",A,,,20240102120000,20240102120000\n" +
+				"900\n");
+			Open();
+			Ui<TextBox>("txtLoadName").Text = name;
+			Ui<TextBox>("txtImportFilePath").Text = nem12;
+			dialogs.On("WizardChooser", chooser => Get<Button>(chooser, "btnStartNEM").PerformClick());
+			dialogs.On("NEMStandardCSV", wizard =>
+			{
+				Get<ComboBox>(wizard, "cmbSeries").SelectedIndex = 0;
+				Get<Button>(wizard, "btnSave").PerformClick();
+			});
+			dialogs.Answer(DialogResult.OK);
+
+			Click("btnImportCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(new[] { "Saving Load Profile is Complete. The Wizard will now close." }, dialogs.Messages);
+			Assert.Equal("2|1", string.Join("|", Query("SELECT Load_Type, Units_Used FROM Load_Details WHERE Load_Name = @p0", name).Single()));
+			Assert.Equal(Series(Day.AddMinutes(30), values), Readings(name));
+		}
+
+		[Fact]
+		public void ViewCurrentDataShowsTheStoredReadings()
+		{
+			string name = Prefix + "Viewed";
+			InsertLoad(name, 2, 3);
+			InsertReadings(name, Day.AddMinutes(30), 7, 8, 9);
+			Open();
+			Select(name);
+
+			Click("btnCSVView");
+
+			Form viewer = Application.OpenForms.Cast<Form>().Single(form => form is CSVFormViewer);
+			DataTable shown = (DataTable)Get<DataGrid>(viewer, "dgLoadData").DataSource;
+			Assert.Equal(new object[] { Day.AddMinutes(30), 7.0, Day.AddMinutes(60), 8.0, Day.AddMinutes(90), 9.0 },
+				shown.Rows.Cast<DataRow>().SelectMany(row => row.ItemArray));
+			viewer.Dispose();
+		}
+
+		[Fact]
+		public void DeleteRemovesTheLoadAndItsReadingsOnceConfirmed()
+		{
+			string name = Prefix + "Deleted";
+			InsertLoad(name, 2, 3);
+			InsertReadings(name, Day.AddMinutes(30), 7, 8);
+			Open();
+			Select(name);
+			dialogs.Answer(DialogResult.Yes);
+
+			Click("btnDeleteLoad");
+
+			Assert.Single(dialogs.Messages);
+			Assert.Empty(Query("SELECT 1 FROM Load_Details WHERE Load_Name = @p0", name));
+			Assert.Empty(Readings(name));
+			Assert.DoesNotContain(name, Ui<ComboBox>("cmbLoadSelect").Items.Cast<object>().Select(item => item.ToString()));
+		}
+	}
+}

@@ -111,12 +111,17 @@ namespace lornelix.Plugins.Display
                     // Add a single root menu item, to which will be added all the options menu items
                     MenuItem option_menu = new MenuItem(MENU_ITEM_OPTIONS_ROOT);
                     _Menu.MenuItems.Add(option_menu);
+                    option_menu.MenuItems.Add(new MenuItem("Options...", new EventHandler(this.Options_Click)));
                 }
  
                 return (_Menu);
             }
         }
 
+        private void Options_Click(object sender, EventArgs e)
+        {
+            ((DisplayPlugin_Interface)Interface).ShowOptions();
+        }
         #endregion
 
 

@@ -11,7 +11,7 @@ namespace lornelix.Plugins.Display
     using System.Text;
     using System.Xml.Serialization;
 
-    public class DisplayPlugin_Interface: System.Windows.Forms.UserControl, IColourScaleManager
+    public partial class DisplayPlugin_Interface: System.Windows.Forms.UserControl, IColourScaleManager
     {
         /// <summary> 
         /// Required designer variable.
@@ -763,7 +763,7 @@ namespace lornelix.Plugins.Display
                 foreach (DisplayPluginConfig.SynchLabelsTimeSpanValueCheckersRow synchLabelsTimeSpanValueCheckersRow in mapLabelsTimeSpanValueCheckersRowList)
                 {
                     timeSpanCheckersList.Add((TimeSpanValueChecker)this.timeSpanCheckers[synchLabelsTimeSpanValueCheckersRow.TimeSpanValueCheckerId]);
-                    if (synchLabelsTimeSpanValueCheckersRow.Subtract.Equals(null))
+                    if (synchLabelsTimeSpanValueCheckersRow.IsSubtractNull())
                     {
                         subtractList.Add(false);
                     }
@@ -906,7 +906,7 @@ namespace lornelix.Plugins.Display
                         s = displayTChart.TChart.Series.WithTitle(tvSeriesRow.Title);
 
                         if (s == null)
-                            return;
+                            continue;
 
                         // tell consumer not to update the chart on CheckDataSource() until we do
                         s.Chart.AutoRepaint = false;

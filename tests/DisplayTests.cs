@@ -1,0 +1,195 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using lornelix.Data.DataAccess;
+using lornelix.Plugins.Display;
+using LorneLix.Data.DatabaseAccess;
+using MySqlConnector;
+using Xunit;
+
+namespace lornelix.Tests
+{
+	/// <summary>
+	/// The Display plugin's live-data rules (issue 7), on values each test inserts into time_series_value.
+	/// </summary>
+	public class DisplayTests
+	{
+		static readonly DateTime T0 = new DateTime(2024, 3, 1, 12, 0, 0);
+
+		public DisplayTests()
+		{
+			DataAccessInitialisation.Init(null, null);
+		}
+
+		/// <summary>Replaces the stored values of dataTypeId with the given (time, value) pairs.</summary>
+		static void SetValues(string dataTypeId, params object[] timesAndValues)
+		{
+			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
+			using (MySqlConnection connection = new MySqlConnection(connectionString))
+			{
+				connection.Open();
+				Execute(connection, "DELETE FROM time_series_value WHERE DataTypeId = @t", "@t", dataTypeId);
+				for (int i = 0; i < timesAndValues.Length; i += 2)
+					Execute(connection, "INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@t, @x, @y)", "@t", dataTypeId, "@x", timesAndValues[i], "@y", timesAndValues[i + 1]);
+			}
+		}
+
+		static void AddValue(string dataTypeId, DateTime time, double value)
+		{
+			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
+			using (MySqlConnection connection = new MySqlConnection(connectionString))
+			{
+				connection.Open();
+				Execute(connection, "INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@t, @x, @y)", "@t", dataTypeId, "@x", time, "@y", value);
+			}
+		}
+
+		static void Execute(MySqlConnection connection, string sql, params object[] namesAndValues)
+		{
+			using (MySqlCommand command = new MySqlCommand(sql, connection))
+			{
+				for (int i = 0; i < namesAndValues.Length; i += 2)
+					command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1]);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>A DateChecker that polls the latest stored time of dataTypeId every second.</summary>
+		static DateChecker StoredDateChecker(DisplayPluginConfig config, string dataTypeId)
+		{
+			DisplayPluginConfig.DateCheckersRow row = config.DateCheckers.NewDateCheckersRow();
+			row.Id = "dc" + config.DateCheckers.Count;
+			row.DataTypeId = dataTypeId;
+			row.CheckingIntervalSeconds = 1;
+			config.DateCheckers.AddDateCheckersRow(row);
+			return new DateChecker(row);
+		}
+
+		static TimeSpanValueChecker Checker(DisplayPluginConfig config, string dataTypeId, params DateChecker[] dateCheckers)
+		{
+			DisplayPluginConfig.TimeSpanValueCheckersRow row = config.TimeSpanValueCheckers.NewTimeSpanValueCheckersRow();
+			row.Id = dataTypeId;
+			row.DataTypeId = dataTypeId;
+			config.TimeSpanValueCheckers.AddTimeSpanValueCheckersRow(row);
+			return new TimeSpanValueChecker(row, dateCheckers);
+		}
+
+		static void WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 100 && !condition(); i++)
+				Thread.Sleep(100);
+			Assert.True(condition());
+		}
+
+		[Fact]
+		public void CheckerGivesTheLatestValueAndTimeOfItsDataTypeAndNaNWithoutData()
+		{
+			SetValues("TEST7.PRICE", T0.AddMinutes(-30), 1.5, T0, 2.5);
+			SetValues("TEST7.EMPTY");
+			DisplayPluginConfig config = new DisplayPluginConfig();
+			DateChecker dateChecker = StoredDateChecker(config, "TEST7.PRICE");
+			TimeSpanValueChecker price = Checker(config, "TEST7.PRICE", dateChecker);
+			TimeSpanValueChecker empty = Checker(config, "TEST7.EMPTY", dateChecker);
+			int emptyChanges = 0;
+			empty.CurrentDataChanged += (sender, e) => emptyChanges++;
+
+			dateChecker.EnableChecking = true;
+			try
+			{
+				WaitFor(() => price.CurrentDataTable.Rows.Count == 2 && emptyChanges > 0);
+			}
+			finally
+			{
+				dateChecker.EnableChecking = false;
+			}
+
+			Assert.Equal(2.5, price.getCurrentValue());
+			Assert.Equal(T0, price.getCurrentTime(0));
+			Assert.Equal(1.5, price.getCurrentValue(1));
+			Assert.True(double.IsNaN(price.getCurrentValue(2)));
+			Assert.True(double.IsNaN(empty.getCurrentValue()));
+		}
+
+		[Fact]
+		public void CheckerRaisesCurrentDataChangedWithTheNewValuesWhenItsDateCheckerMoves()
+		{
+			SetValues("TEST7.FLOW", T0, 100.0);
+			DisplayPluginConfig config = new DisplayPluginConfig();
+			DateChecker dateChecker = StoredDateChecker(config, "TEST7.FLOW");
+			TimeSpanValueChecker flow = Checker(config, "TEST7.FLOW", dateChecker);
+			int changes = 0;
+			flow.CurrentDataChanged += (sender, e) => changes++;
+
+			dateChecker.EnableChecking = true;
+			try
+			{
+				WaitFor(() => changes == 1);
+				Assert.Equal(100.0, flow.getCurrentValue());
+
+				AddValue("TEST7.FLOW", T0.AddMinutes(5), -40.0);
+				WaitFor(() => changes == 2);
+			}
+			finally
+			{
+				dateChecker.EnableChecking = false;
+			}
+
+			Assert.Equal(-40.0, flow.getCurrentValue());
+			Assert.Equal(T0.AddMinutes(5), flow.getCurrentTime(0));
+		}
+
+		[Fact]
+		public void SynchLabelShowsTheSumAtTheLatestSharedTimeWithASubtractedChecker()
+		{
+			// DEMAND has a later value than GEN; the label must use the time both have.
+			SetValues("TEST7.DEMAND", T0.AddMinutes(-30), 900.0, T0, 1000.0);
+			SetValues("TEST7.GEN", T0.AddMinutes(-30), 650.5);
+			DisplayPluginConfig config = new DisplayPluginConfig();
+			DateChecker dateChecker = StoredDateChecker(config, "TEST7.DEMAND");
+			TimeSpanValueChecker demand = Checker(config, "TEST7.DEMAND", dateChecker);
+			TimeSpanValueChecker generation = Checker(config, "TEST7.GEN", dateChecker);
+			DisplayPluginConfig.SynchLabelsRow labelRow = config.SynchLabels.NewSynchLabelsRow();
+			labelRow.Id = "net";
+			labelRow.Format = "0.0";
+			config.SynchLabels.AddSynchLabelsRow(labelRow);
+
+			using (SynchLabel label = new SynchLabel(labelRow, new[] { demand, generation }, new DateChecker[0], new[] { false, true }, null))
+			{
+				dateChecker.EnableChecking = true;
+				try
+				{
+					WaitFor(() => label.Text == (249.5).ToString("0.0"));
+				}
+				finally
+				{
+					dateChecker.EnableChecking = false;
+				}
+			}
+		}
+
+		[Fact]
+		public void TiledPanelPlacesItsChildrenInItsGrid()
+		{
+			DisplayPluginConfig config = new DisplayPluginConfig();
+			using (TiledPanel panel = new TiledPanel(config.TiledPanels.AddTiledPanelsRow("tiles", false, false, 2, 2)))
+			{
+				panel.ClientSize = new Size(200, 100);
+				for (int i = 0; i < 3; i++)
+					panel.Controls.Add(new Label());
+				panel.PerformLayout();
+
+				Assert.Equal(new[] { new Rectangle(0, 0, 100, 50), new Rectangle(100, 0, 100, 50), new Rectangle(0, 50, 100, 50) },
+					panel.Controls.Cast<Control>().Select(child => child.Bounds));
+
+				// Arranged by itself: 5 children make 3 columns by 2 rows.
+				panel.AutoArrange = true;
+				panel.Controls.Add(new Label());
+				panel.Controls.Add(new Label());
+				panel.PerformLayout();
+				Assert.Equal(new Rectangle(66, 50, 66, 50), panel.Controls[4].Bounds);
+			}
+		}
+	}
+}

@@ -399,13 +399,13 @@ namespace lornelix.Plugins.Analysis
 			foreach (DataRow dr in drSorted)
 			{
 				double yVal = Convert.ToDouble(dr[1]);
-				if (yVal < nextBand)
+				if (yVal < nextBand || (yVal == bandEnd && nextBand == bandEnd))
 				{
 					ac.AddData(yVal);
 				}
 				else
 				{
-					while (nextBand <= yVal)
+					while (nextBand <= yVal && !(yVal == bandEnd && nextBand == bandEnd))
 					{
 						aggregated.Rows.Add(new object[] { curBand, ac.Calculate()});
 						ac.Clear();

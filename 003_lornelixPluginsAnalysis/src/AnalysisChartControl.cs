@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Steema.TeeChart.Styles;
 using System.Collections;
-using lornelix.Data.BusinessEntities;
 using Serilog;
 
 namespace lornelix.Plugins.Analysis

@@ -8,9 +8,27 @@ namespace lornelix.Plugins.Analysis
 	/// </summary>
 	[Serializable] public class AnalysisInput
 	{  
-		protected DateTime startDate;
-		protected DateTime endDate;
+		// Mono's SoapFormatter cannot read back a DateTime field, so the two dates are written to
+		// .dsd files as DateTime.ToBinary values (set before writing, read back after reading).
+		[NonSerialized] protected DateTime startDate;
+		[NonSerialized] protected DateTime endDate;
 		protected string query;
+		private long _lStartDate;
+		private long _lEndDate;
+
+		[System.Runtime.Serialization.OnSerializing]
+		private void OnSerializing(System.Runtime.Serialization.StreamingContext context)
+		{
+			_lStartDate = startDate.ToBinary();
+			_lEndDate = endDate.ToBinary();
+		}
+
+		[System.Runtime.Serialization.OnDeserialized]
+		private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+		{
+			startDate = DateTime.FromBinary(_lStartDate);
+			endDate = DateTime.FromBinary(_lEndDate);
+		}
 
 		/// <summary>
 		/// The validInput flag is ignored; the query is set to an empty string.

@@ -119,6 +119,10 @@ namespace lornelix.Plugins.Analysis
 
 		protected override void DisposeManagedResources()
 		{
+			// The data-access events are static: a disposed plugin must stop listening to them.
+			DataAccessManager.ActiveConnectionStringChanged -= DataAccessManager_ActiveConnectionStringChanged;
+			DataAccessManager.DataSourceStatusChanged -= DataAccessManager_DataSourceStatusChanged;
+
 			// Save settings
 			AnalysisInterface ai = (AnalysisInterface) Interface;
 			AnalysisSettings.SelectedAnalyserName = ai.CurrentTab.Text;

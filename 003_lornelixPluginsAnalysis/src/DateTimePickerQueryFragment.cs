@@ -40,11 +40,14 @@ namespace lornelix.Plugins.Analysis
 				DateTimePicker dtp = (DateTimePicker) Control;
 				dtp.TextChanged -= new EventHandler(dtp_TextChanged);
 				dtp.CloseUp -= new EventHandler(dtp_CloseUp);
+				dtp.ValueChanged -= new EventHandler(dtp_TextChanged);
 			}
 			DateTimePicker newDTP = (DateTimePicker) c;
 			// Starts unchecked, so no date is treated as chosen until the user picks one.
 			newDTP.Checked = false;
 			newDTP.TextChanged += new EventHandler(dtp_TextChanged);
+			// Mono raises ValueChanged, not TextChanged, when the value is set.
+			newDTP.ValueChanged += new EventHandler(dtp_TextChanged);
 			newDTP.CloseUp += new EventHandler(dtp_CloseUp);
 			base.SetControl (c);
 		}

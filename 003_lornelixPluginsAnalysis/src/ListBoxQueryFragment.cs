@@ -32,9 +32,12 @@ namespace lornelix.Plugins.Analysis
 			{
 				ListBox cb = (ListBox) Control;
 				cb.SelectedIndexChanged -= new EventHandler(list_SelectedIndexChanged);
+				cb.DisplayMemberChanged -= new EventHandler(list_SelectedIndexChanged);
 			}
 			ListBox newLB = (ListBox) c;
 			newLB.SelectedIndexChanged += new EventHandler(list_SelectedIndexChanged);			
+			// Mono selects the first item while the list is bound, before its DisplayMember is set.
+			newLB.DisplayMemberChanged += new EventHandler(list_SelectedIndexChanged);
 			base.SetControl (c);
 		}
 

@@ -79,6 +79,8 @@ namespace lornelix.Plugins.Analysis.DataTrends {
 		    this.periodListBox.Name = "periodListBox";
 		    this.periodListBox.Size = new System.Drawing.Size(120, 100);
 		    this.periodListBox.TabIndex = 14;
+		    // The lists are bound and the form reset now, not on Load: the sheet resets the form before it is shown.
+		    DataTrendsControl_Load(this, EventArgs.Empty);
 
 	    }
 
@@ -166,7 +168,6 @@ namespace lornelix.Plugins.Analysis.DataTrends {
 		    this.Controls.Add(this.theQueryTextBox);
 		    this.Name = "DataTrendsControl";
 		    this.Size = new System.Drawing.Size(432, 160);
-		    this.Load += new System.EventHandler(this.DataTrendsControl_Load);
 		    ((System.ComponentModel.ISupportInitialize)(rm)).EndInit();
 		    this.ResumeLayout(false);
 

@@ -45,7 +45,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
             DataTable rawData;
             // SIMPLE loads have no table of their own, so a dummy load is built from the base and
             // peak parts over the date range.
-            if((int)ecpi.Load.LoadDetails.loadType != (int) LoadDetailsInput.TypeOfLoads.SIMPLE) {
+            if((int)ecpi.Load.LoadDetails.loadType != (int) LoadDetailsInput.TypeOfLoads.Simple) {
                 rawData = ecpi.Load.LData.Tables[0];
             } else {
                 rawData = MakeDummyLoad(ecpi.Load.SimpleBaseComponent, ecpi.Load.SimplePeakComponent, ecpi.Load.LoadDetails.RegionId, ecpi.StartDate, ecpi.EndDate);

@@ -192,7 +192,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 				loadListBox.SelectedIndex = 0;
 				// CSV loads only have data between their stored min and max timestamps, so the
 				// default range is taken from the data rather than from today.
-				if (((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.loadType==LoadDetailsInput.TypeOfLoads.CSV)
+				if (((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.loadType==LoadDetailsInput.TypeOfLoads.CSVImport)
 				{
 					//we have a csv load - get the date range from the pelritro table
 					DateTime minTimestamp= pelriTroDataAccess.getMinTimestamp(((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.LoadId);
@@ -270,7 +270,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 			LoadProfileInput ld = null;
 			// SelectedItem is cast without a null check, so GetInput needs at least one load in
 			// the list.
-			if (((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.loadType==LoadDetailsInput.TypeOfLoads.CSV)
+			if (((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.loadType==LoadDetailsInput.TypeOfLoads.CSVImport)
 			{
 				// the source data is csv so we need to check if the source data is big enough for the picked date range
 				if (LoadProfileManager.dateRangeCorrect( ((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.LoadId, startDate, endDate))
@@ -321,7 +321,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 
 		private void InitializeComponent()
 		{
-			this.theQueryTextBox = new lornelix.Plugins.QueryTextBox();
+			this.theQueryTextBox = new lornelix.Plugins.Analysis.QueryTextBox();
 			((System.ComponentModel.ISupportInitialize)(this.rm)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -339,7 +339,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 			this.theQueryTextBox.Size = new System.Drawing.Size(432, 112);
 			this.theQueryTextBox.TabIndex = 43;
 			this.theQueryTextBox.Text = "";
-			this.theQueryTextBox.QueryLinkClicked += new lornelix.Plugins.QueryLinkClickedEventHandler(this.theQueryTextBox_QueryLinkClicked);
+			this.theQueryTextBox.QueryLinkClicked += new lornelix.Plugins.Analysis.QueryLinkClickedEventHandler(this.theQueryTextBox_QueryLinkClicked);
 			// 
 			// ECPControl
 			// 

@@ -194,7 +194,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			{
 				loadListBox.SelectedIndex = 0;
 
-				if (((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.loadType == LoadDetailsInput.TypeOfLoads.CSV)
+				if (((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.loadType == LoadDetailsInput.TypeOfLoads.CSVImport)
 				{
 					DateTime minDT = pelriTroDataAccess.getMinTimestamp(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId);
 					DateTime maxDT = pelriTroDataAccess.getMaxTimestamp(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId);
@@ -261,7 +261,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			DateTime etmp = endDateTimePicker.Value;
 			LoadProfileInput lptmp = null;
 			// Assumes a load is selected; with an empty list SelectedItem is null and this throws.
-			if (((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.loadType == LoadDetailsInput.TypeOfLoads.CSV)
+			if (((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.loadType == LoadDetailsInput.TypeOfLoads.CSVImport)
 			{
 				if(LoadProfileManager.dateRangeCorrect(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, stmp, etmp))
 				{

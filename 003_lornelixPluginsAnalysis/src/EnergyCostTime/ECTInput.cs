@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Data.DataAccess;
 using lornelix.Plugins.LoadProfiles;
 
 namespace lornelix.Plugins.Analysis.EnergyCostTime

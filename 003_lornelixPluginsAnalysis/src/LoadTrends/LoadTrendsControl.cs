@@ -24,7 +24,7 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 		private StringQueryFragment s1Frag, s2Frag, s3Frag, s4Frag, dataFrag; // used for the main bit of the query
 
 		private ControlQueryFragment periodFrag, statFrag, loadFrag;
-		private lornelix.Plugins.Analysis.LoadTrends.DateTimePickerQueryFragment startFrag, endFrag;
+		private lornelix.Plugins.Analysis.DateTimePickerQueryFragment startFrag, endFrag;
 
 		private System.Windows.Forms.ListBox periodListBox, statListBox, loadListBox;
 		private System.Windows.Forms.DateTimePicker startDateTimePicker, endDateTimePicker;
@@ -235,7 +235,7 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.theQueryTextBox = new lornelix.Plugins.Analysis.LoadTrends.QueryTextBox();
+			this.theQueryTextBox = new lornelix.Plugins.Analysis.QueryTextBox();
 			this.SuspendLayout();
 			//
 			// theQueryTextBox

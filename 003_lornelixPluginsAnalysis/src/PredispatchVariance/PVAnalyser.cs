@@ -9,7 +9,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
-using LorneLix.Data.DatabaseAccess.DatasetAccess;
 
 namespace lornelix.Plugins.Analysis.PredispatchVariance
 {

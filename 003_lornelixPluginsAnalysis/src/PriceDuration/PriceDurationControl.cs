@@ -139,6 +139,8 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			lowFrag = new NumericUpDownQueryFragment(lowNumericUpDown);
 			highFrag = new NumericUpDownQueryFragment(highNumericUpDown);
 			groupFrag = new NumericUpDownQueryFragment(groupNumericUpDown);
+			// The lists are bound and the form reset now, not on Load: the sheet resets the form before it is shown.
+			PriceDurationControl_Load(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -320,7 +322,6 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			this.Controls.Add(this.theQueryTextBox);
 			this.Name = "PriceDurationControl";
 			this.Size = new System.Drawing.Size(432, 160);
-			this.Load += new System.EventHandler(this.PriceDurationControl_Load);
 			((System.ComponentModel.ISupportInitialize)(this.rm)).EndInit();
 			this.ResumeLayout(false);
 

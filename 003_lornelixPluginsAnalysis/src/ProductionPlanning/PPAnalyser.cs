@@ -101,7 +101,7 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
             DataTable graphPricingData;
             DataTable resultPricingData;
 
-            if (ppInput.PDScenario == ProductionPlanningType.P5MDPD_PRICE)
+            if (ppInput.PDScenario == ProductionPlanningType.PD_PRICE)
             {
                 // Get the most recent data from the most recent predispatch run
                 graphPricingData = GetMLFPredispatchPrice(ppInput.Load.ConnectionPointId, ppInput.StartDate, ppInput.EndDate);

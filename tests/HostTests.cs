@@ -1,0 +1,146 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using lornelix.Data.DataAccess;
+using lornelix.pelriTro;
+using lornelix.Plugins;
+using lornelix.Plugins.Analysis;
+using LorneLix.Licence;
+using Xunit;
+
+namespace lornelix.Tests
+{
+	public class HostTests
+	{
+		static readonly string TestDirectory = Path.GetDirectoryName(typeof(HostTests).Assembly.Location);
+
+		class TestLicence : ILicence
+		{
+			public string RegisteredTo { get { return "Host tests"; } }
+			public int LicenceId { get { return 1; } }
+			public string LicenceName { get { return "Test"; } }
+			public DateTime ExpiryDate { get { return DateTime.Today.AddYears(1); } }
+			public string Product { get { return "pelriTro"; } }
+			public string ProgramName { get { return "pelriTro"; } }
+			public string ProgramVersion { get { return "1.0.0"; } }
+		}
+
+		/// <summary>
+		/// Does what Startup.Main does after the licence check, with a test licence. The runner's
+		/// config is the active app.config (-noappdomain) and its folder is the runner's, so the
+		/// Display plugin's settings are put into that config as the program's app.config has them,
+		/// and the files the program reads from beside its exe are read from beside this assembly.
+		/// </summary>
+		static FrameworkForm StartBehindTheLicence()
+		{
+			ILicence licence = new TestLicence();
+			Startup.SetLicenceAccessor(() => licence);
+			if (Startup.splashScreenForm == null)
+				Startup.splashScreenForm = new SplashScreen();
+			FrameworkForm form = new FrameworkForm();
+			DataAccessInitialisation.Init(form, Startup.Licence);
+			SetAppSetting("ConfigurationServiceFolder", Path.Combine(TestDirectory, "Configuration"));
+			SetAppSetting("DisplayPluginConfigId", "pelriTroDisplay");
+			if (RegionMappingAccess.Data.Region.Count == 0)
+				RegionMappingAccess.Data.ReadXml(Path.Combine(TestDirectory, "RegionMappingConfig.xml"));
+			if (RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.Count == 0)
+				RegionPredispatchPriceSensitivitiesMappingAccess.Data.ReadXml(Path.Combine(TestDirectory, "RegionPredispatchPriceSensitivitiesMappingConfig.xml"));
+			AppData.LoadSettings(LorneLix.AssemblyHelpers.GetCommonApplicationDataDirectory(), Startup.splashScreenForm, Startup.Licence);
+			form.Initialise();
+			return form;
+		}
+
+		/// <summary>Mono reads the config once, so the cached appSettings section is changed in place.</summary>
+		static void SetAppSetting(string key, string value)
+		{
+			object configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Configuration configuration = (Configuration)configSystem.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(configSystem);
+			configuration.AppSettings.Settings.Remove(key);
+			configuration.AppSettings.Settings.Add(key, value);
+		}
+
+		static TabControl Tabs(Form form)
+		{
+			return form.Controls.OfType<TabControl>().Single();
+		}
+
+		[Fact]
+		public void InitialiseGivesOneTabPerPluginInSortKeyOrderAndTheSelectedTabsMenu()
+		{
+			using (FrameworkForm form = StartBehindTheLicence())
+			{
+				TabControl tabs = Tabs(form);
+
+				Assert.Equal(new[] { "Display", "Analysis", "myLoads", "AEMO Market Notices" }, tabs.TabPages.Cast<TabPage>().Select(page => page.Text));
+				Assert.Equal(new[] { "DisplayPlugin_Interface", "AnalysisInterface", "LoadProfilesPlugin_Interface", "MarketNoticesPlugin_Interface" },
+					tabs.TabPages.Cast<TabPage>().Select(page => page.Controls.Cast<Control>().Single().GetType().Name));
+
+				form.Show();
+				tabs.SelectedIndex = 0;
+				Assert.Equal(new[] { "Display" }, form.Menu.MenuItems.Cast<MenuItem>().Select(item => item.Text));
+				tabs.SelectedIndex = 1;
+				Assert.Empty(form.Menu.MenuItems);
+			}
+		}
+
+		[Fact]
+		public void ClosingDisposesThePluginsAndTheNextLoadGivesBackBoundsAndSelectedPlugin()
+		{
+			Rectangle bounds = new Rectangle(40, 30, 700, 500);
+			ClientPluginBase[] plugins;
+			using (FrameworkForm form = StartBehindTheLicence())
+			{
+				TabControl tabs = Tabs(form);
+				plugins = tabs.TabPages.Cast<TabPage>().Select(page => (ClientPluginBase)page.Tag).ToArray();
+				form.Show();
+				tabs.SelectedIndex = 2;
+				ApplicationSettings.DesktopBounds = bounds;
+				form.Close();
+				ApplicationSettings.Save();
+			}
+			Assert.True(plugins.All(plugin => plugin.IsDisposed));
+
+			ApplicationSettings.DesktopBounds = Rectangle.Empty;
+			ApplicationSettings.SelectedPluginName = "";
+			Assert.True(ApplicationSettings.Load());
+
+			Assert.Equal(bounds, ApplicationSettings.DesktopBounds);
+			using (FrameworkForm form = StartBehindTheLicence())
+				Assert.Equal("myLoads", Tabs(form).SelectedTab.Text);
+		}
+
+		[Fact]
+		public void TheStartEndsAtTheLicenceCheckWithoutOpeningTheMainWindow()
+		{
+			// The program as a user starts it, from its own output folder (Debug/net48 like this one).
+			string framework = Path.GetFileName(TestDirectory);
+			string configuration = Path.GetFileName(Path.GetDirectoryName(TestDirectory));
+			string exe = Path.GetFullPath(Path.Combine(TestDirectory, "..", "..", "..", "..", "001_lornelixpelriTro", "bin", configuration, framework, "pelriTro.exe"));
+
+			using (Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(exe) }))
+			{
+				bool exited = process.WaitForExit(120000);
+				if (!exited)
+					process.Kill();
+				Assert.True(exited, "the start waited instead of ending at the licence check");
+
+				string logDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorneLix", "pelriTro", "Logs");
+				// With CompressLogFiles the closed session log is gzipped.
+				string logFile = Directory.GetFiles(logDirectory, "pelriTro_*_" + process.Id + ".log*").Single();
+				string log;
+				using (Stream file = File.OpenRead(logFile))
+				using (StreamReader reader = new StreamReader(logFile.EndsWith(".gz") ? new GZipStream(file, CompressionMode.Decompress) : file))
+					log = reader.ReadToEnd();
+				Assert.Contains("Licence was not started. Exiting application.", log);
+				Assert.DoesNotContain("Application.Run", log);
+				Assert.Equal(0, process.ExitCode);
+			}
+		}
+	}
+}

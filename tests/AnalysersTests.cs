@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.Analysis;
@@ -11,10 +9,9 @@ using lornelix.Plugins.Analysis.DataTrends;
 using lornelix.Plugins.Analysis.PredispatchVariance;
 using lornelix.Plugins.Analysis.PriceDuration;
 using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
-using MySqlConnector;
 using Steema.TeeChart.Styles;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -26,53 +23,17 @@ namespace lornelix.Tests
 	/// </summary>
 	public class AnalysersTests : IDisposable
 	{
-		const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 		static readonly DateTime May10 = new DateTime(2037, 5, 10), Period = new DateTime(2037, 7, 15, 18, 0, 0);
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0"; } }
-		}
-
-		readonly List<string> messages = new List<string>();
-		readonly Timer dialogs = new Timer { Interval = 50 };
+		readonly Dialogs dialogs = new Dialogs(DialogResult.OK);
 		AnalysisPlugin plugin;
 		Form host;
 
 		public AnalysersTests()
 		{
 			DataAccessInitialisation.Init(null, new TestLicence());
-			// Under the test runner app.config is not the runner's, so the AEMO source is registered as the
-			// program's app.config configures it (not the default string), which enables the screen.
-			DataAccessManager.AddDataSource(new DataSource(DataAccessInitialisation.AemoDataSourceId, DataAccessInitialisation.DefaultConnectionString, false));
-			DataAccessManager.TestDataSource(DataAccessInitialisation.AemoDataSourceId);
-			string dir = Path.GetDirectoryName(typeof(AnalysersTests).Assembly.Location);
-			if (RegionMappingAccess.Data.Region.Count == 0)
-				RegionMappingAccess.Data.ReadXml(Path.Combine(dir, "RegionMappingConfig.xml"));
-			if (RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.Count == 0)
-				RegionPredispatchPriceSensitivitiesMappingAccess.Data.ReadXml(Path.Combine(dir, "RegionPredispatchPriceSensitivitiesMappingConfig.xml"));
+			ReadAnalysisMappings();
 			Clean();
-			// Name dialogs keep their proposed name (OK); any other dialog is recorded and closed.
-			dialogs.Tick += (s, e) =>
-			{
-				foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.DialogResult == DialogResult.None).ToList())
-				{
-					if (form is frm_NameInput)
-						form.AcceptButton.PerformClick();
-					else
-					{
-						messages.Add(form.Text);
-						form.DialogResult = DialogResult.OK;
-					}
-				}
-			};
-			dialogs.Start();
 		}
 
 		public void Dispose()
@@ -91,37 +52,6 @@ namespace lornelix.Tests
 				+ " DELETE FROM marginal_loss_factor WHERE ConPointId = 'THOB1' AND YEAR(EffectiveFrom) IN (2036, 2037)");
 		}
 
-		static void Execute(string sql, params object[] values)
-		{
-			using (MySqlConnection connection = new MySqlConnection(DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value))
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				connection.Open();
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				command.ExecuteNonQuery();
-			}
-		}
-
-		/// <summary>Stores (time, value) pairs of a data type.</summary>
-		static void Insert(string dataType, params object[] pairs)
-		{
-			for (int i = 0; i < pairs.Length; i += 2)
-				Execute("INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@p0, @p1, @p2)", dataType, pairs[i], pairs[i + 1]);
-		}
-
-		static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, Any).GetValue(owner);
-		}
-
-		static void Press(Control owner, string toolbar, string button)
-		{
-			typeof(ToolBar).GetMethod("OnButtonClick", Any).Invoke(Get<ToolBar>(owner, toolbar),
-				new object[] { new ToolBarButtonClickEventArgs(Get<ToolBarButton>(owner, button)) });
-			Application.DoEvents();
-		}
-
 		/// <summary>
 		/// Opens the plugin as the host does, makes a New Query and a New Input on the analyser's tab, sets the
 		/// query text to the input's choices and presses Calculate. Returns the sheet.
@@ -129,24 +59,13 @@ namespace lornelix.Tests
 		usrc_AnalyserSheet Calculate(string analyserName, AnalysisInput choices)
 		{
 			plugin = new AnalysisPlugin();
-			host = new Form { Size = new System.Drawing.Size(1000, 700) };
-			TabControl tabs = new TabControl { Dock = DockStyle.Fill };
-			TabPage pluginPage = new TabPage(plugin.Name);
-			Control ui = plugin.Interface;
-			ui.Dock = DockStyle.Fill;
-			pluginPage.Controls.Add(ui);
-			tabs.TabPages.Add(pluginPage);
-			host.Controls.Add(tabs);
-			host.Show();
-			plugin.Start();
-			TabControl analysers = Get<TabControl>(plugin.Interface, "analysisTabControl");
-			TabPage page = analysers.TabPages.Cast<TabPage>().Single(p => p.Text == analyserName);
-			analysers.SelectedTab = page;
-			Application.DoEvents();
-
-			usrc_AnalyserBase analyser = (usrc_AnalyserBase)page.Controls[0];
+			host = Host(plugin, 1000, 700);
+			usrc_AnalyserBase analyser = Analyser(plugin, analyserName);
+			// Name dialogs keep their proposed name (OK).
+			dialogs.On("frm_NameInput", form => form.AcceptButton.PerformClick());
+			dialogs.On("frm_NameInput", form => form.AcceptButton.PerformClick());
 			Press(analyser, "tlbrQueryCommands", "tlbbNewQuery");
-			usrc_AnalyserSheet sheet = ((tabp_AnalyserSheet)Get<TabControl>(analyser, "tabcQueries").SelectedTab).usrcAnalyserSheet;
+			usrc_AnalyserSheet sheet = Sheet(analyser);
 			Press(sheet, "tlbrInputCommands", "tlbbNewInput");
 			Get<Analyser>(sheet, "_aAnalyser").acInputForm.FillInputForm(choices);
 			Get<Button>(sheet, "btnCalculate").PerformClick();
@@ -169,7 +88,7 @@ namespace lornelix.Tests
 
 		static void InsertTrendPrices()
 		{
-			Insert("TAS1.30MIN_PRICE", May10.AddMinutes(-30), 888, May10.AddMinutes(30), 10, May10.AddHours(12), 20, May10.AddDays(1), 30,
+			InsertValues("TAS1.30MIN_PRICE", May10.AddMinutes(-30), 888, May10.AddMinutes(30), 10, May10.AddHours(12), 20, May10.AddDays(1), 30,
 				May10.AddDays(1).AddMinutes(30), 40, May10.AddDays(1).AddHours(12), 60, May10.AddDays(2).AddMinutes(30), 999);
 		}
 
@@ -183,7 +102,7 @@ namespace lornelix.Tests
 			Series line = Drawn(sheet).Single();
 			Assert.Equal("Input 1 - Query 1 - Trends (Market)", line.Title);
 			Assert.Equal(new[] { "10/05/2037 00:30=10", "10/05/2037 12:00=20", "11/05/2037 00:00=30" }, Values(line));
-			Assert.Empty(messages);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 
 		[Fact]
@@ -195,7 +114,7 @@ namespace lornelix.Tests
 
 			// 10/05: (10 + 20 + 30) / 3; 11/05: (40 + 60) / 2. Day buckets are keyed at 00:30.
 			Assert.Equal(new[] { "10/05/2037 00:30=20", "11/05/2037 00:30=50" }, Values(Drawn(sheet).Single()));
-			Assert.Empty(messages);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 
 		[Fact]
@@ -209,14 +128,14 @@ namespace lornelix.Tests
 			Assert.Equal(May10, saved.StartDate);
 			Assert.Equal(May10.AddDays(1), saved.EndDate);
 			Assert.Equal(new[] { "10/05/2037 00:30=10", "10/05/2037 12:00=20", "11/05/2037 00:00=30" }, Values(Drawn(sheet).Single()));
-			Assert.Empty(messages);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 
 		[Fact]
 		public void DurationCountsHoursPerBandWithTheUpperBoundInTheTopBandAndTheOverflowBars()
 		{
 			DateTime t = May10.AddDays(30);
-			Insert("TAS1.30MIN_PRICE", t.AddMinutes(30), -3, t.AddMinutes(60), 5, t.AddMinutes(90), 15, t.AddMinutes(120), 99,
+			InsertValues("TAS1.30MIN_PRICE", t.AddMinutes(30), -3, t.AddMinutes(60), 5, t.AddMinutes(90), 15, t.AddMinutes(120), 99,
 				t.AddMinutes(150), 100, t.AddMinutes(180), 100, t.AddMinutes(210), 120);
 			usrc_AnalyserSheet sheet = Calculate("Duration (Market)",
 				new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, 0, 100, double.NaN, 10));
@@ -225,17 +144,17 @@ namespace lornelix.Tests
 			// Underflow bar at 0 - 10, ten bands from 0 by 10, overflow bar at 100; Y = half hours / 2.
 			Assert.Equal(new double[] { -10, 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 }, Enumerable.Range(0, bar.XValues.Count).Select(i => bar.XValues[i]));
 			Assert.Equal(new[] { 0.5, 0.5, 0.5, 0, 0, 0, 0, 0, 0, 0, 1.5, 0.5 }, Enumerable.Range(0, bar.YValues.Count).Select(i => bar.YValues[i]));
-			Assert.Empty(messages);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 
 		[Fact]
 		public void ConvergenceDrawsTheSpotPriceDefaultCaseTrendingEstimateAndBaseForecastOfTheTradingPeriod()
 		{
-			Insert("TAS1.30MIN_PRICE", Period, 300, Period.AddMinutes(-30), 111);
-			Insert("TAS1.30MINPDS38_PRICE", Period.AddDays(-2).AddMinutes(-30), 1, Period.AddHours(-23.5), 250, Period.AddHours(-6), 280);
-			Insert("TAS1.30MINPDS40_PRICE", Period.AddHours(-6), 500);
-			Insert("TrendingEstimatedTradingPriceRRPTAS1", Period.AddMinutes(-30), 290);
-			Insert("TAS1.30MINPDV_PRICE", Period.AddHours(-23.5), 240, Period.AddMinutes(-30), 295);
+			InsertValues("TAS1.30MIN_PRICE", Period, 300, Period.AddMinutes(-30), 111);
+			InsertValues("TAS1.30MINPDS38_PRICE", Period.AddDays(-2).AddMinutes(-30), 1, Period.AddHours(-23.5), 250, Period.AddHours(-6), 280);
+			InsertValues("TAS1.30MINPDS40_PRICE", Period.AddHours(-6), 500);
+			InsertValues("TrendingEstimatedTradingPriceRRPTAS1", Period.AddMinutes(-30), 290);
+			InsertValues("TAS1.30MINPDV_PRICE", Period.AddHours(-23.5), 240, Period.AddMinutes(-30), 295);
 			usrc_AnalyserSheet sheet = Calculate("Predispatch Convergence", new PVInput(Period.AddDays(-2), Period, "TAS1", false));
 
 			List<Series> drawn = Drawn(sheet);
@@ -249,7 +168,7 @@ namespace lornelix.Tests
 			Assert.Equal(new[] { "14/07/2037 18:30=240", "15/07/2037 17:30=295" }, Values(drawn[3]));
 			Assert.Equal(new[] { "15/07/2037 18:00=0" }, Values(drawn[4]));
 			Assert.Equal(5, drawn.Count);
-			Assert.Empty(messages);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 
 		[Fact]
@@ -257,8 +176,8 @@ namespace lornelix.Tests
 		{
 			DateTime july = new DateTime(2037, 7, 1);
 			Execute("INSERT INTO marginal_loss_factor (ConPointId, EffectiveFrom, EffectiveTo, MLF) VALUES ('THOB1', '2036-07-01', '2037-06-30', 0.5), ('THOB1', '2037-07-01', '2038-06-30', 2)");
-			Insert("TAS1.30MIN_PRICE", july, 100, july.AddMinutes(30), 100, july.AddHours(1), 100);
-			Insert("TAS1.30MINPDS38_PRICE", july, 10, july.AddMinutes(30), 20);
+			InsertValues("TAS1.30MIN_PRICE", july, 100, july.AddMinutes(30), 100, july.AddHours(1), 100);
+			InsertValues("TAS1.30MINPDS38_PRICE", july, 10, july.AddMinutes(30), 20);
 
 			// The interval ending at 00:00 on 1 July starts on 30 June (old factor); newest first.
 			Assert.Equal(new[] { "01/07/2037 01:00=200", "01/07/2037 00:30=200", "01/07/2037 00:00=50" }, ReadMlf("TSV_MLFAdjustedPrice", july, july.AddHours(1), null));

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.Analysis;
 using lornelix.Plugins.Analysis.PredispatchVariance;
 using lornelix.Plugins.Analysis.PriceDuration;
 using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -22,68 +21,8 @@ namespace lornelix.Tests
 	public class AnalysisTests : IDisposable
 	{
 		const string Trends = "Trends (Market)", Duration = "Duration (Market)", Convergence = "Predispatch Convergence";
-		const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0"; } }
-		}
-
-		/// <summary>
-		/// Answers modal forms while the code waits in ShowDialog: the next queued step runs on the form of
-		/// the type it names. Message boxes no step names are recorded and answered OK.
-		/// </summary>
-		class Dialogs : IDisposable
-		{
-			readonly Queue<Tuple<string, Action<Form>>> steps = new Queue<Tuple<string, Action<Form>>>();
-			readonly HashSet<Form> seen = new HashSet<Form>();
-			readonly Timer timer = new Timer { Interval = 50 };
-			public readonly List<string> Messages = new List<string>();
-
-			public Dialogs()
-			{
-				timer.Tick += Tick;
-				timer.Start();
-			}
-
-			public void On(string formType, Action<Form> action)
-			{
-				steps.Enqueue(Tuple.Create(formType, action));
-			}
-
-			void Tick(object sender, EventArgs e)
-			{
-				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-				{
-					if (!form.Visible || !form.Modal || seen.Contains(form))
-						continue;
-					seen.Add(form);
-					string type = form.GetType().Name;
-					if (type == "MessageBoxForm")
-						Messages.Add((string)form.GetType().GetField("msgbox_text", Any).GetValue(form));
-					if (steps.Count > 0 && steps.Peek().Item1 == type)
-					{
-						Action<Form> action = steps.Dequeue().Item2;
-						form.BeginInvoke(new MethodInvoker(() => action(form)));
-					}
-					else
-						form.DialogResult = type == "MessageBoxForm" ? DialogResult.OK : DialogResult.Cancel;
-				}
-			}
-
-			public void Dispose()
-			{
-				timer.Dispose();
-			}
-		}
-
-		readonly Dialogs dialogs = new Dialogs();
+		readonly Dialogs dialogs = new Dialogs(DialogResult.OK);
 		readonly List<string> files = new List<string>();
 		AnalysisPlugin plugin;
 		Form host;
@@ -91,13 +30,7 @@ namespace lornelix.Tests
 		public AnalysisTests()
 		{
 			DataAccessInitialisation.Init(null, new TestLicence());
-			// The program reads both mapping files from beside its exe; under the test runner that is the
-			// runner's folder, so they are read from beside the test assembly instead.
-			string dir = Path.GetDirectoryName(typeof(AnalysisTests).Assembly.Location);
-			if (RegionMappingAccess.Data.Region.Count == 0)
-				RegionMappingAccess.Data.ReadXml(Path.Combine(dir, "RegionMappingConfig.xml"));
-			if (RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.Count == 0)
-				RegionPredispatchPriceSensitivitiesMappingAccess.Data.ReadXml(Path.Combine(dir, "RegionPredispatchPriceSensitivitiesMappingConfig.xml"));
+			ReadAnalysisMappings();
 		}
 
 		public void Dispose()
@@ -111,68 +44,11 @@ namespace lornelix.Tests
 				File.Delete(file);
 		}
 
-		/// <summary>
-		/// Registers the AEMO source as app.config configures it (a configured string, not the default),
-		/// which is what enables the screen.
-		/// </summary>
-		static void ConfigureAemoSource(bool defaultString)
-		{
-			DataAccessManager.AddDataSource(new DataSource(DataAccessInitialisation.AemoDataSourceId, DataAccessInitialisation.DefaultConnectionString, defaultString));
-			DataAccessManager.TestDataSource(DataAccessInitialisation.AemoDataSourceId);
-		}
-
 		/// <summary>Creates the plugin, shows its Interface in a tab page and starts it, as the host does.</summary>
 		void Open()
 		{
 			plugin = new AnalysisPlugin();
-			host = new Form { Size = new System.Drawing.Size(1000, 700) };
-			TabControl tabs = new TabControl { Dock = DockStyle.Fill };
-			TabPage page = new TabPage(plugin.Name);
-			Control ui = plugin.Interface;
-			ui.Dock = DockStyle.Fill;
-			page.Controls.Add(ui);
-			tabs.TabPages.Add(page);
-			host.Controls.Add(tabs);
-			host.Show();
-			plugin.Start();
-			Application.DoEvents();
-		}
-
-		static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, Any).GetValue(owner);
-		}
-
-		TabControl AnalyserTabs
-		{
-			get { return Get<TabControl>(plugin.Interface, "analysisTabControl"); }
-		}
-
-		/// <summary>Selects the analyser's tab and returns the control with its query toolbar.</summary>
-		usrc_AnalyserBase Analyser(string name)
-		{
-			TabPage page = AnalyserTabs.TabPages.Cast<TabPage>().Single(p => p.Text == name);
-			AnalyserTabs.SelectedTab = page;
-			Application.DoEvents();
-			return (usrc_AnalyserBase)page.Controls[0];
-		}
-
-		static TabControl Queries(usrc_AnalyserBase analyser)
-		{
-			return Get<TabControl>(analyser, "tabcQueries");
-		}
-
-		static usrc_AnalyserSheet Sheet(usrc_AnalyserBase analyser)
-		{
-			return ((tabp_AnalyserSheet)Queries(analyser).SelectedTab).usrcAnalyserSheet;
-		}
-
-		/// <summary>Presses a toolbar button as a click does.</summary>
-		static void Press(Control owner, string toolbar, string button)
-		{
-			typeof(ToolBar).GetMethod("OnButtonClick", Any).Invoke(Get<ToolBar>(owner, toolbar),
-				new object[] { new ToolBarButtonClickEventArgs(Get<ToolBarButton>(owner, button)) });
-			Application.DoEvents();
+			host = Host(plugin, 1000, 700);
 		}
 
 		void Name(string name)
@@ -182,11 +58,6 @@ namespace lornelix.Tests
 				((frm_NameInput)form).sName = name;
 				Get<Button>(form, "btnOK").PerformClick();
 			});
-		}
-
-		void Answer(DialogResult result)
-		{
-			dialogs.On("MessageBoxForm", form => form.DialogResult = result);
 		}
 
 		/// <summary>Types the path into a file dialog and presses its Open/Save button.</summary>
@@ -214,34 +85,34 @@ namespace lornelix.Tests
 		[Fact]
 		public void TheTabListsTheShownAnalysersAndEnablesWithAConfiguredAemoSource()
 		{
-			ConfigureAemoSource(true);
+			DataAccessManager.AddDataSource(new DataSource(DataAccessInitialisation.AemoDataSourceId, DataAccessInitialisation.DefaultConnectionString, true));
+			DataAccessManager.TestDataSource(DataAccessInitialisation.AemoDataSourceId);
 			Open();
-			Assert.Equal(new[] { Trends, Duration, Convergence }, AnalyserTabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+			Assert.Equal(new[] { Trends, Duration, Convergence }, Get<TabControl>(plugin.Interface, "analysisTabControl").TabPages.Cast<TabPage>().Select(p => p.Text));
 			Assert.False(plugin.Interface.Enabled);
 
-			ConfigureAemoSource(false);
+			DataAccessInitialisation.Init(null, new TestLicence());
 			Assert.True(plugin.Interface.Enabled);
 		}
 
 		[Fact]
 		public void NewRenameAndRemoveQuery()
 		{
-			ConfigureAemoSource(false);
 			Open();
 			foreach (string name in new[] { Trends, Duration, Convergence })
 			{
-				usrc_AnalyserBase analyser = Analyser(name);
+				usrc_AnalyserBase analyser = Analyser(plugin, name);
 				NewQuery(analyser, "Q " + name);
 				Assert.Equal(new[] { "Q " + name }, Queries(analyser).TabPages.Cast<TabPage>().Select(p => p.Text));
 			}
 
-			usrc_AnalyserBase trends = Analyser(Trends);
+			usrc_AnalyserBase trends = Analyser(plugin, Trends);
 			Name("Renamed");
 			Press(trends, "tlbrQueryCommands", "tlbbRenameQuery");
 			Assert.Equal("Renamed", Queries(trends).SelectedTab.Text);
 			Assert.Equal("Renamed", Sheet(trends).sQueryName);
 
-			Answer(DialogResult.Yes);
+			dialogs.Answer(DialogResult.Yes);
 			Press(trends, "tlbrQueryCommands", "tlbbDeleteQuery");
 			Assert.Equal(0, Queries(trends).TabCount);
 		}
@@ -249,9 +120,8 @@ namespace lornelix.Tests
 		[Fact]
 		public void NewCopyRenameAndDeleteInput()
 		{
-			ConfigureAemoSource(false);
 			Open();
-			usrc_AnalyserBase trends = Analyser(Trends);
+			usrc_AnalyserBase trends = Analyser(plugin, Trends);
 			NewQuery(trends, "Q");
 			usrc_AnalyserSheet sheet = Sheet(trends);
 
@@ -265,7 +135,7 @@ namespace lornelix.Tests
 			Press(sheet, "tlbrInputCommands", "tlbbRenameInput");
 			Assert.Equal(new[] { "Input 1 - Q *Not Yet Calculated*", "Peak *Not Yet Calculated*" }, Inputs(sheet));
 
-			Answer(DialogResult.Yes);
+			dialogs.Answer(DialogResult.Yes);
 			Press(sheet, "tlbrInputCommands", "tlbbDeleteInput");
 			Assert.Equal(new[] { "Input 1 - Q *Not Yet Calculated*" }, Inputs(sheet));
 			Assert.Empty(dialogs.Messages.Where(m => !m.StartsWith("Are you sure")));
@@ -274,9 +144,8 @@ namespace lornelix.Tests
 		[Fact]
 		public void AQuerySavedToADsdFileLoadsBackIntoItsOwnAnalyserOnly()
 		{
-			ConfigureAemoSource(false);
 			Open();
-			usrc_AnalyserBase duration = Analyser(Duration);
+			usrc_AnalyserBase duration = Analyser(plugin, Duration);
 			NewQuery(duration, "Q");
 			Name("Peak");
 			Press(Sheet(duration), "tlbrInputCommands", "tlbbNewInput");
@@ -297,7 +166,7 @@ namespace lornelix.Tests
 			Assert.Equal("NSW1", input.Region);
 			Assert.Equal(DateTime.Today, input.StartDate);
 
-			usrc_AnalyserBase trends = Analyser(Trends);
+			usrc_AnalyserBase trends = Analyser(plugin, Trends);
 			ChooseFile(file);
 			Name("Wrong");
 			Press(trends, "tlbrQueryCommands", "tlbbLoadQuery");
@@ -308,9 +177,8 @@ namespace lornelix.Tests
 		[Fact]
 		public void HelpShowsTheAnalysersHelpPage()
 		{
-			ConfigureAemoSource(false);
 			Open();
-			Press(Analyser(Convergence), "tlbrQueryCommands", "tlbbHelp");
+			Press(Analyser(plugin, Convergence), "tlbrQueryCommands", "tlbbHelp");
 			Form help = Get<Form>(plugin.Interface, "_helpPage");
 			Assert.True(help.Visible);
 			Assert.IsType<PV_Welcome>(help.Controls[0].Controls[0]);
@@ -319,9 +187,8 @@ namespace lornelix.Tests
 		[Fact]
 		public void AnEmptyNameIsRefusedWithAMessage()
 		{
-			ConfigureAemoSource(false);
 			Open();
-			usrc_AnalyserBase trends = Analyser(Trends);
+			usrc_AnalyserBase trends = Analyser(plugin, Trends);
 			bool stillOpen = false;
 			dialogs.On("frm_NameInput", form =>
 			{

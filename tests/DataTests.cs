@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using lornelix.Data.DataAccess;
-using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
-using MySqlConnector;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -17,57 +14,22 @@ namespace lornelix.Tests
 		const string TypeB = "DataTests.TypeB";
 		static readonly DateTime T0 = new DateTime(2024, 3, 5, 10, 0, 0);
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0"; } }
-		}
-
 		public DataTests()
 		{
 			DataAccessInitialisation.Init(null, new TestLicence());
-			Execute("DELETE FROM time_series_value WHERE DataTypeId IN (@a, @b); DELETE FROM data_type WHERE DataTypeId IN (@a, @b)");
+			Dispose();
 		}
 
 		public void Dispose()
 		{
-			Execute("DELETE FROM time_series_value WHERE DataTypeId IN (@a, @b); DELETE FROM data_type WHERE DataTypeId IN (@a, @b)");
-		}
-
-		static void Execute(string sql, params object[] values)
-		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				connection.Open();
-				command.Parameters.AddWithValue("@a", TypeA);
-				command.Parameters.AddWithValue("@b", TypeB);
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				command.ExecuteNonQuery();
-			}
-		}
-
-		static void InsertValue(string dataType, DateTime x, double y)
-		{
-			Execute("INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@p0, @p1, @p2)", dataType, x, y);
+			Execute("DELETE FROM time_series_value WHERE DataTypeId IN (@p0, @p1); DELETE FROM data_type WHERE DataTypeId IN (@p0, @p1)", TypeA, TypeB);
 		}
 
 		[Fact]
 		public void ReadTimeSpanValueDataReturnsTheTypesRowsInRangeWithBothEndsIncluded()
 		{
-			InsertValue(TypeA, T0.AddMinutes(-30), 1);
-			InsertValue(TypeA, T0, 2);
-			InsertValue(TypeA, T0.AddMinutes(30), 3);
-			InsertValue(TypeA, T0.AddMinutes(60), 4);
-			InsertValue(TypeA, T0.AddMinutes(90), 5);
-			InsertValue(TypeB, T0.AddMinutes(30), 99);
+			InsertValues(TypeA, T0.AddMinutes(-30), 1, T0, 2, T0.AddMinutes(30), 3, T0.AddMinutes(60), 4, T0.AddMinutes(90), 5);
+			InsertValues(TypeB, T0.AddMinutes(30), 99);
 
 			DataTable table = new DataTable();
 			AppData.ReadTimeSpanValueData(TypeA, table, T0, T0.AddMinutes(60));
@@ -81,9 +43,8 @@ namespace lornelix.Tests
 		[Fact]
 		public void ReadSingleValueDataGivesTheLatestTimeOfTheTypeAndNullForATypeWithoutValues()
 		{
-			InsertValue(TypeA, T0, 1);
-			InsertValue(TypeA, T0.AddMinutes(5), 2);
-			InsertValue(TypeB, T0.AddMinutes(10), 3);
+			InsertValues(TypeA, T0, 1, T0.AddMinutes(5), 2);
+			InsertValues(TypeB, T0.AddMinutes(10), 3);
 
 			DataTable withValues = new DataTable();
 			AppData.ReadSingleValueData(TypeA, withValues);
@@ -97,7 +58,7 @@ namespace lornelix.Tests
 		[Fact]
 		public void SingleValueFormatComesFromTheCatalogueAndFallsBackForUnknownTypes()
 		{
-			Execute("INSERT INTO data_type (DataTypeId, SingleValueFormat) VALUES (@a, 'HH:mm dd-MM')");
+			Execute("INSERT INTO data_type (DataTypeId, SingleValueFormat) VALUES (@p0, 'HH:mm dd-MM')", TypeA);
 			AppData.LoadSettings(null, null, new TestLicence());
 
 			Assert.Equal("HH:mm dd-MM", AppData.GetSingleValueDataTypeFormat(TypeA));

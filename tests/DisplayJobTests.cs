@@ -7,15 +7,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.Display;
-using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
-using MySqlConnector;
 using Steema.TeeChart;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -36,29 +33,15 @@ namespace lornelix.Tests
 		Form _Form;
 		readonly NameValueCollection _AppSettingsBefore = new NameValueCollection();
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0.0"; } }
-		}
-
 		public DisplayJobTests()
 		{
 			DataAccessInitialisation.Init(null, new TestLicence());
 			DisplayPlugin.Licence = () => new TestLicence();
-			// the runner's executable is elsewhere; the arrows are copied beside this assembly
+			// Application.StartupPath is the runner's folder; the arrows are copied beside this assembly
 			typeof(MapInterconnector).GetField("GraphicsFolder", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.Combine(TestDirectory, "Graphics"));
-			foreach (string key in new[] { "ConfigurationServiceFolder", "DisplayPluginConfigId", "PreferLocalDisplayConfig", "AllowDisplayEdit" })
+			foreach (string key in new[] { "ConfigurationServiceFolder", "AllowDisplayEdit" })
 				_AppSettingsBefore[key] = System.Configuration.ConfigurationManager.AppSettings[key];
 			SetAppSetting("ConfigurationServiceFolder", ServedFolder);
-			SetAppSetting("DisplayPluginConfigId", "pelriTroDisplay");
-			SetAppSetting("PreferLocalDisplayConfig", "false");
-			SetAppSetting("AllowDisplayEdit", "false");
 			DeleteKeptFiles();
 			Serve(null);
 		}
@@ -77,8 +60,7 @@ namespace lornelix.Tests
 			object configSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			System.Configuration.Configuration configuration = (System.Configuration.Configuration)configSystem.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(configSystem);
 			configuration.AppSettings.Settings.Remove(key);
-			if (value != null)
-				configuration.AppSettings.Settings.Add(key, value);
+			configuration.AppSettings.Settings.Add(key, value);
 		}
 
 		static void DeleteKeptFiles()
@@ -108,38 +90,13 @@ namespace lornelix.Tests
 		/// <summary>Adds (time, value) pairs to TEST8.dataTypeId.</summary>
 		static void AddValues(string dataTypeId, params object[] timesAndValues)
 		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			{
-				connection.Open();
-				for (int i = 0; i < timesAndValues.Length; i += 2)
-				{
-					using (MySqlCommand command = new MySqlCommand("INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@t, @x, @y)", connection))
-					{
-						command.Parameters.AddWithValue("@t", "TEST8." + dataTypeId);
-						command.Parameters.AddWithValue("@x", timesAndValues[i]);
-						command.Parameters.AddWithValue("@y", timesAndValues[i + 1]);
-						command.ExecuteNonQuery();
-					}
-				}
-			}
-		}
-
-		static void ClearValues()
-		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			using (MySqlCommand command = new MySqlCommand("DELETE FROM time_series_value WHERE DataTypeId LIKE 'TEST8.%'", connection))
-			{
-				connection.Open();
-				command.ExecuteNonQuery();
-			}
+			InsertValues("TEST8." + dataTypeId, timesAndValues);
 		}
 
 		/// <summary>Prices at T0 for the three regions and the VIC1-NSW1 interconnector at 200 MW (limits -500 / 800).</summary>
 		static void InsertT0Values()
 		{
-			ClearValues();
+			Execute("DELETE FROM time_series_value WHERE DataTypeId LIKE 'TEST8.%'");
 			AddValues("VIC1-NSW1.IMPORTLIMIT", T0, -500.0);
 			AddValues("VIC1-NSW1.EXPORTLIMIT", T0, 800.0);
 			AddValues("VIC1-NSW1.MWFLOW", T0, 200.0);
@@ -148,16 +105,12 @@ namespace lornelix.Tests
 			AddValues("NSW1.5MIN_PRICE", T0.AddMinutes(-5), 90.0, T0, 100.0);
 		}
 
-		/// <summary>Creates the plugin as the host does and shows its Interface in a form.</summary>
+		/// <summary>Creates the plugin and shows its Interface in a tab page, as the host does.</summary>
 		DisplayPlugin_Interface Open()
 		{
 			_Plugin = new DisplayPlugin();
-			_Form = new Form { ClientSize = new Size(1040, 780) };
-			Control ui = _Plugin.Interface;
-			ui.Dock = DockStyle.Fill;
-			_Form.Controls.Add(ui);
-			_Form.Show();
-			return (DisplayPlugin_Interface)ui;
+			_Form = Host(_Plugin, 1080, 840);
+			return (DisplayPlugin_Interface)_Plugin.Interface;
 		}
 
 		void Close()
@@ -185,20 +138,9 @@ namespace lornelix.Tests
 			return value.ToString("$#,##0.00", CultureInfo.CurrentCulture);
 		}
 
-		static void WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 100 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(100);
-			}
-			Application.DoEvents();
-			Assert.True(condition());
-		}
-
 		static Bitmap Arrow(MapInterconnector interconnector, string name)
 		{
-			return (Bitmap)typeof(MapInterconnector).GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(interconnector);
+			return (Bitmap)typeof(MapInterconnector).GetProperty(name, Any).GetValue(interconnector);
 		}
 
 		[Fact]
@@ -213,7 +155,7 @@ namespace lornelix.Tests
 			TChart chart = ChartOf(ui);
 			Assert.Equal(new[] { "NSW1", "VIC1", "QLD1" }, chart.Series.Select(s => s.Title).ToArray());
 			Steema.TeeChart.Styles.Series nsw = chart.Series.WithTitle("NSW1");
-			WaitFor(() => nsw.YValues.Count == 2);
+			Assert.True(Until(() => nsw.YValues.Count == 2));
 			Assert.Equal(100.0, nsw.YValues[1]);
 			Assert.Equal(T0, nsw.XValues.AsDateTime(1));
 			// the served configuration is kept as the local copy
@@ -232,7 +174,7 @@ namespace lornelix.Tests
 			PictureBox arrow = Find<PictureBox>(interconnector, "animation_PictureBox");
 			IColourGetter scale = ui.GetColourScale("RegionalPrice");
 
-			WaitFor(() => nsw.Text == Price(100) && spread.Text == Price(20) && arrow.Image == Arrow(interconnector, "NorthBitmap"));
+			Assert.True(Until(() => nsw.Text == Price(100) && spread.Text == Price(20) && arrow.Image == Arrow(interconnector, "NorthBitmap")));
 			Assert.Equal(T0.ToString("dd/MM/yyyy HH:mm"), date.Text);
 			Assert.Equal(scale.GetColour(100).ToArgb(), nsw.BackColor.ToArgb());
 
@@ -241,7 +183,7 @@ namespace lornelix.Tests
 			AddValues("VIC1-NSW1.MWFLOW", T0.AddMinutes(5), -600.0);
 			AddValues("NSW1.5MIN_PRICE", T0.AddMinutes(5), 250.0);
 
-			WaitFor(() => nsw.Text == Price(250) && spread.Text == Price(180) && arrow.Image == Arrow(interconnector, "ConstrainedSouthBitmap"));
+			Assert.True(Until(() => nsw.Text == Price(250) && spread.Text == Price(180) && arrow.Image == Arrow(interconnector, "ConstrainedSouthBitmap")));
 			Assert.Equal(T0.AddMinutes(5).ToString("dd/MM/yyyy HH:mm"), date.Text);
 			Assert.Equal(scale.GetColour(250).ToArgb(), nsw.BackColor.ToArgb());
 			Assert.NotEqual(scale.GetColour(100).ToArgb(), nsw.BackColor.ToArgb());
@@ -272,28 +214,25 @@ namespace lornelix.Tests
 			InsertT0Values();
 			DisplayPlugin_Interface ui = Open();
 			Label nsw = Find<Label>(ui, "lblNSW1Price");
-			WaitFor(() => nsw.Text == Price(100));
+			Assert.True(Until(() => nsw.Text == Price(100)));
 			int colourBefore = nsw.BackColor.ToArgb();
 
-			// Display -> Options is modal: the edits are made from a timer while it is open
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-			timer.Tick += (sender, e) =>
+			// Display -> Options is modal: the edits are made while it is open
+			using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))
 			{
-				DisplayPluginOptions options = Application.OpenForms.OfType<DisplayPluginOptions>().FirstOrDefault();
-				if (options == null)
-					return;
-				timer.Stop();
-				Find<NumericUpDown>(options, "numColourScales_ScaleInfo_Max").Value = 150;
-				Find<TabControl>(options, "tabcOptions").SelectedIndex = 1;   // the Charts tab, as a user opens it
-				Find<RadioButton>(options, "rbtnStatic").Checked = true;
-				Find<NumericUpDown>(options, "numMax").Value = 500;
-				Find<Button>(options, "btnOK").PerformClick();
-			};
-			timer.Start();
-			MenuItem display = _Plugin.Menu.MenuItems[0];
-			Assert.Equal("Display", display.Text);
-			display.MenuItems[0].PerformClick();
-			timer.Dispose();
+				dialogs.On("DisplayPluginOptions", options =>
+				{
+					Find<NumericUpDown>(options, "numColourScales_ScaleInfo_Max").Value = 150;
+					Find<TabControl>(options, "tabcOptions").SelectedIndex = 1;   // the Charts tab, as a user opens it
+					Find<RadioButton>(options, "rbtnStatic").Checked = true;
+					Find<NumericUpDown>(options, "numMax").Value = 500;
+					Find<Button>(options, "btnOK").PerformClick();
+				});
+				MenuItem display = _Plugin.Menu.MenuItems[0];
+				Assert.Equal("Display", display.Text);
+				display.MenuItems[0].PerformClick();
+				Assert.Empty(dialogs.Errors);
+			}
 
 			ColourScale scale = (ColourScale)ui.GetColourScale("RegionalPrice");
 			Assert.Equal(150, scale.Max);
@@ -323,9 +262,9 @@ namespace lornelix.Tests
 			Assert.True(saveConfig.Visible);
 
 			// drag it by (30, 50) through the label's own mouse handlers
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
-			typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 40, 60, 0) });
-			typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 60, 0) });
+			typeof(Control).GetMethod("OnMouseDown", Any).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+			typeof(Control).GetMethod("OnMouseMove", Any).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 40, 60, 0) });
+			typeof(Control).GetMethod("OnMouseUp", Any).Invoke(vic, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 60, 0) });
 			ui.PerformLayout();
 			Assert.Equal(new Point(130, 260), vic.Location);
 

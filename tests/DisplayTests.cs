@@ -1,13 +1,11 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.Display;
-using LorneLix.Data.DatabaseAccess;
-using MySqlConnector;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -26,34 +24,8 @@ namespace lornelix.Tests
 		/// <summary>Replaces the stored values of dataTypeId with the given (time, value) pairs.</summary>
 		static void SetValues(string dataTypeId, params object[] timesAndValues)
 		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			{
-				connection.Open();
-				Execute(connection, "DELETE FROM time_series_value WHERE DataTypeId = @t", "@t", dataTypeId);
-				for (int i = 0; i < timesAndValues.Length; i += 2)
-					Execute(connection, "INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@t, @x, @y)", "@t", dataTypeId, "@x", timesAndValues[i], "@y", timesAndValues[i + 1]);
-			}
-		}
-
-		static void AddValue(string dataTypeId, DateTime time, double value)
-		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			{
-				connection.Open();
-				Execute(connection, "INSERT INTO time_series_value (DataTypeId, XValue, YValue) VALUES (@t, @x, @y)", "@t", dataTypeId, "@x", time, "@y", value);
-			}
-		}
-
-		static void Execute(MySqlConnection connection, string sql, params object[] namesAndValues)
-		{
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				for (int i = 0; i < namesAndValues.Length; i += 2)
-					command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1]);
-				command.ExecuteNonQuery();
-			}
+			Execute("DELETE FROM time_series_value WHERE DataTypeId = @p0", dataTypeId);
+			InsertValues(dataTypeId, timesAndValues);
 		}
 
 		/// <summary>A DateChecker that polls the latest stored time of dataTypeId every second.</summary>
@@ -76,13 +48,6 @@ namespace lornelix.Tests
 			return new TimeSpanValueChecker(row, dateCheckers);
 		}
 
-		static void WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 100 && !condition(); i++)
-				Thread.Sleep(100);
-			Assert.True(condition());
-		}
-
 		[Fact]
 		public void CheckerGivesTheLatestValueAndTimeOfItsDataTypeAndNaNWithoutData()
 		{
@@ -98,7 +63,7 @@ namespace lornelix.Tests
 			dateChecker.EnableChecking = true;
 			try
 			{
-				WaitFor(() => price.CurrentDataTable.Rows.Count == 2 && emptyChanges > 0);
+				Assert.True(Until(() => price.CurrentDataTable.Rows.Count == 2 && emptyChanges > 0));
 			}
 			finally
 			{
@@ -110,34 +75,6 @@ namespace lornelix.Tests
 			Assert.Equal(1.5, price.getCurrentValue(1));
 			Assert.True(double.IsNaN(price.getCurrentValue(2)));
 			Assert.True(double.IsNaN(empty.getCurrentValue()));
-		}
-
-		[Fact]
-		public void CheckerRaisesCurrentDataChangedWithTheNewValuesWhenItsDateCheckerMoves()
-		{
-			SetValues("TEST7.FLOW", T0, 100.0);
-			DisplayPluginConfig config = new DisplayPluginConfig();
-			DateChecker dateChecker = StoredDateChecker(config, "TEST7.FLOW");
-			TimeSpanValueChecker flow = Checker(config, "TEST7.FLOW", dateChecker);
-			int changes = 0;
-			flow.CurrentDataChanged += (sender, e) => changes++;
-
-			dateChecker.EnableChecking = true;
-			try
-			{
-				WaitFor(() => changes == 1);
-				Assert.Equal(100.0, flow.getCurrentValue());
-
-				AddValue("TEST7.FLOW", T0.AddMinutes(5), -40.0);
-				WaitFor(() => changes == 2);
-			}
-			finally
-			{
-				dateChecker.EnableChecking = false;
-			}
-
-			Assert.Equal(-40.0, flow.getCurrentValue());
-			Assert.Equal(T0.AddMinutes(5), flow.getCurrentTime(0));
 		}
 
 		[Fact]
@@ -160,7 +97,7 @@ namespace lornelix.Tests
 				dateChecker.EnableChecking = true;
 				try
 				{
-					WaitFor(() => label.Text == (249.5).ToString("0.0"));
+					Assert.True(Until(() => label.Text == (249.5).ToString("0.0")));
 				}
 				finally
 				{

@@ -1,16 +1,13 @@
 using System;
-using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.pelriTro;
 using lornelix.Plugins;
-using lornelix.Plugins.Analysis;
 using LorneLix.Licence;
 using Xunit;
 
@@ -20,22 +17,9 @@ namespace lornelix.Tests
 	{
 		static readonly string TestDirectory = Path.GetDirectoryName(typeof(HostTests).Assembly.Location);
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Host tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Test"; } }
-			public DateTime ExpiryDate { get { return DateTime.Today.AddYears(1); } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0.0"; } }
-		}
-
 		/// <summary>
-		/// Does what Startup.Main does after the licence check, with a test licence. The runner's
-		/// config is the active app.config (-noappdomain) and its folder is the runner's, so the
-		/// Display plugin's settings are put into that config as the program's app.config has them,
-		/// and the files the program reads from beside its exe are read from beside this assembly.
+		/// Does what Startup.Main does after the licence check, with a test licence; tests/app.config
+		/// is the active config and carries the Display plugin's settings as the program's has them.
 		/// </summary>
 		static FrameworkForm StartBehindTheLicence()
 		{
@@ -45,24 +29,10 @@ namespace lornelix.Tests
 				Startup.splashScreenForm = new SplashScreen();
 			FrameworkForm form = new FrameworkForm();
 			DataAccessInitialisation.Init(form, Startup.Licence);
-			SetAppSetting("ConfigurationServiceFolder", Path.Combine(TestDirectory, "Configuration"));
-			SetAppSetting("DisplayPluginConfigId", "pelriTroDisplay");
-			if (RegionMappingAccess.Data.Region.Count == 0)
-				RegionMappingAccess.Data.ReadXml(Path.Combine(TestDirectory, "RegionMappingConfig.xml"));
-			if (RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.Count == 0)
-				RegionPredispatchPriceSensitivitiesMappingAccess.Data.ReadXml(Path.Combine(TestDirectory, "RegionPredispatchPriceSensitivitiesMappingConfig.xml"));
+			TestSupport.ReadAnalysisMappings();
 			AppData.LoadSettings(LorneLix.AssemblyHelpers.GetCommonApplicationDataDirectory(), Startup.splashScreenForm, Startup.Licence);
 			form.Initialise();
 			return form;
-		}
-
-		/// <summary>Mono reads the config once, so the cached appSettings section is changed in place.</summary>
-		static void SetAppSetting(string key, string value)
-		{
-			object configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			Configuration configuration = (Configuration)configSystem.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(configSystem);
-			configuration.AppSettings.Settings.Remove(key);
-			configuration.AppSettings.Settings.Add(key, value);
 		}
 
 		static TabControl Tabs(Form form)

@@ -3,105 +3,26 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.LoadProfiles;
-using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
-using MySqlConnector;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
 	/// <summary>
 	/// The myLoads tab (005) as the host joins it: the plugin is created behind the licence, its Interface
 	/// sits in a tab page of a shown form, and the tests drive the controls its buttons use. Modal dialogs
-	/// (wizards, message boxes) are answered by <see cref="Dialogs"/> as a user would.
+	/// (wizards, message boxes) are answered by <see cref="Dialogs"/> as a user would (unnamed message boxes No).
 	/// </summary>
 	public class LoadProfilesTests : IDisposable
 	{
 		const string Prefix = "LPTest ";
 		static readonly DateTime Day = new DateTime(2024, 1, 1);
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0"; } }
-		}
-
-		/// <summary>
-		/// Answers modal forms while the code under test waits in ShowDialog: the next queued step runs on
-		/// the form it names (posted to that form's loop, so nested dialogs are answered too). Message boxes
-		/// no step names are recorded and answered No; other unexpected modal forms are cancelled.
-		/// </summary>
-		class Dialogs : IDisposable
-		{
-			readonly Queue<Tuple<string, Action<Form>>> steps = new Queue<Tuple<string, Action<Form>>>();
-			readonly HashSet<Form> seen = new HashSet<Form>();
-			readonly Timer timer = new Timer { Interval = 50 };
-			public readonly List<string> Messages = new List<string>();
-			public readonly List<string> Errors = new List<string>();
-
-			public Dialogs()
-			{
-				timer.Tick += Tick;
-				timer.Start();
-			}
-
-			public void On(string formType, Action<Form> action)
-			{
-				steps.Enqueue(Tuple.Create(formType, action));
-			}
-
-			/// <summary>Answers the next message box with the given button.</summary>
-			public void Answer(DialogResult result)
-			{
-				On("MessageBoxForm", form => form.DialogResult = result);
-			}
-
-			void Tick(object sender, EventArgs e)
-			{
-				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-				{
-					if (!form.Visible || !form.Modal || seen.Contains(form))
-						continue;
-					seen.Add(form);
-					string type = form.GetType().Name;
-					if (type == "MessageBoxForm")
-						Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-					if (steps.Count > 0 && steps.Peek().Item1 == type)
-					{
-						Action<Form> action = steps.Dequeue().Item2;
-						form.BeginInvoke(new MethodInvoker(() =>
-						{
-							try { action(form); }
-							catch (Exception ex) { Errors.Add(type + ": " + ex); form.DialogResult = DialogResult.Cancel; }
-						}));
-					}
-					else if (type == "MessageBoxForm")
-						form.DialogResult = DialogResult.No;
-					else
-					{
-						Errors.Add("unexpected " + type);
-						form.DialogResult = DialogResult.Cancel;
-					}
-				}
-			}
-
-			public void Dispose()
-			{
-				timer.Dispose();
-			}
-		}
-
-		readonly Dialogs dialogs = new Dialogs();
+		readonly Dialogs dialogs = new Dialogs(DialogResult.No);
 		LoadProfilesPlugin plugin;
 		Control ui;
 		Form host;
@@ -129,21 +50,8 @@ namespace lornelix.Tests
 		void Open()
 		{
 			plugin = new LoadProfilesPlugin();
-			host = new Form { Size = new System.Drawing.Size(1000, 560) };
-			TabControl tabs = new TabControl { Dock = DockStyle.Fill };
-			TabPage page = new TabPage(plugin.Name);
 			ui = plugin.Interface;
-			ui.Dock = DockStyle.Fill;
-			page.Controls.Add(ui);
-			tabs.TabPages.Add(page);
-			host.Controls.Add(tabs);
-			host.Show();
-			Application.DoEvents();
-		}
-
-		static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+			host = Host(plugin, 1000, 560);
 		}
 
 		T Ui<T>(string field)
@@ -196,43 +104,6 @@ namespace lornelix.Tests
 					Get<ComboBox>(wizard, "cmbLoadUnits").SelectedIndex = unitIndex;
 				Get<Button>(wizard, "btnSaveProfile").PerformClick();
 			});
-		}
-
-		static void Execute(string sql, params object[] values)
-		{
-			using (MySqlConnection connection = Connect())
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				command.ExecuteNonQuery();
-			}
-		}
-
-		static List<object[]> Query(string sql, params object[] values)
-		{
-			List<object[]> rows = new List<object[]>();
-			using (MySqlConnection connection = Connect())
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				using (MySqlDataReader reader = command.ExecuteReader())
-					while (reader.Read())
-					{
-						object[] row = new object[reader.FieldCount];
-						reader.GetValues(row);
-						rows.Add(row);
-					}
-			}
-			return rows;
-		}
-
-		static MySqlConnection Connect()
-		{
-			MySqlConnection connection = new MySqlConnection(DataAccessManager.DataSources[DataAccessInitialisation.SettingsDataSourceId].ActiveDatabaseType.ActiveConnString.Value);
-			connection.Open();
-			return connection;
 		}
 
 		static void InsertLoad(string name, int type, int units)

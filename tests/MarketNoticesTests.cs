@@ -1,14 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.MarketNotices;
-using LorneLix.Data.DatabaseAccess;
-using LorneLix.Licence;
-using MySqlConnector;
 using Xunit;
+using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
@@ -20,27 +17,14 @@ namespace lornelix.Tests
 	{
 		const string PluginName = "AEMO Market Notices";
 
-		class TestLicence : ILicence
-		{
-			public string RegisteredTo { get { return "Tests"; } }
-			public int LicenceId { get { return 1; } }
-			public string LicenceName { get { return "Tests"; } }
-			public DateTime ExpiryDate { get { return DateTime.MaxValue; } }
-			public string Product { get { return "pelriTro"; } }
-			public string ProgramName { get { return "pelriTro"; } }
-			public string ProgramVersion { get { return "1.0"; } }
-		}
-
 		MarketNoticesPlugin plugin;
 		Form form;
-		TabControl tabs;
-		TabPage otherPage, page;
+		TabPage page;
 		Control ui;
 
 		public MarketNoticesTests()
 		{
-			if (!DataAccessManager.DataSources.ContainsKey(DataAccessInitialisation.AemoDataSourceId))
-				DataAccessInitialisation.Init(null, new TestLicence());
+			DataAccessInitialisation.Init(null, new TestLicence());
 			Execute("DELETE FROM MARKETNOTICEDATA WHERE NOTICEID BETWEEN 9100000 AND 9100099");
 		}
 
@@ -51,42 +35,18 @@ namespace lornelix.Tests
 			Execute("DELETE FROM MARKETNOTICEDATA WHERE NOTICEID BETWEEN 9100000 AND 9100099");
 		}
 
-		static void Execute(string sql, params object[] values)
-		{
-			string connectionString = DataAccessManager.DataSources[DataAccessInitialisation.AemoDataSourceId].ActiveDatabaseType.ActiveConnString.Value;
-			using (MySqlConnection connection = new MySqlConnection(connectionString))
-			using (MySqlCommand command = new MySqlCommand(sql, connection))
-			{
-				connection.Open();
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				command.ExecuteNonQuery();
-			}
-		}
-
 		static void Insert(int id, DateTime effective, string type, string reason)
 		{
 			Execute("INSERT INTO MARKETNOTICEDATA (NOTICEID, EFFECTIVEDATE, TYPEID, NOTICETYPE, LASTCHANGED, REASON, EXTERNALREFERENCE) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
 				id, effective, type, "Test notice type", effective, reason, "Test reference " + id);
 		}
 
-		/// <summary>Joins the plugin as FrameworkForm does: Interface into its own TabPage of a TabControl, then Start().</summary>
 		void Host(bool selectOtherTab)
 		{
 			plugin = new MarketNoticesPlugin();
 			ui = plugin.Interface;
-			ui.Dock = DockStyle.Fill;
-			form = new Form { Width = 900, Height = 700 };
-			tabs = new TabControl { Dock = DockStyle.Fill };
-			form.Controls.Add(tabs);
-			otherPage = new TabPage("Other");
-			page = new TabPage(plugin.Name);
-			page.Controls.Add(ui);
-			tabs.TabPages.Add(otherPage);
-			tabs.TabPages.Add(page);
-			tabs.SelectedTab = selectOtherTab ? otherPage : page;
-			plugin.Start();
-			form.Show();
+			form = TestSupport.Host(plugin, 900, 700, selectOtherTab ? "Other" : null);
+			page = (TabPage)ui.Parent;
 		}
 
 		T Find<T>(string name) where T : Control
@@ -102,22 +62,10 @@ namespace lornelix.Tests
 			return List.Items.Cast<ListViewItem>().Select(item => item.Text).Where(id => id.StartsWith("91000")).ToArray();
 		}
 
-		/// <summary>Runs the UI thread's messages until the condition holds (10 s at most).</summary>
-		static bool Until(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!condition() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return condition();
-		}
-
 		/// <summary>Stands in for the 30-second timeout of the poll: signals the event its wait is registered on.</summary>
 		void PollNow()
 		{
-			((AutoResetEvent)typeof(MarketNoticesPlugin_Interface).GetField("checkingWaitEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui)).Set();
+			((AutoResetEvent)typeof(MarketNoticesPlugin_Interface).GetField("checkingWaitEvent", Any).GetValue(ui)).Set();
 		}
 
 		void Click(string button)
@@ -128,7 +76,7 @@ namespace lornelix.Tests
 
 		void ClickColumn(int column)
 		{
-			typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(List, new object[] { new ColumnClickEventArgs(column) });
+			typeof(ListView).GetMethod("OnColumnClick", Any).Invoke(List, new object[] { new ColumnClickEventArgs(column) });
 		}
 
 		[Fact]
@@ -144,7 +92,7 @@ namespace lornelix.Tests
 
 			Assert.True(Until(() => Ids().Length == 2 && page.Text != PluginName));
 			Assert.Contains("New Market Notice", page.Text + page.Text);
-			tabs.SelectedTab = page;
+			((TabControl)page.Parent).SelectedTab = page;
 			Assert.True(Until(() => page.Text == PluginName));
 		}
 

@@ -12,16 +12,17 @@ using Steema.TeeChart.Tools;
 namespace Steema.TeeChart
 {
 	public enum LegendAlignments { Left, Right, Top, Bottom }
-	public enum LegendStyles { Auto, Series, Values, LastValues }
-	public enum AxisLabelStyle { Auto, None, Value, Mark, Text, PointIndex }
+	public enum LegendStyles { Series }
+	public enum AxisLabelStyle { Auto, Text }
 
 	/// <summary>The chart behind a TChart: its series, axes and tools.</summary>
 	public class Chart
 	{
 		private bool autoRepaint = true;
 		private int seriesNumber;
+		private TChart parent;
 
-		public Chart()
+		internal Chart()
 		{
 			Series = new SeriesCollection(this, true);
 			Axes = new Axes(this);
@@ -29,16 +30,14 @@ namespace Steema.TeeChart
 
 		internal Chart(TChart parent) : this()
 		{
-			Parent = parent;
+			this.parent = parent;
 		}
 
-		[Browsable(false)]
-		public TChart Parent { get; private set; }
 		public Axes Axes { get; }
 		[Browsable(false)]
 		public SeriesCollection Series { get; }
 		[Browsable(false)]
-		public ToolsCollection Tools { get; } = new ToolsCollection();
+		public List<Tool> Tools { get; } = new List<Tool>();
 
 		/// <summary>When false, changes do not repaint the control; setting it true repaints.</summary>
 		public bool AutoRepaint
@@ -51,7 +50,7 @@ namespace Steema.TeeChart
 
 		internal void Invalidate()
 		{
-			if (autoRepaint && Parent != null) Parent.Invalidate();
+			if (autoRepaint && parent != null) parent.Invalidate();
 		}
 	}
 
@@ -76,7 +75,6 @@ namespace Steema.TeeChart
 		public Axis DepthTop { get; }
 		[Browsable(false)]
 		public CustomAxes Custom { get; } = new CustomAxes();
-		public override string ToString() { return ""; }
 	}
 
 	/// <summary>The custom axes of a chart (none unless a caller adds one).</summary>
@@ -96,7 +94,6 @@ namespace Steema.TeeChart
 		public string DateTimeFormat { get; set; } = "";
 		public int Angle { get; set; }
 		public AxisLabelStyle Style { get; set; } = AxisLabelStyle.Auto;
-		public override string ToString() { return ValueFormat; }
 	}
 
 	/// <summary>
@@ -155,17 +152,15 @@ namespace Steema.TeeChart
 			chart.Invalidate();
 		}
 
-		public override string ToString() { return Kind.ToString(); }
-
 		internal bool Shows(Series s)
 		{
 			switch (Kind)
 			{
-				case AxisKind.Bottom: return s.HorizAxis == HorizontalAxis.Bottom || s.HorizAxis == HorizontalAxis.Both;
-				case AxisKind.Top: return s.HorizAxis == HorizontalAxis.Top || s.HorizAxis == HorizontalAxis.Both;
-				case AxisKind.Left: return s.VertAxis == VerticalAxis.Left || s.VertAxis == VerticalAxis.Both;
-				case AxisKind.Right: return s.VertAxis == VerticalAxis.Right || s.VertAxis == VerticalAxis.Both;
-				default: return s.VertAxis == VerticalAxis.Custom && s.CustomVertAxis == this;
+				case AxisKind.Bottom: return s.HorizAxis == HorizontalAxis.Bottom;
+				case AxisKind.Top: return s.HorizAxis == HorizontalAxis.Top;
+				case AxisKind.Left: return s.VertAxis == VerticalAxis.Left;
+				case AxisKind.Right: return s.VertAxis == VerticalAxis.Right;
+				default: return false;
 			}
 		}
 
@@ -214,9 +209,8 @@ namespace Steema.TeeChart
 		public LegendAlignments Alignment { get; set; } = LegendAlignments.Right;
 		public bool CheckBoxes { get; set; }
 		public bool FontSeriesColor { get; set; }
-		public LegendStyles LegendStyle { get; set; } = LegendStyles.Auto;
+		public LegendStyles LegendStyle { get; set; }
 		public bool Visible { get; set; } = true;
-		public override string ToString() { return Visible.ToString(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -224,7 +218,6 @@ namespace Steema.TeeChart
 	{
 		public bool View3D { get; set; } = true;
 		public int ZOffset { get; set; }
-		public override string ToString() { return View3D ? "3D" : "2D"; }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -232,14 +225,12 @@ namespace Steema.TeeChart
 	{
 		public bool View3D { get; set; } = true;
 		public bool Visible { get; set; } = true;
-		public override string ToString() { return Visible.ToString(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class Zoom
 	{
 		public bool Allow { get; set; } = true;
-		public override string ToString() { return Allow.ToString(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -248,6 +239,5 @@ namespace Steema.TeeChart
 		public Bevel Bevel { get; } = new Bevel();
 		public ChartBrush Brush { get; } = new ChartBrush(Color.White);
 		public Gradient Gradient { get; } = new Gradient();
-		public override string ToString() { return ""; }
 	}
 }

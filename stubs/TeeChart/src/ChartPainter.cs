@@ -239,7 +239,7 @@ namespace Steema.TeeChart
 			if (n == 0) return;
 			Axes axes = tchart.Axes;
 			Axis h = s.HorizAxis == HorizontalAxis.Top ? axes.Top : axes.Bottom;
-			Axis v = s.VertAxis == VerticalAxis.Right ? axes.Right : s.VertAxis == VerticalAxis.Custom && s.CustomVertAxis != null ? s.CustomVertAxis : axes.Left;
+			Axis v = s.VertAxis == VerticalAxis.Right ? axes.Right : axes.Left;
 			double hMin, hMax, vMin, vMax;
 			h.Range(out hMin, out hMax);
 			v.Range(out vMin, out vMax);

@@ -29,7 +29,6 @@ namespace Steema.TeeChart
 				{
 					ImageList.Images.Add(Glyph(Glyphs[i]));
 					button.ImageIndex = image++;
-					if (i <= 3) button.Style = ToolBarButtonStyle.ToggleButton;
 				}
 				base.Buttons.Add(button);
 			}
@@ -57,19 +56,9 @@ namespace Steema.TeeChart
 		protected override void OnButtonClick(ToolBarButtonClickEventArgs e)
 		{
 			base.OnButtonClick(e);
-			if (Chart == null || !(e.Button.Tag is int)) return;
+			if (!(e.Button.Tag is int)) return;
 			switch ((int)e.Button.Tag)
 			{
-				case 0: case 1: case 2: case 3:
-					foreach (ToolBarButton b in base.Buttons) if (b != e.Button && b.Tag is int && (int)b.Tag <= 3) b.Pushed = false;
-					break;
-				case 5:
-					Chart.Aspect.View3D = !Chart.Aspect.View3D;
-					Chart.Invalidate();
-					break;
-				case 7:
-					Chart.ShowEditor();
-					break;
 				case 8:
 					Form form = Chart.FindForm();
 					if (form != null) form.Close();

@@ -26,7 +26,6 @@ namespace Steema.TeeChart
 		public DialogResult ShowModal(Control owner)
 		{
 			TChart chart = Chart;
-			if (chart == null) return DialogResult.Cancel;
 			using (Form form = new Form())
 			{
 				form.Text = "Chart Editor";

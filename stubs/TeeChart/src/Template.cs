@@ -32,8 +32,8 @@ namespace Steema.TeeChart
 		private readonly TChart chart;
 		internal TemplateExport(TChart chart) { this.chart = chart; }
 
-		/// <summary>Whether the series' points are saved too.</summary>
-		public bool IncludeData { get; set; } = true;
+		/// <summary>Stored only: the code always sets it false, so templates never hold points.</summary>
+		public bool IncludeData { get; set; }
 
 		public void Save(Stream stream)
 		{
@@ -48,7 +48,7 @@ namespace Steema.TeeChart
 				TemplateFormat.Axis("Top", chart.Axes.Top), TemplateFormat.Axis("Bottom", chart.Axes.Bottom));
 			foreach (Series s in chart.Series)
 			{
-				root.Add(TemplateFormat.Series(s, IncludeData));
+				root.Add(TemplateFormat.Series(s));
 			}
 			XmlWriterSettings settings = new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true, CloseOutput = false };
 			using (XmlWriter writer = XmlWriter.Create(stream, settings))
@@ -162,7 +162,7 @@ namespace Steema.TeeChart
 			axis.Title.Text = (string)e.Attribute("Title");
 		}
 
-		internal static XElement Series(Series s, bool includeData)
+		internal static XElement Series(Series s)
 		{
 			XElement e = new XElement("Series",
 				new XAttribute("Style", s.GetType().Name), new XAttribute("Title", s.Title), new XAttribute("Color", Colour(s.Color)),
@@ -172,14 +172,6 @@ namespace Steema.TeeChart
 			if (s is Bar) e.Add(new XAttribute("MultiBar", ((Bar)s).MultiBar), new XAttribute("StackGroup", ((Bar)s).StackGroup));
 			if (s is Area) e.Add(new XAttribute("Stacked", ((Area)s).Stacked), new XAttribute("AreaLines", ((Area)s).AreaLines.Visible));
 			if (s is Points) e.Add(new XAttribute("HorizSize", ((Points)s).Pointer.HorizSize), new XAttribute("VertSize", ((Points)s).Pointer.VertSize));
-			if (includeData)
-			{
-				for (int i = 0; i < s.XValues.Count && i < s.YValues.Count; i++)
-				{
-					e.Add(new XElement("Point", new XAttribute("X", Number(s.XValues[i])), new XAttribute("Y", Number(s.YValues[i])),
-						new XAttribute("Label", i < s.Labels.Count ? s.Labels[i] : "")));
-				}
-			}
 			return e;
 		}
 
@@ -203,7 +195,7 @@ namespace Steema.TeeChart
 			return e;
 		}
 
-		internal static Series ReadSeries(XElement e, Chart chart)
+		internal static void ReadSeries(XElement e, Chart chart)
 		{
 			Series s;
 			switch ((string)e.Attribute("Style"))
@@ -241,12 +233,6 @@ namespace Steema.TeeChart
 				((Points)s).Pointer.HorizSize = (int)e.Attribute("HorizSize");
 				((Points)s).Pointer.VertSize = (int)e.Attribute("VertSize");
 			}
-			foreach (XElement p in e.Elements("Point"))
-			{
-				s.Add(Number(p.Attribute("X")), Number(p.Attribute("Y")));
-				s.Labels[s.Labels.Count - 1] = (string)p.Attribute("Label");
-			}
-			return s;
 		}
 	}
 }

@@ -10,37 +10,28 @@ namespace LorneLix.Desktop
 {
 	public static class Logging
 	{
-		/// <summary>Folder holding the session log files.</summary>
-		public static string LogDirectory
-		{
-			get { return Path.Combine(AssemblyHelpers.GetCommonApplicationDataDirectory(), "Logs"); }
-		}
-
-		/// <summary>The current session's log file (null before SetupLogging).</summary>
-		public static string SessionLogFile { get; private set; }
-
 		/// <summary>
 		/// Configures Serilog.Log.Logger to write to a new session file
-		/// &lt;LogDirectory&gt;/&lt;product&gt;_&lt;yyyyMMdd_HHmmss&gt;_&lt;pid&gt;.log and writes the header
+		/// &lt;common app data&gt;/Logs/&lt;product&gt;_&lt;yyyyMMdd_HHmmss&gt;_&lt;pid&gt;.log and writes the header
 		/// (product and version). Disposing the result flushes and closes the log; with compressLogFiles
 		/// the closed file is then replaced by &lt;file&gt;.gz.
 		/// </summary>
 		public static IDisposable SetupLogging(string productName, string productVersion, bool compressLogFiles)
 		{
-			Directory.CreateDirectory(LogDirectory);
-			SessionLogFile = Path.Combine(LogDirectory, string.Format("{0}_{1:yyyyMMdd_HHmmss}_{2}.log",
+			string logDirectory = Path.Combine(AssemblyHelpers.GetCommonApplicationDataDirectory(), "Logs");
+			Directory.CreateDirectory(logDirectory);
+			string sessionLogFile = Path.Combine(logDirectory, string.Format("{0}_{1:yyyyMMdd_HHmmss}_{2}.log",
 				productName, DateTime.Now, Process.GetCurrentProcess().Id));
 
 			Log.Logger = new LoggerConfiguration()
 				.MinimumLevel.Debug()
-				.WriteTo.File(SessionLogFile, shared: true,
+				.WriteTo.File(sessionLogFile, shared: true,
 					outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level:u3}] {SourceContext} {Message:lj}{NewLine}{Exception}")
 				.CreateLogger();
 
 			SessionLogger.AddLogFileHeader("Product", productName + " " + productVersion);
 			SessionLogger.AddLogFileHeader("Machine", Environment.MachineName);
 
-			string sessionLogFile = SessionLogFile;
 			return Disposables.Disposable.Create(() =>
 			{
 				Log.CloseAndFlush();

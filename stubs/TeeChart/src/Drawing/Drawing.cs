@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 
 namespace Steema.TeeChart.Drawing
 {
-	public enum BevelStyles { None, Lowered, Raised }
+	public enum BevelStyles { None }
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class Gradient
@@ -17,27 +17,24 @@ namespace Steema.TeeChart.Drawing
 		public int Transparency { get; set; }
 		public bool UseMiddle { get; set; }
 		public bool Visible { get; set; }
-		public override string ToString() { return ""; }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ChartBrush
 	{
-		public ChartBrush(Color color) { Color = color; }
+		internal ChartBrush(Color color) { Color = color; }
 		public Color Color { get; set; }
 		public Gradient Gradient { get; } = new Gradient();
-		public override string ToString() { return Color.Name; }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ChartPen
 	{
-		public ChartPen(Color color) { Color = color; }
+		internal ChartPen(Color color) { Color = color; }
 		public Color Color { get; set; }
 		public int Width { get; set; } = 1;
 		public bool Visible { get; set; } = true;
 		public LineCap EndCap { get; set; }
-		public override string ToString() { return Color.Name; }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -45,23 +42,20 @@ namespace Steema.TeeChart.Drawing
 	{
 		public ChartBrush Brush { get; } = new ChartBrush(Color.Black);
 		public int Size { get; set; } = 8;
-		public bool Bold { get; set; }
 		public bool Italic { get; set; }
 		public bool Underline { get; set; }
 		internal Font ToFont()
 		{
-			FontStyle style = (Bold ? FontStyle.Bold : 0) | (Italic ? FontStyle.Italic : 0) | (Underline ? FontStyle.Underline : 0);
+			FontStyle style = (Italic ? FontStyle.Italic : 0) | (Underline ? FontStyle.Underline : 0);
 			return new Font(FontFamily.GenericSansSerif, Size > 0 ? Size : 8, style);
 		}
-		public override string ToString() { return Size.ToString(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class Bevel
 	{
-		public BevelStyles Outer { get; set; } = BevelStyles.Raised;
+		public BevelStyles Outer { get; set; }
 		public int Width { get; set; } = 1;
-		public override string ToString() { return Outer.ToString(); }
 	}
 
 	/// <summary>A block of text: chart titles and axis titles.</summary>
@@ -91,6 +85,5 @@ namespace Steema.TeeChart.Drawing
 		public bool Transparent { get; set; } = true;
 		public bool AdjustFrame { get; set; } = true;
 		public Color Color { get; set; } = Color.Empty;
-		public override string ToString() { return Text; }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for Steema TeeChart (a commercial chart control no registry serves): the series base
-// class, its data binding to a DataTable or DataView, and the enums of the Styles namespace.
+// class, its data binding to a DataTable, and the enums of the Styles namespace.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -11,17 +10,16 @@ using Steema.TeeChart.Drawing;
 
 namespace Steema.TeeChart.Styles
 {
-	public enum VerticalAxis { Left, Right, Both, Custom }
-	public enum HorizontalAxis { Top, Bottom, Both, Custom }
-	public enum MultiBars { None, Side, Stacked, Stacked100, SideAll }
-	public enum CustomStack { None, Overlap, Stack, Stack100 }
-	public enum MarksStyles { Value, Percent, Label, LabelPercent, LabelValue, Legend, PercentTotal, LabelPercentTotal, XValue, XY }
+	public enum VerticalAxis { Left, Right, Custom }
+	public enum HorizontalAxis { Top, Bottom }
+	public enum MultiBars { None, Side, Stacked }
+	public enum CustomStack { None, Stack }
+	public enum MarksStyles { Label, XY }
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class SeriesMarks
 	{
 		public bool Visible { get; set; }
-		public override string ToString() { return Visible.ToString(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -30,7 +28,6 @@ namespace Steema.TeeChart.Styles
 		public int HorizSize { get; set; } = 4;
 		public int VertSize { get; set; } = 4;
 		public ChartPen Pen { get; } = new ChartPen(Color.Black);
-		public override string ToString() { return HorizSize + " x " + VertSize; }
 	}
 
 	/// <summary>
@@ -55,18 +52,10 @@ namespace Steema.TeeChart.Styles
 		{
 			XValues = new ValueList(this);
 			YValues = new ValueList(this);
-			if (chart != null)
-			{
-				int n = chart.NextSeriesNumber();
-				title = GetType().Name + n;
-				Color = Palette[(n - 1) % Palette.Length];
-				chart.Series.Add(this);
-			}
-			else
-			{
-				title = GetType().Name;
-				Color = Palette[0];
-			}
+			int n = chart.NextSeriesNumber();
+			title = GetType().Name + n;
+			Color = Palette[(n - 1) % Palette.Length];
+			chart.Series.Add(this);
 			LinePen = new ChartPen(Color.Black);
 		}
 
@@ -102,7 +91,7 @@ namespace Steema.TeeChart.Styles
 			set { labelMember = value ?? ""; BindIfReady(); }
 		}
 
-		/// <summary>A DataTable or DataView; setting it binds at once when the YValues DataMember is set.</summary>
+		/// <summary>A DataTable; setting it binds at once when the YValues DataMember is set.</summary>
 		[Browsable(false)]
 		public object DataSource
 		{
@@ -152,22 +141,7 @@ namespace Steema.TeeChart.Styles
 
 		private void Bind()
 		{
-			IEnumerable rows;
-			DataColumnCollection columns;
-			if (dataSource is DataTable)
-			{
-				rows = ((DataTable)dataSource).Rows;
-				columns = ((DataTable)dataSource).Columns;
-			}
-			else if (dataSource is DataView)
-			{
-				rows = (DataView)dataSource;
-				columns = ((DataView)dataSource).Table.Columns;
-			}
-			else
-			{
-				throw new ArgumentException("Series DataSource must be a DataTable or a DataView.");
-			}
+			DataColumnCollection columns = ((DataTable)dataSource).Columns;
 
 			string x = Member(columns, XValues.DataMember), y = Member(columns, YValues.DataMember);
 			string z = zValues == null ? null : Member(columns, zValues.DataMember);
@@ -179,9 +153,8 @@ namespace Steema.TeeChart.Styles
 			if (zValues != null) zValues.Reset();
 			Labels.Clear();
 			int index = 0;
-			foreach (object item in rows)
+			foreach (DataRow row in ((DataTable)dataSource).Rows)
 			{
-				DataRow row = item is DataRowView ? ((DataRowView)item).Row : (DataRow)item;
 				if (row.RowState == DataRowState.Deleted) continue;
 				object yv = row[y];
 				object xv = x == null ? (object)index : row[x];

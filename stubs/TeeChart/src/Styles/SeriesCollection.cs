@@ -29,16 +29,11 @@ namespace Steema.TeeChart.Styles
 
 		public Series this[int index] { get { return list[index]; } }
 
-		public Series Add(Series s)
+		public void Add(Series s)
 		{
-			if (ownedByChart)
-			{
-				if (s.Chart != null && s.Chart != chart) s.Chart.Series.Remove(s);
-				s.Chart = chart;
-			}
+			if (ownedByChart) s.Chart = chart;
 			if (!list.Contains(s)) list.Add(s);
 			Changed();
-			return s;
 		}
 
 		public void Remove(Series s)
@@ -93,7 +88,7 @@ namespace Steema.TeeChart.Styles
 
 		private void Changed()
 		{
-			if (ownedByChart && chart != null) chart.Invalidate();
+			if (ownedByChart) chart.Invalidate();
 		}
 	}
 }

@@ -34,7 +34,6 @@ namespace Steema.TeeChart.Styles
 		public double this[int index]
 		{
 			get { return values[index]; }
-			set { values[index] = value; }
 		}
 
 		/// <summary>The smallest value, 0 when the list is empty.</summary>

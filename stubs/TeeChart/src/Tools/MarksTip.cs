@@ -1,24 +1,14 @@
 // Stand-in for Steema TeeChart (a commercial chart control no registry serves): chart tools. Only
 // MarksTip is used; its settings are stored (no hover tips are shown).
-using System.Collections.Generic;
 using Steema.TeeChart.Styles;
 
 namespace Steema.TeeChart.Tools
 {
-	public enum MarksTipMouseAction { Move, Click }
+	public enum MarksTipMouseAction { Move }
 
 	public abstract class Tool
 	{
 		public Series Series { get; set; }
-	}
-
-	public class ToolsCollection : List<Tool>
-	{
-		public new Tool Add(Tool tool)
-		{
-			base.Add(tool);
-			return tool;
-		}
 	}
 
 	public class MarksTip : Tool

@@ -8,11 +8,10 @@
 //                               (Modified rows are not sent.) All in one transaction, then AcceptChanges.
 //   DeleteData(command, p)      CALL command_Delete(...) with the given parameters
 // A procedure receives only the parameters it declares; other entries/columns are left out.
-// Each command runs on the data source that lists it (DataSource.Commands), else on the first source added.
+// Every command runs on the first data source added.
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using MySqlConnector;
 using LorneLix.Data.DatabaseAccess.EventArgs;
 
@@ -21,7 +20,7 @@ namespace LorneLix.Data.DatabaseAccess
 	public static class DataAccessManager
 	{
 		/// <summary>Suffix of a command set's delete procedure.</summary>
-		public const string DeleteSuffix = "_Delete";
+		private const string DeleteSuffix = "_Delete";
 
 		private static readonly Dictionary<string, DataSource> _DataSources = new Dictionary<string, DataSource>();
 		private static DataSource _FirstDataSource;
@@ -68,7 +67,7 @@ namespace LorneLix.Data.DatabaseAccess
 			{
 				dataSource.Status = DataSourceStatus.NotConnected;
 			}
-			DataSourceStatusChanged?.Invoke(dataSource, new DataSourceStatusChangedEventArgs(dataSource));
+			DataSourceStatusChanged?.Invoke(dataSource, new DataSourceStatusChangedEventArgs());
 			return dataSource.Status;
 		}
 
@@ -144,7 +143,7 @@ namespace LorneLix.Data.DatabaseAccess
 		{
 			DataSource dataSource;
 			lock (_DataSources)
-				dataSource = _DataSources.Values.FirstOrDefault(s => s.Commands.Contains(commandName)) ?? _FirstDataSource;
+				dataSource = _FirstDataSource;
 			if (dataSource == null)
 				throw new InvalidOperationException("No data source is registered for command " + commandName);
 			MySqlConnection connection = new MySqlConnection(dataSource.ActiveDatabaseType.ActiveConnString.Value);

@@ -54,9 +54,7 @@ namespace LorneLix.Net.Http
 							throw new DirectoryNotFoundException("Not found: " + uri.LocalPath);
 						continue;
 					}
-					WebRequest request = WebRequest.Create(uri);
-					request.Timeout = _Settings.Timeout;
-					using (request.GetResponse()) { }
+					using (WebRequest.Create(uri).GetResponse()) { }
 				}
 				catch (Exception ex)
 				{
@@ -115,6 +113,5 @@ namespace LorneLix.Net.Http
 		public bool UseSystemSettings = true;
 		public bool UseCustomProxy;
 		public string CustomProxy = string.Empty;
-		public int Timeout = 30000;
 	}
 }

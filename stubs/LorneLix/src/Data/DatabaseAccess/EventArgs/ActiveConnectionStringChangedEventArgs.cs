@@ -3,7 +3,7 @@ namespace LorneLix.Data.DatabaseAccess.EventArgs
 {
 	public class ActiveConnectionStringChangedEventArgs : System.EventArgs
 	{
-		public ActiveConnectionStringChangedEventArgs(DataSource dataSource)
+		internal ActiveConnectionStringChangedEventArgs(DataSource dataSource)
 		{
 			DataSource = dataSource;
 			ConnectionString = dataSource.ActiveDatabaseType.ActiveConnString;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.pelriTro;
@@ -27,7 +28,7 @@ namespace lornelix.Tests
 			Startup.SetLicenceAccessor(() => licence);
 			if (Startup.splashScreenForm == null)
 				Startup.splashScreenForm = new SplashScreen();
-			FrameworkForm form = new FrameworkForm();
+			FrameworkForm form = (FrameworkForm)typeof(Startup).GetMethod("LoadFrameworkForm", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			DataAccessInitialisation.Init(form, Startup.Licence);
 			TestSupport.ReadAnalysisMappings();
 			AppData.LoadSettings(LorneLix.AssemblyHelpers.GetCommonApplicationDataDirectory(), Startup.splashScreenForm, Startup.Licence);
@@ -60,9 +61,9 @@ namespace lornelix.Tests
 		}
 
 		[Fact]
-		public void ClosingDisposesThePluginsAndTheNextLoadGivesBackBoundsAndSelectedPlugin()
+		public void ClosingDisposesThePluginsAndTheNextStartGivesBackTheWindowBoundsAndSelectedPlugin()
 		{
-			Rectangle bounds = new Rectangle(40, 30, 700, 500);
+			Rectangle bounds = new Rectangle(40, 30, 900, 640);
 			ClientPluginBase[] plugins;
 			using (FrameworkForm form = StartBehindTheLicence())
 			{
@@ -70,9 +71,10 @@ namespace lornelix.Tests
 				plugins = tabs.TabPages.Cast<TabPage>().Select(page => (ClientPluginBase)page.Tag).ToArray();
 				form.Show();
 				tabs.SelectedIndex = 2;
-				ApplicationSettings.DesktopBounds = bounds;
+				form.DesktopBounds = bounds;
+				Application.DoEvents();
 				form.Close();
-				ApplicationSettings.Save();
+				typeof(Startup).GetMethod("SaveSettings", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { form });
 			}
 			Assert.True(plugins.All(plugin => plugin.IsDisposed));
 
@@ -80,9 +82,37 @@ namespace lornelix.Tests
 			ApplicationSettings.SelectedPluginName = "";
 			Assert.True(ApplicationSettings.Load());
 
-			Assert.Equal(bounds, ApplicationSettings.DesktopBounds);
 			using (FrameworkForm form = StartBehindTheLicence())
+			{
+				form.Show();
+				Application.DoEvents();
 				Assert.Equal("myLoads", Tabs(form).SelectedTab.Text);
+				Assert.Equal(bounds, form.DesktopBounds);
+				// A tab with a menu keeps the window's bounds, and the tabs fit below the menu bar.
+				Tabs(form).SelectedIndex = 0;
+				Assert.Equal(bounds, form.DesktopBounds);
+				Assert.Equal(form.ClientRectangle, Tabs(form).Bounds);
+			}
+		}
+
+		[Fact]
+		public void TheErrorDialogShowsTheCallersMessageAndTheExceptionUnderMoreDetails()
+		{
+			string message = null, details = null;
+			using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+			{
+				dialogs.On("ExceptionDialog", form =>
+				{
+					message = TestSupport.Get<Label>(form, "messageLabel").Text;
+					TestSupport.Get<Button>(form, "detailsButton").PerformClick();
+					details = TestSupport.Get<TextBox>(form, "detailsTextBox").Text;
+					form.DialogResult = DialogResult.OK;
+				});
+				ExceptionDialog.HandleException("pelriTro", new UnauthorizedAccessException("Access to pelriTroSettings.xml is denied."), "pelriTro has no access to a file.");
+				Assert.Empty(dialogs.Errors);
+			}
+			Assert.Equal("pelriTro has no access to a file.", message);
+			Assert.Contains("Access to pelriTroSettings.xml is denied.", details);
 		}
 
 		[Fact]

@@ -20,7 +20,9 @@ namespace lornelix.pelriTro
 
 		public FrameworkForm()
 		{
-			ClientSize = new Size(1024, 700);
+			// Size, not ClientSize: under Mono a ClientSize set once is set again with each new menu, over
+			// the bounds that Startup gives the window.
+			Size = new Size(1024, 700);
 
 			frameworkMenu = new MainMenu();
 			Menu = frameworkMenu;
@@ -106,7 +108,8 @@ namespace lornelix.pelriTro
 
 		/// <summary>
 		/// The window's menu holds the selected plugin's menu items only. A new menu is set each
-		/// time, so the menu bar is redrawn.
+		/// time, so the menu bar is redrawn; the window keeps its bounds, and its client area and
+		/// tabs are fitted again below the new menu bar.
 		/// </summary>
 		private void MergePluginMenu()
 		{
@@ -115,6 +118,8 @@ namespace lornelix.pelriTro
 			if (plugin != null && plugin.Menu != null)
 				menu.MergeMenu(plugin.Menu);
 			Menu = menu;
+			UpdateBounds();
+			PerformLayout();
 			frameworkMenu.Dispose();
 			frameworkMenu = menu;
 		}

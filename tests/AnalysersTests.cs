@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
@@ -118,6 +119,26 @@ namespace lornelix.Tests
 		}
 
 		[Fact]
+		public void TheChartsTableViewListsTheSeriesValuesAndTheChartViewComesBack()
+		{
+			InsertTrendPrices();
+			usrc_AnalyserSheet sheet = Calculate("Trends (Market)",
+				new DTInput(May10, May10.AddDays(2), "TAS1", DataTrendsType.PRICE, AnalysisPeriodType.DAY, StatisticType.AVERAGE));
+			usrc_AnalyserChart chart = (usrc_AnalyserChart)Get<ArrayList>(sheet, "_alCharts")[0];
+
+			Press(chart, "chtcommToolbar", "btnTableView");
+			Assert.True(Get<Panel>(chart, "pnlTableView").Visible);
+			Assert.False(chart.chtChart.Visible);
+			DataTable table = (DataTable)Get<DataGrid>(chart, "dgridDataTable").DataSource;
+			Assert.Equal(new[] { 20d, 50d }, table.Rows.Cast<DataRow>().Select(row => Convert.ToDouble(row["YValue"])));
+
+			Press(chart, "chtcommToolbar", "btnChartView");
+			Assert.False(Get<Panel>(chart, "pnlTableView").Visible);
+			Assert.True(chart.chtChart.Visible);
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
+		}
+
+		[Fact]
 		public void AnEndDateBeforeTheStartIsSwappedAndTheRangeDrawnAsUsual()
 		{
 			InsertTrendPrices();
@@ -132,18 +153,34 @@ namespace lornelix.Tests
 		}
 
 		[Fact]
-		public void DurationCountsHoursPerBandWithTheUpperBoundInTheTopBandAndTheOverflowBars()
+		public void DurationCountsHoursPerBandOfTheInputsSizeWithTheUpperBoundInTheTopBandAndTheOverflowBars()
 		{
 			DateTime t = May10.AddDays(30);
 			InsertValues("TAS1.30MIN_PRICE", t.AddMinutes(30), -3, t.AddMinutes(60), 5, t.AddMinutes(90), 15, t.AddMinutes(120), 99,
 				t.AddMinutes(150), 100, t.AddMinutes(180), 100, t.AddMinutes(210), 120);
 			usrc_AnalyserSheet sheet = Calculate("Duration (Market)",
-				new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, 0, 100, double.NaN, 10));
+				new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, 0, 100, 25, 0));
 
 			Bar bar = (Bar)Drawn(sheet).Single();
-			// Underflow bar at 0 - 10, ten bands from 0 by 10, overflow bar at 100; Y = half hours / 2.
-			Assert.Equal(new double[] { -10, 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 }, Enumerable.Range(0, bar.XValues.Count).Select(i => bar.XValues[i]));
-			Assert.Equal(new[] { 0.5, 0.5, 0.5, 0, 0, 0, 0, 0, 0, 0, 1.5, 0.5 }, Enumerable.Range(0, bar.YValues.Count).Select(i => bar.YValues[i]));
+			// The form is filled from the input, so the bands are the input's 25 wide (not reset to 10).
+			// Underflow bar at 0 - 25, four bands from 0 by 25, overflow bar at 100; Y = half hours / 2.
+			Assert.Equal(new double[] { -25, 0, 25, 50, 75, 100 }, Enumerable.Range(0, bar.XValues.Count).Select(i => bar.XValues[i]));
+			Assert.Equal(new[] { 0.5, 1, 0, 0, 1.5, 0.5 }, Enumerable.Range(0, bar.YValues.Count).Select(i => bar.YValues[i]));
+			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
+		}
+
+		[Fact]
+		public void DurationWithOpenBoundsSplitsTheRangeIntoTheNumberOfBandsAndCountsEveryValue()
+		{
+			DateTime t = May10.AddDays(30);
+			InsertValues("TAS1.30MIN_PRICE", t.AddMinutes(30), 12.3, t.AddMinutes(60), 20, t.AddMinutes(90), 33.3, t.AddMinutes(120), 45.5,
+				t.AddMinutes(150), 51.7, t.AddMinutes(180), 60.1, t.AddMinutes(210), 71.9);
+			usrc_AnalyserSheet sheet = Calculate("Duration (Market)",
+				new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, double.NaN, double.NaN, double.NaN, 7));
+
+			// (71.9 - 12.3) / 7 is not exact: the seven bands still end at 71.9, which is in the top band.
+			Bar bar = (Bar)Drawn(sheet).Single();
+			Assert.Equal(new[] { 0, 1, 0, 0.5, 0.5, 0.5, 0.5, 0.5, 0 }, Enumerable.Range(0, bar.YValues.Count).Select(i => bar.YValues[i]));
 			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
 		}
 

@@ -394,35 +394,36 @@ namespace lornelix.Plugins.Analysis
 			double curBand = bandStart;
 
 			double nextBand = curBand + bandSize;
+			// The top band is the one whose end reaches bandEnd, or falls short of it by rounding only
+			// (a band size of range / number of bands): it holds every value up to bandEnd, bandEnd included.
+			double topBandEnd = bandEnd - bandSize / 1000000;
 			
 			ac.Clear();
 			foreach (DataRow dr in drSorted)
 			{
 				double yVal = Convert.ToDouble(dr[1]);
-				if (yVal < nextBand || (yVal == bandEnd && nextBand == bandEnd))
+				if (yVal < nextBand || nextBand >= topBandEnd)
 				{
 					ac.AddData(yVal);
 				}
 				else
 				{
-					while (nextBand <= yVal && !(yVal == bandEnd && nextBand == bandEnd))
+					while (nextBand <= yVal && nextBand < topBandEnd)
 					{
 						aggregated.Rows.Add(new object[] { curBand, ac.Calculate()});
 						ac.Clear();
 						curBand = nextBand;
 						nextBand += bandSize;
 
-						// A value equal to bandEnd is kept in the last band when that band ends
-						// exactly at bandEnd.
-						if ((curBand <= yVal && yVal < nextBand) || (yVal == bandEnd && nextBand == bandEnd))
+						if ((curBand <= yVal && yVal < nextBand) || nextBand >= topBandEnd)
 						{
 							ac.AddData(yVal);
 						}
 					}
 				}
 			}
-			// Fills in the remaining bands up to bandEnd after the data runs out.
-			for (; nextBand <= bandEnd; nextBand += bandSize)
+			// Fills in the remaining bands up to the top band after the data runs out.
+			for (; curBand < topBandEnd; nextBand += bandSize)
 			{
 				aggregated.Rows.Add(new object[] { curBand, ac.Calculate() });
 				ac.Clear();

@@ -79,7 +79,7 @@ namespace lornelix.Plugins.Analysis.DataTrends {
 		    this.periodListBox.Name = "periodListBox";
 		    this.periodListBox.Size = new System.Drawing.Size(120, 100);
 		    this.periodListBox.TabIndex = 14;
-		    // The lists are bound and the form reset now, not on Load: the sheet resets the form before it is shown.
+		    // The lists are bound and the form reset in the constructor, as the sheet resets the form before it is shown.
 		    DataTrendsControl_Load(this, EventArgs.Empty);
 
 	    }

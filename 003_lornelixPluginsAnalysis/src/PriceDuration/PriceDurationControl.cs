@@ -139,7 +139,7 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			lowFrag = new NumericUpDownQueryFragment(lowNumericUpDown);
 			highFrag = new NumericUpDownQueryFragment(highNumericUpDown);
 			groupFrag = new NumericUpDownQueryFragment(groupNumericUpDown);
-			// The lists are bound and the form reset now, not on Load: the sheet resets the form before it is shown.
+			// The lists are bound and the form reset in the constructor, as the sheet resets the form before it is shown.
 			PriceDurationControl_Load(this, EventArgs.Empty);
 		}
 
@@ -196,12 +196,11 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			regionListBox.SelectedValue = pdi.Region;
 			startDateTimePicker.Value = pdi.StartDate;
 			endDateTimePicker.Value = pdi.EndDate;
-			// A band count of 0 means the dynamic option; the box is then set to 10 as a starting
-			// band size, since the saved input carries no band size here.
+			// A band count of 0 means the dynamic option; the box then shows the input's band size.
 			if (pdi.NumBands == 0)
 			{
 				groupListBox.SelectedIndex = 1;
-				groupNumericUpDown.Value = 10;
+				groupNumericUpDown.Value = (decimal)pdi.BandSize;
 			}
 			else
 			{

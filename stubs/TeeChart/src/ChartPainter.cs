@@ -286,6 +286,10 @@ namespace Steema.TeeChart
 				}
 				else if (n > 1 && s.LinePen.Visible)
 				{
+					// A line's outline is a wider pen under it, OutLine.Width on each side.
+					Line line = s as Line;
+					if (line != null && line.OutLine.Visible)
+						using (Pen p = new Pen(line.OutLine.Color, Math.Max(1, s.LinePen.Width) + 2 * line.OutLine.Width)) g.DrawLines(p, pts);
 					using (Pen p = new Pen(s.Color, Math.Max(1, s.LinePen.Width)))
 					{
 						g.DrawLines(p, pts);

@@ -38,7 +38,7 @@ namespace Steema.TeeChart.Styles
 	public abstract class Series
 	{
 		private static readonly Color[] Palette = {
-			Color.Red, Color.Green, Color.Yellow, Color.Blue, Color.White, Color.Gray, Color.Fuchsia,
+			Color.Red, Color.Green, Color.Yellow, Color.Blue, Color.Gray, Color.Fuchsia,
 			Color.Teal, Color.Navy, Color.Maroon, Color.Lime, Color.Olive, Color.Purple, Color.Silver, Color.Aqua };
 
 		private string title;

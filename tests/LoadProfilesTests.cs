@@ -212,6 +212,14 @@ namespace lornelix.Tests
 			string name = Prefix + "Csv";
 			Open();
 			Ui<TextBox>("txtLoadName").Text = name;
+			// A time off the half hour: the wizard says so and stores no load, so the name stays free.
+			Ui<TextBox>("txtImportFilePath").Text = Csv(Day.AddMinutes(45), 10, 11);
+			NormalWizard(2);
+			Click("btnImportCSV");
+			Assert.Equal(new[] { "The Wizard has detected your data is not on half hour alotments. Please make sure your load has timestamps which are a mix of on the half hour (x:30) or on the hour (x:00)." }, dialogs.Messages);
+			Assert.Empty(Query("SELECT 1 FROM Load_Details WHERE Load_Name = @p0", name));
+			dialogs.Messages.Clear();
+
 			Ui<TextBox>("txtImportFilePath").Text = Csv(Day.AddMinutes(30), 10, 11, 12, 13);
 			NormalWizard(2);
 
@@ -254,8 +262,18 @@ namespace lornelix.Tests
 			dialogs.Answer(DialogResult.OK);
 			Click("btnAddCSV");
 
+			// The new series' values take the conflicting timestamps; its later readings are added.
+			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 22, 23, 24, 25), Readings(name));
+
+			Ui<TextBox>("txtAddCSVBrowse").Text = Csv(Day.AddMinutes(-30), 8, 9, 30, 31);
+			NormalWizard(2);
+			dialogs.On("SeriesSelector", selector => Get<Button>(selector, "btnOldSeries").PerformClick());
+			dialogs.Answer(DialogResult.OK);
+			Click("btnAddCSV");
+
+			// The old series keeps the conflicting timestamps; the new file's earlier readings are added.
 			Assert.Empty(dialogs.Errors);
-			Assert.Equal(Series(Day.AddMinutes(30), 10, 11, 22, 23), Readings(name));
+			Assert.Equal(Series(Day.AddMinutes(-30), 8, 9, 10, 11, 22, 23, 24, 25), Readings(name));
 		}
 
 		[Fact]

@@ -272,7 +272,9 @@ namespace lornelix.Plugins.LoadProfiles
 					// stored profiles.
 					this.lpi.LoadDetails.UnitsUsed = this.cmbLoadUnits.SelectedIndex+1;
 					this.lpi.LData = ImportSeries(true);
-					res = LoadProfileManager.saveLoadProfile(this.lpi);
+					// A timestamp off the half hour aborts the import (null), and no load is saved.
+					if (this.lpi.LData != null)
+						res = LoadProfileManager.saveLoadProfile(this.lpi);
 
 				}
 				else
@@ -432,8 +434,8 @@ namespace lornelix.Plugins.LoadProfiles
 				minLoadDate = Convert.ToDateTime(lpInput.LData.Tables[0].Rows[0][0]);
 				maxLoadDate = Convert.ToDateTime(lpInput.LData.Tables[0].Rows[lpInput.LData.Tables[0].Rows.Count-1][0]);
 
-				//now when I remove rows from the imported data, I need to create a separate table with the number of readings that 
-				//are conflicting
+				//the conflicting readings go to a separate table for the SeriesSelector; the imported data keeps
+				//every row, so the readings outside the stored range are added as well
 
 				for (int i = counter;i<ImportedData.Rows.Count;i++)
 				{
@@ -444,15 +446,6 @@ namespace lornelix.Plugins.LoadProfiles
 						newRow[0] = curDate.ToString("dd/MM/yyyy HH:mm");
 						newRow[1] = ImportedData.Rows[i][cmbSeries.SelectedIndex];
 						clData.Rows.Add(newRow);
-					}
-					else
-					{
-						// Removing a row shifts the next one into index i, so i is stepped back to
-						// examine it.
-						ImportedData.Rows.RemoveAt(i);
-						i--;
-						
-
 					}
 				}
 				if (this.chkHeader.Checked == true)//do not inlude headers when importing
@@ -488,8 +481,8 @@ namespace lornelix.Plugins.LoadProfiles
 				maxLoadDate = Convert.ToDateTime(lpInput.LData.Tables[0].Rows[0][0]);
 				
 
-				//now when I remove rows from the imported data, I need to create a separate table with the number of readings that 
-				//are conflicting
+				//the conflicting readings go to a separate table for the SeriesSelector; the imported data keeps
+				//every row, so the readings outside the stored range are added as well
 
 				for (int i = counter;i<ImportedData.Rows.Count;i++)
 				{
@@ -500,12 +493,6 @@ namespace lornelix.Plugins.LoadProfiles
 						newRow[0] = curDate;
 						newRow[1] = ImportedData.Rows[i][cmbSeries.SelectedIndex];
 						clData.Rows.Add(newRow);
-					}
-					else
-					{
-						ImportedData.Rows.RemoveAt(i);
-						i--;
-						
 					}
 				}
 				if (this.chkHeader.Checked == true)//do not inlude headers when importing

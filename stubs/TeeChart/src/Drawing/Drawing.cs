@@ -4,6 +4,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Steema.TeeChart.Styles;
 
 namespace Steema.TeeChart.Drawing
 {
@@ -27,14 +28,22 @@ namespace Steema.TeeChart.Drawing
 		public Gradient Gradient { get; } = new Gradient();
 	}
 
+	/// <summary>A pen; a change to its colour, width or visibility repaints the series that owns it.</summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ChartPen
 	{
-		internal ChartPen(Color color) { Color = color; }
-		public Color Color { get; set; }
-		public int Width { get; set; } = 1;
-		public bool Visible { get; set; } = true;
+		private Color color;
+		private int width = 1;
+		private bool visible = true;
+		internal Series Owner;
+
+		internal ChartPen(Color color) { this.color = color; }
+		public Color Color { get { return color; } set { color = value; Changed(); } }
+		public int Width { get { return width; } set { width = value; Changed(); } }
+		public bool Visible { get { return visible; } set { visible = value; Changed(); } }
 		public LineCap EndCap { get; set; }
+
+		private void Changed() { if (Owner != null) Owner.Repaint(); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]

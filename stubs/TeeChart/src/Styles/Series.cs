@@ -56,7 +56,7 @@ namespace Steema.TeeChart.Styles
 			title = GetType().Name + n;
 			Color = Palette[(n - 1) % Palette.Length];
 			chart.Series.Add(this);
-			LinePen = new ChartPen(Color.Black);
+			LinePen = new ChartPen(Color.Black) { Owner = this };
 		}
 
 		[Browsable(false)]

@@ -7,7 +7,7 @@ namespace Steema.TeeChart.Styles
 {
 	public class Line : Series
 	{
-		public Line(Chart chart) : base(chart) { }
+		public Line(Chart chart) : base(chart) { OutLine.Owner = this; }
 		public ChartPen OutLine { get; } = new ChartPen(Color.Black) { Visible = false };
 	}
 
@@ -18,7 +18,7 @@ namespace Steema.TeeChart.Styles
 
 	public class Points : Series
 	{
-		public Points(Chart chart) : base(chart) { }
+		public Points(Chart chart) : base(chart) { Pointer.Pen.Owner = this; }
 		public SeriesPointer Pointer { get; } = new SeriesPointer();
 	}
 
@@ -31,7 +31,7 @@ namespace Steema.TeeChart.Styles
 
 	public class Bar : Series
 	{
-		public Bar(Chart chart) : base(chart) { }
+		public Bar(Chart chart) : base(chart) { Pen.Owner = this; }
 		public ChartPen Pen { get; } = new ChartPen(Color.Black);
 		public MultiBars MultiBar { get; set; } = MultiBars.Side;
 		public int StackGroup { get; set; }

@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using lornelix.Data.DataAccess;
 using lornelix.Plugins.Analysis;
@@ -185,6 +187,41 @@ namespace lornelix.Tests
 		}
 
 		[Fact]
+		public void DurationBandSizeTypedAsZeroIsTakenAsOneSoTheDynamicBandsEnd()
+		{
+			DateTime t = May10.AddDays(30);
+			usrc_AnalyserSheet sheet = Calculate("Duration (Market)",
+				new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, 0, 100, 25, 0));
+			AnalyserControl form = Get<Analyser>(sheet, "_aAnalyser").acInputForm;
+
+			Get<NumericUpDown>(form, "groupNumericUpDown").Text = "0";
+			Assert.Equal(1, ((PDInput)form.GetInput()).BandSize);
+		}
+
+		[Fact]
+		public void DurationWithOpenBoundsCountsTheSameInACultureWithACommaDecimalSeparator()
+		{
+			DateTime t = May10.AddDays(30);
+			InsertValues("TAS1.30MIN_PRICE", t.AddMinutes(30), 12.3, t.AddMinutes(60), 20, t.AddMinutes(90), 71.9);
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				usrc_AnalyserSheet sheet = Calculate("Duration (Market)",
+					new PDInput(t, t.AddDays(1), "TAS1", AnalysisDataType.PRICE, double.NaN, double.NaN, double.NaN, 2));
+
+				// Bounds 12,3 and 71,9 from the data: underflow, two bands, overflow.
+				Bar bar = (Bar)Drawn(sheet).Single();
+				Assert.Equal(new[] { 0, 1, 0.5, 0 }, Enumerable.Range(0, bar.YValues.Count).Select(i => bar.YValues[i]));
+				Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
 		public void ConvergenceDrawsTheSpotPriceDefaultCaseTrendingEstimateAndBaseForecastOfTheTradingPeriod()
 		{
 			InsertValues("TAS1.30MIN_PRICE", Period, 300, Period.AddMinutes(-30), 111);
@@ -206,6 +243,46 @@ namespace lornelix.Tests
 			Assert.Equal(new[] { "15/07/2037 18:00=0" }, Values(drawn[4]));
 			Assert.Equal(5, drawn.Count);
 			Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
+		}
+
+		[Fact]
+		public void ConvergenceDrawsEverySensitivityCaseOfARegionWithMoreThanEightCases()
+		{
+			// Six more TAS1 cases in the mappings (9 with 38, 40 and 41), each with one forecast price.
+			List<DataRow> added = new List<DataRow>();
+			for (int n = 101; n <= 106; n++)
+			{
+				added.Add(RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.AddMappingsRow("TAS1", n, false, "Case " + n));
+				added.Add(RegionMappingAccess.Data.Mapping.AddMappingRow("TAS1", "30MINPDS" + n + "_PRICE", "TAS1.30MINPDS" + n + "_PRICE"));
+			}
+			try
+			{
+				foreach (int n in new[] { 38, 40, 41, 101, 102, 103, 104, 105, 106 })
+					InsertValues("TAS1.30MINPDS" + n + "_PRICE", Period.AddHours(-6), n);
+				InsertValues("TAS1.30MINPDV_PRICE", Period.AddHours(-6), 240);
+				usrc_AnalyserSheet sheet = Calculate("Predispatch Convergence", new PVInput(Period.AddDays(-2), Period, "TAS1", true));
+
+				// Pairs of cases share a shade, 30 lighter each pair; the fifth pair starts again at 140.
+				List<Series> cases = Drawn(sheet).Where(s => s.Title.Contains(" for 18:00")).ToList();
+				Assert.Equal(new[] { "38", "40", "41", "101", "102", "103", "104", "105", "106" }, cases.Select(s => Values(s).Single().Split('=')[1]));
+				Assert.Equal(new[] { 140, 140, 170, 170, 200, 200, 230, 230, 140 }, cases.Select(s => (int)s.Color.G));
+				Assert.Empty(dialogs.Messages.Concat(dialogs.Errors));
+			}
+			finally
+			{
+				foreach (DataRow row in added)
+					row.Table.Rows.Remove(row);
+			}
+		}
+
+		[Fact]
+		public void ConvergenceSeriesOfATradingPeriodWithNoPriceOrForecastYetKeepTheHiddenPivotPointAtZero()
+		{
+			AnalysisSeriesGroup group = (AnalysisSeriesGroup)new PVAnalyser().Calculate(new PVInput(Period.AddDays(-2), Period, "TAS1", false))[0];
+
+			AnalysisSeries pivot = group[group.Count - 1];
+			Assert.False(pivot.ShowInLegend);
+			Assert.Equal(new[] { "15/07/2037 18:00=0" }, pivot.Data.Rows.Cast<DataRow>().Select(r => ((DateTime)r[0]).ToString("dd/MM/yyyy HH:mm") + "=" + r[1]));
 		}
 
 		[Fact]

@@ -196,8 +196,8 @@ namespace lornelix.Plugins.Analysis.DataTrends {
 		    break;
 		default:
 		    trendLine.VertAxis = VerticalAxis.Left;
-		    theChart.Axes.Left.Title.Text = "0.00";
-		    theChart.Axes.Left.Labels.ValueFormat = string.Empty;
+		    theChart.Axes.Left.Title.Text = string.Empty;
+		    theChart.Axes.Left.Labels.ValueFormat = "0.00";
 		    break;
 	    }
 

@@ -81,10 +81,9 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 							SeriesParameters spPriceParameters3 = new SeriesParameters(strSeriesName, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
 							AnalysisSeries asPredispatchData = new AnalysisSeries(piPVInput, dtData3, spPriceParameters3, true);
 							// Each pair of cases shares a shade and every pair is 30 lighter:
-							// cases 1-2 get (255,140,140), cases 3-4 (255,170,170). Past the
-							// fourth pair the component exceeds 255 and FromArgb throws, which the
-							// catch logs.
-							asPredispatchData.Colour = Color.FromArgb(255, 140 + series * 30, 140 + series * 30);
+							// cases 1-2 get (255,140,140), cases 3-4 (255,170,170). After the
+							// fourth pair (255,230,230) the shades start again from the first.
+							asPredispatchData.Colour = Color.FromArgb(255, 140 + (series % 4) * 30, 140 + (series % 4) * 30);
 							asg.Add(asPredispatchData);
 							// Counts only cases that produced a series, so skipped or empty cases
 							// do not use up a shade.
@@ -124,11 +123,11 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			asg.Add(asPredispatchData4);
 
 			// When no spot price exists yet, a hidden point at EndDate is added using the first
-			// base-forecast price, so the pivot time stays on the axis. This reads row 0 and
-			// throws if the base forecast is also empty.
+			// base-forecast price (0 when there is no forecast either), so the pivot time stays
+			// on the axis.
 			if (dtData.Rows.Count <= 0)
 			{
-				dtData.Rows.Add(piPVInput.EndDate, dtData4.Rows[0].ItemArray.GetValue(1));
+				dtData.Rows.Add(piPVInput.EndDate, dtData4.Rows.Count > 0 ? dtData4.Rows[0].ItemArray.GetValue(1) : 0);
 				string strSeriesName = region + " Spot Price At " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 				SeriesParameters spPivotParameters = new SeriesParameters(strSeriesName, AnalysisSeriesType.POINTS, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Trading Period Price", "Price");
 				AnalysisSeries asPivotData = new AnalysisSeries(piPVInput, dtData, spPivotParameters, true);
@@ -224,7 +223,7 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 							lnePriceSeries.XValues.DataMember = "XValue";
 							lnePriceSeries.XValues.DateTime = true;
 							lnePriceSeries.YValues.DataMember = "YValue";
-							lnePriceSeries.Color = Color.FromArgb(255, 140 + series * 30, 140 + series * 30);
+							lnePriceSeries.Color = Color.FromArgb(255, 140 + (series % 4) * 30, 140 + (series % 4) * 30);
 							dtData3.TableName = "DateTime";
 							lnePriceSeries.DataSource = dtData3;
 							scSeries.Add(lnePriceSeries);

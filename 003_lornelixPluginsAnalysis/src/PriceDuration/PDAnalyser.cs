@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
+using System.Globalization;
 using System.Windows.Forms;
 
 using lornelix.Plugins.Analysis.Calculators;
@@ -159,9 +160,9 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 				bandSize = (upBound - lowBound)/pdInput.NumBands;
 			}
 
-			// The bounds are turned into text with the current culture. Where the decimal
-			// separator is a comma, this filter expression may not parse.
-			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound + " AND YValue <= " + upBound, "YValue ASC");
+			// The bounds are written with the invariant culture, as the filter expression reads
+			// a point as the decimal separator whatever the user's culture.
+			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
 
 			// If no data, construct no other graphs
 			if(roundedTable.Rows.Count == 0)
@@ -321,7 +322,7 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 				bandSize = (upBound - lowBound)/pdInput.NumBands;
 			}
 
-			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound + " AND YValue <= " + upBound, "YValue ASC");
+			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
 
 			// If no data, construct no other graphs
 			if(roundedTable.Rows.Count == 0)
@@ -338,8 +339,8 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			//
 			// Label navigation is based on ++-- of label to start with, according to the "overflow" bands
 			// Also, need the count of points lower/higher than the bounds to explain.
-			DataRow[] lowerDrows = originalTable.Select("YValue < "+lowBound);
-			DataRow[] upperDrows = originalTable.Select("YValue > "+upBound);
+			DataRow[] lowerDrows = originalTable.Select("YValue < "+lowBound.ToString(CultureInfo.InvariantCulture));
+			DataRow[] upperDrows = originalTable.Select("YValue > "+upBound.ToString(CultureInfo.InvariantCulture));
 
 			DataTable plottedTable = new DataTable();
 

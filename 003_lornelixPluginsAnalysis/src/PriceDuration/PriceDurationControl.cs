@@ -95,10 +95,10 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			highNumericUpDown.TextAlign = HorizontalAlignment.Right;
 			groupNumericUpDown.DecimalPlaces = 0;
 			groupNumericUpDown.Increment = new decimal(new int[] {1,0,0,0});
-			// The band value cannot go below 0 or above 1000; FillInputForm casts NumBands
-			// straight into this control, so a saved value outside that range is rejected by
-			// NumericUpDown.
-			groupNumericUpDown.Minimum = new decimal(new int[] {0,0,0,0});
+			// The band value cannot go below 1 (a band size of 0 never ends the bands) or above
+			// 1000; FillInputForm casts NumBands straight into this control, so a saved value
+			// outside that range is rejected by NumericUpDown.
+			groupNumericUpDown.Minimum = new decimal(new int[] {1,0,0,0});
 			groupNumericUpDown.Maximum = new decimal(new int[] {1000,0,0,0});
 			groupNumericUpDown.Name = "lowNumericUpDown";
 			groupNumericUpDown.Size = new System.Drawing.Size(50, 20);

@@ -142,5 +142,45 @@ namespace lornelix.Tests
 			Assert.Equal(3, Ids().Length);
 			Assert.Equal("<Type Search Text Here>", Find<TextBox>("txtSearch").Text);
 		}
+
+		[Fact]
+		public void LockAndUnlockWorkBeforeThePageIsFirstRead()
+		{
+			plugin = new MarketNoticesPlugin();
+			plugin.Lock();
+			ui = plugin.Interface;
+			Assert.False(List.Enabled);
+			plugin.Dispose();
+
+			plugin = new MarketNoticesPlugin();
+			plugin.Unlock();
+			ui = plugin.Interface;
+			Assert.True(List.Enabled);
+		}
+
+		[Fact]
+		public void NoticesWithEmptyFieldsOrRtfCharactersAreFoundAndShown()
+		{
+			Insert(9100031, DateTime.Today, "MNTEST", @"Interconnector C:\AEMO\{x} ends");
+			Execute("INSERT INTO MARKETNOTICEDATA (NOTICEID, EFFECTIVEDATE, LASTCHANGED) VALUES (@p0, @p1, @p1)", 9100032, DateTime.Today);
+			Execute("INSERT INTO MARKETNOTICEDATA (NOTICEID, LASTCHANGED) VALUES (@p0, @p1)", 9100033, DateTime.Today);
+			Host(false);
+			Assert.True(Until(() => Ids().Length == 3));
+
+			Find<TextBox>("txtSearch").Text = "interconnector 9100032";
+			Click("btnSearch");
+			Assert.Equal(new[] { "9100032", "9100031" }, Ids());
+
+			Click("btnToggleAdvanced");
+			Assert.True(Find<DateTimePicker>("dtpStart").Value <= DateTime.Today);
+			Find<DateTimePicker>("dtpStart").Value = DateTime.Today;
+			Find<DateTimePicker>("dtpEnd").Value = DateTime.Today;
+			Click("btnSearch");
+			Assert.Equal(new[] { "9100032", "9100031" }, Ids());
+
+			List.Items.Cast<ListViewItem>().Single(item => item.Text == "9100031").Selected = true;
+			Application.DoEvents();
+			Assert.Contains(@"Interconnector C:\AEMO\{x} ends", Find<RichTextBox>("notice_RichTextBox").Text);
+		}
 	}
 }

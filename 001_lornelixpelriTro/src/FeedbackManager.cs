@@ -8,9 +8,10 @@ namespace lornelix.pelriTro
 	internal static class FeedbackManager
 	{		
 		/// <summary>
-		/// URL-encoded line feed, so each field starts on its own line in the mail client's body.
+		/// Line feed (URL-encoded as %0A with the rest of the body), so each field starts on its own
+		/// line in the mail client's body.
 		/// </summary>
-		private const string _newLine = "%0A";
+		private const string _newLine = "\n";
 		private const int _maxUrlLength = 1000;
 		
 		public static string GenerateSupportEmailCommand(Exception ex, string programName, bool unrecoverable)
@@ -60,7 +61,7 @@ namespace lornelix.pelriTro
 			{
 			}
 			
-			string command = "mailto:support@vendor.example?subject=" + subject + "&body=" + body;
+			string command = "mailto:support@vendor.example?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body);
 			
 			return command;
 		}

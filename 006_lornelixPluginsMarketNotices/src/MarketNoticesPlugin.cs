@@ -26,14 +26,13 @@ namespace lornelix.Plugins.MarketNotices
 
         public override void Lock()
         {
-            // Assumes Interface has already been read; if the client locks before the page is
-            // first created, _Interface is still null here.
-            _Interface.EnableDisplay(false);
+            // Goes through Interface, so a lock before the page is first read creates it.
+            ((MarketNoticesPlugin_Interface)Interface).EnableDisplay(false);
         }
 
         public override void Unlock()
         {
-            _Interface.EnableDisplay(true);
+            ((MarketNoticesPlugin_Interface)Interface).EnableDisplay(true);
         }
 
         public override UserControl Interface

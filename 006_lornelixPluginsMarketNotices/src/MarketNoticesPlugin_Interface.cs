@@ -127,7 +127,7 @@ namespace lornelix.Plugins.MarketNotices
                 // Calculate the possible start and end dates and update the
                 // search date selectors.
                 DateTime downloadedNoticeMin = GetMinEffectiveDate(marketNoticeData);
-                // The getters return DateTime.MinValue or MaxValue when there are no rows. A
+                // The getters return DateTime.MinValue or MaxValue when no row has a date. A
                 // DateTimePicker cannot take dates outside MinDateTime to MaxDateTime, so those
                 // sentinels are swapped for the picker limits.
                 if (downloadedNoticeMin == DateTime.MinValue || downloadedNoticeMin == DateTime.MaxValue) downloadedNoticeMin = DateTimePicker.MinDateTime;
@@ -301,11 +301,19 @@ namespace lornelix.Plugins.MarketNotices
                 string.Empty,
                 string.Empty,
                 noticeRow.NOTICEID,
-                noticeRow.IsTYPEIDNull() ? string.Empty : noticeRow.TYPEID,
-                noticeRow.IsNOTICETYPENull() ? string.Empty : noticeRow.NOTICETYPE,
+                noticeRow.IsTYPEIDNull() ? string.Empty : EscapeRtf(noticeRow.TYPEID),
+                noticeRow.IsNOTICETYPENull() ? string.Empty : EscapeRtf(noticeRow.NOTICETYPE),
                 noticeRow.IsEFFECTIVEDATENull() ? string.Empty : noticeRow.EFFECTIVEDATE.ToLongDateString(),
-                noticeRow.IsEXTERNALREFERENCENull() ? string.Empty : noticeRow.EXTERNALREFERENCE,
-                noticeRow.IsREASONNull() ? string.Empty : noticeRow.REASON.Replace("\r\n", "\\par\n"));
+                noticeRow.IsEXTERNALREFERENCENull() ? string.Empty : EscapeRtf(noticeRow.EXTERNALREFERENCE),
+                noticeRow.IsREASONNull() ? string.Empty : EscapeRtf(noticeRow.REASON).Replace("\r\n", "\\par\n"));
+        }
+
+        /// <summary>
+        /// Escapes the backslashes and braces of notice text, which RTF would read as markup.
+        /// </summary>
+        private static string EscapeRtf(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
         }
         #endregion
 
@@ -429,7 +437,7 @@ namespace lornelix.Plugins.MarketNotices
                     {
                         // The results are new rows in a separate data set, so list items loaded
                         // from them tag these copies rather than the polled rows.
-                        results.MARKETNOTICEDATA.AddMARKETNOTICEDATARow(row.NOTICEID, row.EFFECTIVEDATE, row.TYPEID, row.NOTICETYPE, row.LASTCHANGED, row.REASON, row.EXTERNALREFERENCE);
+                        results.MARKETNOTICEDATA.Rows.Add(row.ItemArray);
                     }
                 }
                 return results;
@@ -447,17 +455,17 @@ namespace lornelix.Plugins.MarketNotices
         {
             // Check each column of data for matches.
             // Notice Type ID
-            if (this.IsMatchAny(row.TYPEID, matchStrings))
+            if (!row.IsTYPEIDNull() && this.IsMatchAny(row.TYPEID, matchStrings))
             {
                 return true;
             }
             // External reference
-            if (this.IsMatchAny(row.EXTERNALREFERENCE, matchStrings))
+            if (!row.IsEXTERNALREFERENCENull() && this.IsMatchAny(row.EXTERNALREFERENCE, matchStrings))
             {
                 return true;
             }
             // Reason
-            if (this.IsMatchAny(row.REASON, matchStrings))
+            if (!row.IsREASONNull() && this.IsMatchAny(row.REASON, matchStrings))
             {
                 return true;
             }
@@ -479,9 +487,9 @@ namespace lornelix.Plugins.MarketNotices
             lock (data)
             {
                 if (data == null) return DateTime.MinValue;
-                if (marketNoticeData.MARKETNOTICEDATA.Rows.Count > 0)
+                if (marketNoticeData.MARKETNOTICEDATA.Select("EFFECTIVEDATE IS NOT NULL").Length > 0)
                 {
-                    return ((MarketNoticeData.MARKETNOTICEDATARow)marketNoticeData.MARKETNOTICEDATA.Select(string.Empty, "EFFECTIVEDATE ASC")[0]).EFFECTIVEDATE;
+                    return ((MarketNoticeData.MARKETNOTICEDATARow)marketNoticeData.MARKETNOTICEDATA.Select("EFFECTIVEDATE IS NOT NULL", "EFFECTIVEDATE ASC")[0]).EFFECTIVEDATE;
                 }
                 else return DateTime.MinValue;
             }
@@ -492,9 +500,9 @@ namespace lornelix.Plugins.MarketNotices
             lock (data)
             {
                 if (data == null) return DateTime.MaxValue;
-                if (marketNoticeData.MARKETNOTICEDATA.Rows.Count > 0)
+                if (marketNoticeData.MARKETNOTICEDATA.Select("EFFECTIVEDATE IS NOT NULL").Length > 0)
                 {
-                    return ((MarketNoticeData.MARKETNOTICEDATARow)marketNoticeData.MARKETNOTICEDATA.Select(string.Empty, "EFFECTIVEDATE DESC")[0]).EFFECTIVEDATE;
+                    return ((MarketNoticeData.MARKETNOTICEDATARow)marketNoticeData.MARKETNOTICEDATA.Select("EFFECTIVEDATE IS NOT NULL", "EFFECTIVEDATE DESC")[0]).EFFECTIVEDATE;
                 }
                 else return DateTime.MaxValue;
             }

@@ -71,11 +71,16 @@ namespace lornelix.Plugins.Analysis.Efficiency
 
 			// aggregate the data, using the average mw, into RAW and sort it into a dataview.
 			DataTable aggLoad = AggregateDateTime(rawData, AnalysisPeriodType.RAW, new AverageCalculator());
+			// Without load data there are no MW bands, so, as with no price data, the caller gets
+			// null.
+			if (aggLoad.Rows.Count==0)
+			{
+				return null;
+			}
 			DataView mwChecker = new DataView(aggLoad);
 
 			// now work out how much mw bands we need to make the graph - calculate the lowest mw and highest mw for the period
 			mwChecker.Sort = "YValue ASC";
-			// Throws if the load data is empty, since row 0 is read without a count check.
 			double lowestMW = Convert.ToDouble(mwChecker[0][1]);
 			double lowestMWBand = GetBand(lowestMW, ei.MWBandSize);
 			mwChecker.Sort = "YValue DESC";
@@ -87,14 +92,17 @@ namespace lornelix.Plugins.Analysis.Efficiency
 			Hashtable hashtable = new Hashtable();
 
 			// work out how many mw bands there are, and then make that many colours in the Red-Blue gradient
-			int numMWBands = NumBands(lowestMWBand, highestMWBand, ei.MWBandSize);
+			// Bands are counted from the distance between the lowest and highest band, since
+			// repeated addition of a fractional size can step past the highest band.
+			int numMWBands = (int)Math.Round((highestMWBand - lowestMWBand) / ei.MWBandSize) + 1;
+			int numDollarBands = (int)Math.Round((highestBand - lowestBand) / ei.DollarBandSize) + 1;
 			Color[] colours = ColourGenerator.GenerateColourGradient(Color.Blue, Color.Red, numMWBands);
 
 			// go thru the list of MW bands, making a series for each one labelled after that band (i.e. 9 to 10 MW)
 			int counter=0;
-			// One series per MW band, from the lowest to highest band in steps of MWBandSize; the
-			// count must match numMWBands or colours[counter] goes out of range.
-			for (double mw=lowestMWBand;mw<=highestMWBand;mw+=ei.MWBandSize)
+			// One series per MW band, from the lowest band in steps of MWBandSize; counting to
+			// numMWBands keeps colours[counter] in range.
+			for (double mw=lowestMWBand;counter<numMWBands;mw+=ei.MWBandSize)
 			{
 				// make a data table with an object for each possible combination of finance bands
 				DataTable btTable = new DataTable();
@@ -102,18 +110,18 @@ namespace lornelix.Plugins.Analysis.Efficiency
 				DataColumn col2 = new DataColumn("YValue", typeof(double));
 				btTable.Columns.AddRange(new DataColumn[]{col1,col2});
 				btTable.PrimaryKey = new DataColumn[] { col1 };
-				// Every price band gets a zero row up front so Rows.Find always hits and bars line
-				// up across series.
-				for(double d=lowestBand;d<=highestBand;d+=ei.DollarBandSize)
+				// Every price band gets a zero row up front, in band order, so every band has a row
+				// and bars line up across series.
+				for(double d=lowestBand;btTable.Rows.Count<numDollarBands;d+=ei.DollarBandSize)
 				{
 					btTable.Rows.Add(new object[] {d, 0.0});
 				}
 
 				// make a analyser series from the data table, give it an appropriate name, and add it to the hashtable for reference later
 				AnalysisSeries ss = new AnalysisSeries(ei, btTable, MakeParameters(ei, mw, ei.MWBandSize), false, colours[counter]);
-				// Bands are keyed by their double value, so the lookup below only matches if
-				// GetBand returns exactly the value reached by repeated addition here.
-				hashtable.Add(mw, ss);
+				// Bands are keyed by their number from the lowest band: GetBand and repeated
+				// addition can differ in the last bits of a double, so the lookup below rounds.
+				hashtable.Add(counter, ss);
 				counter++;
 			}
 
@@ -130,8 +138,8 @@ namespace lornelix.Plugins.Analysis.Efficiency
 				{
 					double mw = Convert.ToDouble(powerRow[1]);
 					double mwBand = GetBand(mw, ei.MWBandSize);
-					AnalysisSeries ss = (AnalysisSeries)hashtable[mwBand];
-					DataRow finRow = ss.Data.Rows.Find(dollarBand);
+					AnalysisSeries ss = (AnalysisSeries)hashtable[(int)Math.Round((mwBand - lowestMWBand) / ei.MWBandSize)];
+					DataRow finRow = ss.Data.Rows[(int)Math.Round((dollarBand - lowestBand) / ei.DollarBandSize)];
 					// Each matching interval adds 0.5 hours, e.g. 48 intervals in one band give 24
 					// hours.
 					finRow[1] = Convert.ToDouble(finRow[1])+0.5; // each interval counts as half an hour

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Collections;
+using System.Globalization;
 using Steema.TeeChart.Styles;
 using lornelix.Plugins.Analysis.Calculators;
 using lornelix.Plugins.LoadProfiles;
@@ -195,7 +196,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
         private AnalysisSeries Market(DataTable rawTrade, DataTable loadData, ECPInput ecpi, SeriesParameters sp) {
             // Price rows at or below the threshold are the half-hours that still run; the rest are
             // the cut half-hours and carry no cost here.
-            DataTable curtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable curtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             // If nothing is under the threshold or there is no load, the filtered table goes out
             // unaggregated and unpriced.
             if(curtailed.Rows.Count == 0 || loadData.Rows.Count == 0) return new AnalysisSeries(ecpi,curtailed,sp,true);
@@ -245,7 +246,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
         }
 
         private AnalysisSeries HoursCurtailed(DataTable rawTrade, DataTable loadData, ECPInput ecpi, SeriesParameters sp) {
-            DataTable curtailed = Filter(rawTrade,"YValue > "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable curtailed = Filter(rawTrade,"YValue > "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             DataTable hours = rawTrade.Clone();
             foreach(DataRow row in loadData.Rows) {
                 // The loop walks loadData, not the prices, so every load half-hour gives one row,
@@ -266,7 +267,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
         }
 
         private AnalysisSeries HoursUncurtailed(DataTable rawTrade, DataTable loadData, ECPInput ecpi, SeriesParameters sp) {
-            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             DataTable hours = loadData.Clone();
             foreach(DataRow row in loadData.Rows) {
                 DataRow result = uncurtailed.Rows.Find(row[0]);
@@ -284,7 +285,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
         }
 
         private AnalysisSeries MWhCurtailed(DataTable rawTrade, DataTable loadData, ECPInput ecpi, SeriesParameters sp) {
-            DataTable curtailed = Filter(rawTrade,"YValue > "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable curtailed = Filter(rawTrade,"YValue > "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             DataTable MWh = loadData.Clone();
             int count = 0;
             foreach(DataRow row in loadData.Rows) {
@@ -310,7 +311,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
         }
 
         private AnalysisSeries MWhUncurtailed(DataTable rawTrade, DataTable loadData, ECPInput ecpi, SeriesParameters sp) {
-            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             DataTable MWh = loadData.Clone();
             int count = 0;
             foreach(DataRow row in loadData.Rows) {
@@ -332,7 +333,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
 
         private AnalysisSeries PriceAverage(DataTable rawTrade, ECPInput ecpi, SeriesParameters sp) {
             // Only the prices that are not cut are averaged, per period.
-            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(), "XValue DESC");
+            DataTable uncurtailed = Filter(rawTrade,"YValue <= "+ecpi.Threshold.ToString(CultureInfo.InvariantCulture), "XValue DESC");
             DataTable averages = AggregateDateTime(uncurtailed, ecpi.Period, new AverageCalculator());
             return new AnalysisSeries(ecpi,averages,sp,true);
         }

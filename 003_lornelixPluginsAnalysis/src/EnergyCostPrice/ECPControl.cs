@@ -182,7 +182,8 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 		/// </summary>
 		public override void ResetInputForm()
 		{
-			// The query text box is pointed at the good fragment list before the defaults are set.
+			// The query text box is pointed at the sentence, or at the error text when there are
+			// no loads, before the defaults are set.
 			setTheQueryTextBoxContents();
 			DateTime today = DateTime.Today;
 
@@ -277,8 +278,9 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 				{
 					ld = LoadProfileManager.fillLoadData( ((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.LoadId, startDate, endDate, true, ((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.UnitsUsed);
 					// The first column is made the primary key so rows can be looked up by
-					// timestamp with Rows.Find.
-					ld.LData.Tables[0].PrimaryKey = new DataColumn[]{ld.LData.Tables[0].Columns[0]};
+					// timestamp with Rows.Find; a null load is marked invalid below.
+					if (ld != null)
+						ld.LData.Tables[0].PrimaryKey = new DataColumn[]{ld.LData.Tables[0].Columns[0]};
 				}
 				else
 				{
@@ -358,7 +360,11 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 		/// </summary>
 		private void setTheQueryTextBoxContents()
 		{
-			theQueryTextBox.Fragments = goodFrags;
+			// With no loads the sentence is replaced by the single error fragment.
+			if (loadListBox.Items.Count == 0)
+				theQueryTextBox.Fragments = errorFrags;
+			else
+				theQueryTextBox.Fragments = goodFrags;
 		}
 
 		/// <summary>

@@ -158,11 +158,11 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			ECTInput eai = (ECTInput)ai;
 
 			// need to convert ECTInput values to UI
-			for (int i = 0; i < ((DataTable)loadListBox.DataSource).Rows.Count; i++)
+			for (int i = 0; i < loadListBox.Items.Count; i++)
 			{
-				// Matches on the first column of the bound table as a string; if several rows
-				// match, the last one wins, and if none match the selection is left unchanged.
-				if (eai.Load.LoadDetails.LoadId == ((DataTable)loadListBox.DataSource).Rows[i][0].ToString()) 
+				// Matches on the LoadId of each listed load; if several match, the last one wins,
+				// and if none match the selection is left unchanged.
+				if (eai.Load.LoadDetails.LoadId == ((LoadProfileInput)loadListBox.Items[i]).LoadDetails.LoadId) 
 				{
 					loadListBox.SelectedIndex = i;
 				}
@@ -268,8 +268,9 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 
 					lptmp = LoadProfileManager.fillLoadData(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, stmp, etmp, true, ((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.UnitsUsed);
 					// Setting a primary key on the first column allows keyed lookups of rows by
-					// timestamp in the analysis.
-					lptmp.LData.Tables[0].PrimaryKey = new DataColumn[] {lptmp.LData.Tables[0].Columns[0] };
+					// timestamp in the analysis; a null load is marked invalid below.
+					if (lptmp != null)
+						lptmp.LData.Tables[0].PrimaryKey = new DataColumn[] {lptmp.LData.Tables[0].Columns[0] };
 				}
 				else
 				{
@@ -344,10 +345,11 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 		/// </summary>
 		private void setTheQueryTextBoxContents()
 		{
-			// Assigning errorFrags first forces a change of Fragments, so assigning goodFrags
-			// always refreshes the text even if it already held them.
-			theQueryTextBox.Fragments = errorFrags;
-			theQueryTextBox.Fragments = goodFrags;
+			// With no loads the sentence is replaced by the single error fragment.
+			if (loadListBox.Items.Count == 0)
+				theQueryTextBox.Fragments = errorFrags;
+			else
+				theQueryTextBox.Fragments = goodFrags;
 
 		}
 

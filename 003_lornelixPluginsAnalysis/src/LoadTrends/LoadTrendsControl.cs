@@ -171,7 +171,8 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 
 		public override void ResetInputForm()
 		{
-			// Restores the sentence fragments before defaults are picked.
+			// Restores the sentence fragments, or the error text when no loads are listed, before
+			// defaults are picked.
 			setTheQueryTextBoxContents();
 			periodListBox.SelectedValue = AnalysisPeriodType.RAW;
 			statListBox.SelectedValue = StatisticType.TOTAL;
@@ -266,10 +267,11 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 
 		private void setTheQueryTextBoxContents()
 		{
-			// The error list is assigned and then at once replaced, so the box always ends up
-			// showing goodFrags.
-			theQueryTextBox.Fragments = errorFrags;
-			theQueryTextBox.Fragments = goodFrags;
+			// With no loads the sentence is replaced by the single error fragment.
+			if (loadListBox.Items.Count == 0)
+				theQueryTextBox.Fragments = errorFrags;
+			else
+				theQueryTextBox.Fragments = goodFrags;
 		}
 
 		#region UI Event Handling

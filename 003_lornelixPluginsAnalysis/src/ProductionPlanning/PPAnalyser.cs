@@ -321,9 +321,9 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
             // is 0.5.
             blocksMarginalWholeBefore = blocksWholeNeeded * 2 - numberOfRowsSummed;
 
-            // Checked before the partial row is added, so a request needing exactly one row more
-            // than the table holds passes here and can index past the end below.
-            if (numberOfRowsSummed > graphPricingData.Rows.Count)
+            // Counts the partially used row too, which is added below, so the window never reads
+            // past the end of the table.
+            if (Math.Ceiling(blocksWholeNeeded * 2) > graphPricingData.Rows.Count)
             {
                 MessageBox.Show(this._acInputForm.FindForm(), "There is not enough available data for the calculation to complete.");
                 return null;

@@ -272,8 +272,9 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
 
         private TimeSpan NumPredispatchHours()
         {
-            // A forecast run is taken to start at 11:00 and run to 17:00 the next day, so 30 hours
-            // in all. Before 11:00 the run in force began yesterday at 11:00.
+            // A forecast run is taken to start at 11:00 and run 17 hours to the end of that trading
+            // day at 04:00, then through the whole next trading day, so 41 hours in all. Before
+            // 11:00 the run in force began yesterday at 11:00.
             TimeSpan pdLen = new TimeSpan(17, 0, 0);
             DateTime now = DateTime.Now;
             DateTime predispatch = new DateTime(now.Year, now.Month, now.Day, 11, 0, 0);

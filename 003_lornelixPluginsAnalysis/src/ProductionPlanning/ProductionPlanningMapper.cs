@@ -42,9 +42,9 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
             enumMapList.Add(ProductionPlanningType.PDS10_PRICE, new EnumMap(ProductionPlanningType.PDS10_PRICE, "Scenario 10 (VIC +200)", "Scenario 10 (VIC +200)", "Scenario 10 (VIC +200)"));
             enumMapList.Add(ProductionPlanningType.PDS11_PRICE, new EnumMap(ProductionPlanningType.PDS11_PRICE, "Scenario 11 (VIC -200)", "Scenario 11 (VIC -200)", "Scenario 11 (VIC -200)"));
             enumMapList.Add(ProductionPlanningType.PDS12_PRICE, new EnumMap(ProductionPlanningType.PDS12_PRICE, "Scenario 12 (VIC +500)", "Scenario 12 (VIC +500)", "Scenario 12 (VIC +500)"));
-            enumMapList.Add(ProductionPlanningType.PDS13_PRICE, new EnumMap(ProductionPlanningType.PDS13_PRICE, "Scenario 13 (VIC -500)", "Scenario 13 (VIC-500)", "Scenario 13 (VIC -500)"));
+            enumMapList.Add(ProductionPlanningType.PDS13_PRICE, new EnumMap(ProductionPlanningType.PDS13_PRICE, "Scenario 13 (VIC -500)", "Scenario 13 (VIC -500)", "Scenario 13 (VIC -500)"));
             enumMapList.Add(ProductionPlanningType.PDS14_PRICE, new EnumMap(ProductionPlanningType.PDS14_PRICE, "Scenario 14 (VIC +1000)", "Scenario 14 (VIC +1000)", "Scenario 14 (VIC +1000)"));
-            enumMapList.Add(ProductionPlanningType.PDS15_PRICE, new EnumMap(ProductionPlanningType.PDS15_PRICE, "Scenario 15 (SA +50)", "Scenario 15 (SA +50)", "Scenario 15 (NSW +50)"));
+            enumMapList.Add(ProductionPlanningType.PDS15_PRICE, new EnumMap(ProductionPlanningType.PDS15_PRICE, "Scenario 15 (SA +50)", "Scenario 15 (SA +50)", "Scenario 15 (SA +50)"));
             enumMapList.Add(ProductionPlanningType.PDS16_PRICE, new EnumMap(ProductionPlanningType.PDS16_PRICE, "Scenario 16 (SA -50)", "Scenario 16 (SA -50)", "Scenario 16 (SA -50)"));
             enumMapList.Add(ProductionPlanningType.PDS17_PRICE, new EnumMap(ProductionPlanningType.PDS17_PRICE, "Scenario 17 (SA +100)", "Scenario 17 (SA +100)", "Scenario 17 (SA +100)"));
             enumMapList.Add(ProductionPlanningType.PDS18_PRICE, new EnumMap(ProductionPlanningType.PDS18_PRICE, "Scenario 18 (SA -100)", "Scenario 18 (SA -100)", "Scenario 18 (SA -100)"));

@@ -238,6 +238,9 @@ namespace lornelix.Plugins.Analysis.WidgetCost
 				// turns that into a prompt to the user and a null return.
 				widgetType = widgetListBox.SelectedValue.ToString();
 				string loadId = loadListBox.SelectedValue.ToString();
+				// The load is built from the listed load of that name; one not found gives a null
+				// Load.
+				l = LoadProfilesData.buildLoad(LoadProfilesData.Loads.LoadDetails.Rows.IndexOf(LoadProfilesData.Loads.LoadDetails.FindByLoad_Name(loadId)));
             }
 			catch (Exception)
 			{
@@ -245,7 +248,6 @@ namespace lornelix.Plugins.Analysis.WidgetCost
 				return null;
 			}
             int numWidgets = (int)widgetsNumericUpDown.Value;
-			// l is never assigned, so the input always carries a null Load.
 			return new WCInput(startDate,endDate,l,numWidgets,widgetType);
         }
         #endregion
@@ -271,11 +273,13 @@ namespace lornelix.Plugins.Analysis.WidgetCost
 
 		private void widgetListBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			// While the list is rebound nothing is selected, so there is no unit to filter by.
+			if (this.widgetListBox.SelectedValue == null)
+				return;
+
 			// stop updating the load list box or else it overwrites the selected values in it
 			loadListBox.BindingContext[loadView].SuspendBinding();
 
-			// Throws NullReferenceException if this fires with no selection, such as when the list
-			// is emptied.
 			string widgetType = this.widgetListBox.SelectedValue.ToString();
 			// Single quotes are doubled so that unit names containing an apostrophe still form a
 			// valid RowFilter expression.

@@ -745,12 +745,13 @@ namespace lornelix.Plugins.Analysis
 		}
 		/// <summary>
 		/// Counts band edges from minBand to maxBand inclusive, e.g. 0 to 30 in steps of 10 gives
-		/// 4.
+		/// 4. Half a band of margin keeps maxBand counted when repeated addition of a fractional
+		/// band size steps just past it.
 		/// </summary>
 		protected int NumBands(double minBand, double maxBand, double bandSize)
 		{
 			int res = 0;
-			for(double num = minBand; num <= maxBand; num += bandSize)
+			for(double num = minBand; num <= maxBand + bandSize / 2; num += bandSize)
 			{
 				res++;
 			}

@@ -92,10 +92,8 @@ namespace lornelix.Plugins.Analysis.Efficiency
 			Hashtable hashtable = new Hashtable();
 
 			// work out how many mw bands there are, and then make that many colours in the Red-Blue gradient
-			// Bands are counted from the distance between the lowest and highest band, since
-			// repeated addition of a fractional size can step past the highest band.
-			int numMWBands = (int)Math.Round((highestMWBand - lowestMWBand) / ei.MWBandSize) + 1;
-			int numDollarBands = (int)Math.Round((highestBand - lowestBand) / ei.DollarBandSize) + 1;
+			int numMWBands = NumBands(lowestMWBand, highestMWBand, ei.MWBandSize);
+			int numDollarBands = NumBands(lowestBand, highestBand, ei.DollarBandSize);
 			Color[] colours = ColourGenerator.GenerateColourGradient(Color.Blue, Color.Red, numMWBands);
 
 			// go thru the list of MW bands, making a series for each one labelled after that band (i.e. 9 to 10 MW)

@@ -13,6 +13,19 @@ using static lornelix.Tests.TestSupport;
 
 namespace lornelix.Tests
 {
+	/// <summary>A type that is no part of a saved query; counts how often a query file made one.</summary>
+	[Serializable]
+	public class NotAQuery
+	{
+		public static int Read;
+
+		[System.Runtime.Serialization.OnDeserialized]
+		void Deserialized(System.Runtime.Serialization.StreamingContext context)
+		{
+			Read++;
+		}
+	}
+
 	/// <summary>
 	/// The Analysis tab (003) as the host joins it: the plugin is created behind the licence, its Interface
 	/// sits in a tab page of a shown form, and the tests press the toolbar buttons of its screens. Modal
@@ -172,6 +185,56 @@ namespace lornelix.Tests
 			Press(trends, "tlbrQueryCommands", "tlbbLoadQuery");
 			Assert.Equal(0, Queries(trends).TabCount);
 			Assert.Contains("The Query you are trying to load is not compatible with this Analyser. The Query you selected is for the Duration (Market) Analyser.", dialogs.Messages);
+		}
+
+		[Fact]
+		public void AQueryFileNamingAnotherTypeIsRefused()
+		{
+			Open();
+			string file = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N") + ".dsd");
+			files.Add(file);
+			File.WriteAllText(file, "<SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body>"
+				+ "<a1:NotAQuery id=\"ref-1\" xmlns:a1=\"http://schemas.microsoft.com/clr/nsassem/lornelix.Tests/pelriTro.Tests\"></a1:NotAQuery>"
+				+ "</SOAP-ENV:Body></SOAP-ENV:Envelope>");
+
+			ChooseFile(file);
+			Name("Other");
+			Press(Analyser(plugin, Duration), "tlbrQueryCommands", "tlbbLoadQuery");
+			ChooseFile(file);
+			((AnalysisInterface)plugin.Interface).LoadQuery();
+			Assert.Equal(0, NotAQuery.Read);
+			Assert.Equal(2, dialogs.Messages.Count(m => m.StartsWith("The Query failed to Load.") || m.StartsWith("Could not load chart.")));
+		}
+
+		/// <summary>The sheet with one tab per query: its charts list and label the series added, and New Input / Save Changes keep the input.</summary>
+		[Fact]
+		public void TheChartTabSheetKeepsItsInputsAndListsItsSeries()
+		{
+			host = new Form { Width = 1000, Height = 700 };
+			AnalyserSheet sheet = new AnalyserSheet(null, new PDAnalyser());
+			host.Controls.Add(sheet);
+			host.Show();
+			sheet.CreateNewChartTab(true);
+			ChartTabPage tab = (ChartTabPage)sheet.ChartsTabControl.SelectedTab;
+			AnalysisChartControl chart = (AnalysisChartControl)tab.alCharts[0];
+			Assert.True(chart.lblInformation.Visible);
+
+			System.Data.DataTable data = new System.Data.DataTable();
+			data.Columns.Add("XValue", typeof(DateTime));
+			data.Columns.Add("YValue", typeof(double));
+			data.Rows.Add(DateTime.Today, 1.0);
+			chart.AddSeries(new AnalysisSeries(null, data, new SeriesParameters("Price", AnalysisSeriesType.LINE), true));
+			Assert.False(chart.lblInformation.Visible);
+			Assert.Equal(new[] { "Price" }, Get<ComboBox>(chart, "cmbSeriesSelect").Items.Cast<AnalysisSeries>().Select(s => s.Name));
+
+			Name("Peak");
+			Get<Button>(sheet, "btnNew").PerformClick();
+			AnalysisInput added = tab.aiSelectedInput;
+			Assert.Equal("Peak", Assert.IsType<PDInput>(Assert.Single(tab.qlQueryInputs)).sName);
+			Get<Button>(sheet, "btnSave").PerformClick();
+			Assert.NotSame(added, tab.aiSelectedInput);
+			Assert.Contains(tab.aiSelectedInput, tab.qlQueryInputs.Cast<AnalysisInput>());
+			Assert.Equal("Peak", tab.aiSelectedInput.sName);
 		}
 
 		[Fact]

@@ -807,6 +807,8 @@ namespace lornelix.Plugins.Analysis
 					this.theAnalyser.acInputForm.ResetInputForm();
 					AnalysisInput ai = this.theAnalyser.acInputForm.GetInput();
 					ai.sName = form.sName;
+					((ChartTabPage)this.chartsTabControl.SelectedTab).AddInput(ai);
+					FormatDisplay();
 				}
 			}
 			catch (Exception ex)
@@ -896,6 +898,8 @@ namespace lornelix.Plugins.Analysis
 					// The replacement input takes the old input's name, so a rename survives a
 					// save.
 					aiNewInput.sName = aiInput.sName;
+					((ChartTabPage)this.chartsTabControl.SelectedTab).AddInput(aiNewInput);
+					FormatDisplay();
 					
 					System.Windows.Forms.Cursor currentCursor = System.Windows.Forms.Cursor.Current;
 					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;

@@ -24,7 +24,7 @@ namespace lornelix.Plugins.Analysis
 		private AnalyserSheet sheet;
 		private int stackGroup;
 		private bool stack;
-		private System.Collections.ArrayList currentSeries = new System.Collections.ArrayList();
+		private System.ComponentModel.BindingList<AnalysisSeries> currentSeries = new System.ComponentModel.BindingList<AnalysisSeries>();
 		private System.Windows.Forms.DataGrid dgridDataTable;
 		private System.Windows.Forms.Panel pnlTableSeriesSelect;
 		private System.Windows.Forms.Panel pnlTableView;
@@ -449,7 +449,7 @@ namespace lornelix.Plugins.Analysis
 				this.theChart.Axes.Bottom.Labels.DateTimeFormat = series.Parameters.HAxisFormat;
 				this.theChart.Axes.Bottom.Title.Text = series.Parameters.HAxisTitle;
 				teeSeries.HorizAxis = HorizontalAxis.Bottom;
-				if (series.DateTime)
+				if (series.DateTime && teeSeries.XValues.Count > 0)
 				{
 					// The first and last points give the span, which assumes the X values are in
 					// ascending order.
@@ -467,7 +467,7 @@ namespace lornelix.Plugins.Analysis
 				this.theChart.Axes.Top.Title.Text = series.Parameters.HAxisTitle;
 				teeSeries.HorizAxis = HorizontalAxis.Top;
 				//this should add in the increments for the time axis 
-				if (series.DateTime)
+				if (series.DateTime && teeSeries.XValues.Count > 0)
 				{
 					DateTime start = teeSeries.XValues.AsDateTime(0);
 					DateTime finish = teeSeries.XValues.AsDateTime(teeSeries.XValues.Count == 0? 0 : teeSeries.XValues.Count - 1);
@@ -485,6 +485,7 @@ namespace lornelix.Plugins.Analysis
 
 			//store in the series Map
 			this.seriesMap.Add(teeSeries, series);
+			this.lblInformation.Hide();
 
 		}
 		/// <summary>

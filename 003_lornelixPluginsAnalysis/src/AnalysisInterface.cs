@@ -97,6 +97,7 @@ namespace lornelix.Plugins.Analysis
 					// add settings tab if necessary
 					TabPage tp = new TabPage(a.Name);
 					tp.Controls.Add(a.SettingsControl);
+					analysisTabControl.TabPages.Add(tp);
 				}
 			}
 		}
@@ -294,6 +295,7 @@ namespace lornelix.Plugins.Analysis
 				QueryList queries = null;
 				SoapFormatter f = new SoapFormatter();
 				f.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+				f.Binder = new QueryFileBinder();
 
 				Analyser chartAnalyser = null;
 

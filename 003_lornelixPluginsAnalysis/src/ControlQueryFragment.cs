@@ -22,18 +22,14 @@ namespace lornelix.Plugins.Analysis
 
 		public ControlQueryFragment() : base()
 		{
-
+			InitializePopup();
 		}
 
 		public ControlQueryFragment(IContainer container) : base(container)
 		{
-
+			InitializePopup();
 		}
 
-		/// <summary>
-		/// The pop-up is set up only by this constructor, so the other constructors leave it
-		/// without the border painting, deactivate hiding or taskbar settings.
-		/// </summary>
 		public ControlQueryFragment(Control c)
 		{
 			InitializePopup();
@@ -106,8 +102,8 @@ namespace lornelix.Plugins.Analysis
 			topRightT = new Point(popup.Width - 2, 0);
 			bottomLeftT = new Point(0, popup.Height - 2);
 			Point bottomRightT = new Point(popup.Width - 2, popup.Height - 2);
-			Pen p = new Pen(Color.DarkGray, 2);
-			e.Graphics.DrawLines(p  , new Point[]{topRightT, bottomRightT, bottomLeftT});
+			using (Pen p = new Pen(Color.DarkGray, 2))
+				e.Graphics.DrawLines(p  , new Point[]{topRightT, bottomRightT, bottomLeftT});
 		}
 
 		public override bool Link

@@ -83,6 +83,7 @@ public class QueryTextBox : RichTextBox
 
     protected override void OnMouseMove(MouseEventArgs e)
     {
+        base.OnMouseMove(e);
 
         // A drag between down and up cancels the click, so selecting text never fires a link.
         mouseClicked = false; //If we move the mouse, invalidate the clicked event

@@ -240,7 +240,7 @@ namespace lornelix.Plugins.Analysis
 
 						frm_NameInput frmNameInput = new frm_NameInput( "Your saved query has the following name. You can edit this name if you wish. Click OK when you are finished." );
 						string sName = fiInfo.Name;
-						sName = sName.Replace( fiInfo.Extension, string.Empty );
+						sName = Path.GetFileNameWithoutExtension( sName );
 						frmNameInput.sName = sName;
 						
 						if( frmNameInput.ShowDialog( this ) == DialogResult.OK )
@@ -257,6 +257,7 @@ namespace lornelix.Plugins.Analysis
 
 								SoapFormatter sfrmFormatter = new SoapFormatter();
 								sfrmFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+								sfrmFormatter.Binder = new QueryFileBinder();
 
 								try
 								{
@@ -487,6 +488,40 @@ namespace lornelix.Plugins.Analysis
 			CheckDisplayStatus();
 
 			return tabpAnalyserSheet;
+		}
+	}
+
+	/// <summary>
+	/// Admits only the types that saved query (.dsd) files hold: the project's own types (the
+	///		analysers' inputs and the loads they carry) and the framework types written with them
+	///		(the list's ArrayList, a load data set's Version). A file naming any other type is
+	///		refused before that type is created.
+	/// </summary>
+	internal sealed class QueryFileBinder : System.Runtime.Serialization.SerializationBinder
+	{
+		private static readonly Type[] _aFrameworkTypes = { typeof( ArrayList ), typeof( Version ) };
+
+		public override Type BindToType( string assemblyName, string typeName )
+		{
+			string sAssembly = new AssemblyName( assemblyName ).Name;
+			foreach( Type type in _aFrameworkTypes )
+			{
+				if( type.FullName == typeName && type.Assembly.GetName().Name == sAssembly )
+				{
+					return type;
+				}
+			}
+
+			foreach( Assembly assembly in new Assembly[] { typeof( AnalysisInput ).Assembly, typeof( lornelix.Plugins.LoadProfiles.Load ).Assembly } )
+			{
+				Type type = assembly.GetName().Name == sAssembly ? assembly.GetType( typeName ) : null;
+				if( type != null )
+				{
+					return type;
+				}
+			}
+
+			throw new System.Runtime.Serialization.SerializationException( string.Format( "The file holds a type that is not part of a saved query: {0}, {1}.", typeName, assemblyName ) );
 		}
 	}
 }

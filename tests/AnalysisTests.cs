@@ -233,7 +233,7 @@ namespace lornelix.Tests
 			Assert.Equal("Peak", Assert.IsType<PDInput>(Assert.Single(tab.qlQueryInputs)).sName);
 			Get<Button>(sheet, "btnSave").PerformClick();
 			Assert.NotSame(added, tab.aiSelectedInput);
-			Assert.Contains(tab.aiSelectedInput, tab.qlQueryInputs.Cast<AnalysisInput>());
+			Assert.Same(tab.aiSelectedInput, Assert.Single(tab.qlQueryInputs));
 			Assert.Equal("Peak", tab.aiSelectedInput.sName);
 		}
 

@@ -111,6 +111,7 @@ namespace lornelix.Plugins.Analysis
 
 		public void RemoveInput(AnalysisInput input)
 		{
+			qlQueryInputs.Remove(input);
 		}
 
 		/// <summary>

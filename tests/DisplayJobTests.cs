@@ -163,6 +163,23 @@ namespace lornelix.Tests
 		}
 
 		[Fact]
+		public void SynchLabelAddsACheckerWhoseSubtractFlagIsNotGiven()
+		{
+			DataSet config = new DataSet();
+			string served = Path.Combine(ServedFolder, "pelriTroDisplay.xml");
+			config.ReadXml(served, XmlReadMode.ReadSchema);
+			foreach (DataRow row in config.Tables["SynchLabelsTimeSpanValueCheckers"].Rows)
+				if (!(bool)row["Subtract"])
+					row["Subtract"] = DBNull.Value;
+			config.WriteXml(served, XmlWriteMode.WriteSchema);
+			InsertT0Values();
+			DisplayPlugin_Interface ui = Open();
+
+			Label spread = Find<Label>(ui, "slNSWVICSpread");
+			Assert.True(Until(() => spread.Text == Price(20)));
+		}
+
+		[Fact]
 		public void LabelsColoursAndInterconnectorArrowShowTheLatestValuesAndFollowNewerOnes()
 		{
 			InsertT0Values();

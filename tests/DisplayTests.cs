@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -126,6 +127,52 @@ namespace lornelix.Tests
 				panel.Controls.Add(new Label());
 				panel.PerformLayout();
 				Assert.Equal(new Rectangle(66, 50, 66, 50), panel.Controls[4].Bounds);
+			}
+		}
+
+		[Fact]
+		public void ChartSettingsValuesAreEqualAndHashedByWhatTheyHold()
+		{
+			AxisSettings axis = new AxisSettings(0, 300, ChartAxisMode.Static);
+			Assert.True(new HashSet<AxisSettings> { axis }.Contains(axis.DeepCopy()));
+			ColourScale scale = new ColourScale("price", "Price", false, 0, 300, 255, "price.png");
+			Assert.True(new HashSet<ColourScale> { scale }.Contains(scale.Clone()));
+
+			ChartSettings shown = new ChartSettings(axis, null, new Dictionary<string, bool> { { "high", true } });
+			ChartSettings hidden = new ChartSettings(axis, null, new Dictionary<string, bool> { { "high", false } });
+			Assert.True(new HashSet<ChartSettings> { shown }.Contains(shown.DeepCopy()));
+			Assert.False(shown.Equals(hidden));
+			Assert.False(new ChartSettings(null, null, null).Equals(new ChartSettings(axis, null, null)));
+			Assert.True(new ChartInfo { ID = "c", DisplayName = "C" }.Equals(new ChartInfo { ID = "c", DisplayName = "C" }));
+		}
+
+		[Fact]
+		public void ChartSettingsEditorSharesGroupsAndKeepsItsTabsInOrder()
+		{
+			AxisSettings axis = new AxisSettings(0, 300, ChartAxisMode.Automatic);
+			Dictionary<ChartInfo, ChartSettings> charts = new Dictionary<ChartInfo, ChartSettings>();
+			charts.Add(new ChartInfo(new List<string> { "Region", "NSW" }, "nsw", "Prices"), new ChartSettings(axis, null, new Dictionary<string, bool>()));
+			charts.Add(new ChartInfo(new List<string> { "Region", "VIC" }, "vic", "Prices"), new ChartSettings(axis, null, new Dictionary<string, bool>()));
+			charts.Add(new ChartInfo(new List<string> { "Region" }, "all", "All"), new ChartSettings(axis, null, new Dictionary<string, bool>()));
+			charts.Add(new ChartInfo(new List<string>(), "noAxis", "No axis"), new ChartSettings(null, null, new Dictionary<string, bool>()));
+			charts.Add(new ChartInfo(new List<string>(), "neither", "Neither"), new ChartSettings(null, null, null));
+
+			using (Form form = new Form())
+			{
+				ChartSettingsEditor editor = new ChartSettingsEditor();
+				form.Controls.Add(editor);
+				form.Show();
+				editor.ChartToChartSettingsMappings = charts;
+				TreeView tree = Get<TreeView>(editor, "trevCharts");
+				Assert.Equal(new[] { "Region", "No axis", "Neither" }, tree.Nodes.Cast<TreeNode>().Select(node => node.Text));
+				Assert.Equal(new[] { "NSW", "VIC", "All" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
+
+				// the price axis tab, then both tabs, are hidden, and both come back in their order
+				tree.SelectedNode = tree.Nodes[1];
+				tree.SelectedNode = tree.Nodes[2];
+				tree.SelectedNode = tree.Nodes[0].Nodes[2];
+				Assert.Equal(new[] { "Price Axis", "Displayed Price Thresholds" },
+					Get<TabControl>(editor, "tabcChartSettings_ChartOptions").TabPages.Cast<TabPage>().Select(page => page.Text));
 			}
 		}
 	}

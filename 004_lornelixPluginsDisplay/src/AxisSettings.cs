@@ -111,9 +111,12 @@ namespace lornelix.Plugins.Display
 
 		#region Equality and Hashcodes
 
+		/// <summary>
+		/// Built from Min, Max and Mode, as Equals compares them.
+		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _Min.GetHashCode() ^ _Max.GetHashCode() ^ _Mode.GetHashCode();
 		}
 
 		/// <summary>

@@ -105,6 +105,12 @@ namespace lornelix.Plugins.Display
 				return false;
 			}
 
+			// A missing node list equals only another missing one.
+			if ((_Nodes == null) || (info._Nodes == null))
+			{
+				return _Nodes == info._Nodes;
+			}
+
 			// The counts are checked first so the loop can index both lists. Nodes are compared in
 			// order, so the same nodes in a different order are not equal.
 			if (_Nodes.Count != info._Nodes.Count)

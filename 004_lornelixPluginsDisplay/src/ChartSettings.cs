@@ -144,9 +144,15 @@ namespace lornelix.Plugins.Display
 
 		#region Equals and GetHashCode
 
+		/// <summary>
+		/// Built from what Equals compares: the axis, the template length and the number of
+		/// display statuses.
+		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			int hash = (_PriceAxis == null) ? 0 : _PriceAxis.GetHashCode();
+			hash ^= (_ChartTemplate == null) ? 0 : _ChartTemplate.Length;
+			return hash ^ ((_PriceThresholdDisplayStatuses == null) ? 0 : _PriceThresholdDisplayStatuses.Count);
 		}
 
 		public override bool Equals(object obj)
@@ -164,9 +170,9 @@ namespace lornelix.Plugins.Display
 			ChartSettings s = (ChartSettings)obj;
 
 			// Check axis
-			if (this._PriceAxis != null)
+			if ((this._PriceAxis != null) || (s._PriceAxis != null))
 			{
-				if (!this._PriceAxis.Equals(s._PriceAxis))
+				if ((this._PriceAxis == null) || !this._PriceAxis.Equals(s._PriceAxis))
 				{
 					return false;
 				}
@@ -194,8 +200,8 @@ namespace lornelix.Plugins.Display
 				}
 			}
 
-			// Null on both sides counts as equal. Otherwise the dictionaries are compared by count
-			// and by key set, checked in both directions.
+			// Null on both sides counts as equal. Otherwise the dictionaries are compared by count,
+			// by key set, checked in both directions, and by the status of each key.
 			if ((this._PriceThresholdDisplayStatuses != null) || (s._PriceThresholdDisplayStatuses != null))
 			{
 				if ((this._PriceThresholdDisplayStatuses == null) || (s._PriceThresholdDisplayStatuses == null))
@@ -210,9 +216,10 @@ namespace lornelix.Plugins.Display
 
 				foreach (string key in this._PriceThresholdDisplayStatuses.Keys)
 				{
-					if (!s._PriceThresholdDisplayStatuses.ContainsKey(key))
+					if (!s._PriceThresholdDisplayStatuses.ContainsKey(key)
+						|| (s._PriceThresholdDisplayStatuses[key] != this._PriceThresholdDisplayStatuses[key]))
 					{
-						// The right hand side does not have this key
+						// The right hand side does not have this key, or shows it differently
 						return false;
 					}
 				}

@@ -22,7 +22,7 @@ namespace lornelix.Plugins.Display
         protected const char NODE_NAME_SEPARATOR = ':';
 
         /// <summary>
-        /// This holds the index each tab page had when it was last removed by DisableTab.
+        /// This holds the index each tab page had before DisableTab first removed a page.
         /// </summary>
         private Dictionary<System.Windows.Forms.TabPage, int> _TabPageToOriginalPositionMappings = new Dictionary<System.Windows.Forms.TabPage, int>();
 
@@ -265,16 +265,22 @@ namespace lornelix.Plugins.Display
                 currChartNode.Tag = pair.Key;
 
                 string parentNodeName = GetParentNodeName(currChart.Nodes, NODE_NAME_SEPARATOR);
-                TreeNode[] parentNodes = toLoadInto.Nodes.Find(parentNodeName, true);
-                // With no parent path, the lookup key is empty and the chart is meant to go at the
-                // top level.
+                // With no parent path there is nothing to look up (Find refuses an empty key), and
+                // the chart goes at the top level.
+                TreeNode[] parentNodes = (parentNodeName == string.Empty) ? new TreeNode[0] : toLoadInto.Nodes.Find(parentNodeName, true);
                 if (parentNodes.Length == 0)
                 {
-                    // Create parent node names and add to tree
+                    // Create the parent nodes not in the tree yet, reusing the ancestors that are
                     TreeNode currTreeNode = null;
                     List<string[]> allParentNodeNames = GetAllParentNodeNames(currChart.Nodes, NODE_NAME_SEPARATOR);
                     foreach (string[] nodeNames in allParentNodeNames)
                     {
+                        TreeNode[] existingNodes = ((currTreeNode == null) ? toLoadInto.Nodes : currTreeNode.Nodes).Find(nodeNames[1], false);
+                        if (existingNodes.Length > 0)
+                        {
+                            currTreeNode = existingNodes[0];
+                            continue;
+                        }
                         TreeNode newNode = new TreeNode(nodeNames[0]);
                         newNode.Name = nodeNames[1];
                         if (currTreeNode == null)
@@ -411,29 +417,26 @@ namespace lornelix.Plugins.Display
             return toCheck.Text.StartsWith(EDITED_INDICATOR);
         }
         /// <summary>
-        /// The page's index is recorded when it is removed so that EnableTab can put it back in the
-        /// same place. For example, hiding the price axis page records 0. The whole control is
-        /// hidden once no pages remain.
+        /// The pages' indexes are recorded before the first is removed so that EnableTab can put
+        /// each back in the same place. For example, the price axis page records 0. The whole
+        /// control is hidden once no pages remain.
         /// </summary>
         protected void DisableTab(TabControl tabControl, TabPage toDisable)
         {
             if (tabControl.TabPages.Contains(toDisable))
             {
-                // Store the position
-                int indexToStore = tabControl.TabPages.IndexOf(toDisable);
+                // Store the position of every page, before the first one is removed
+                foreach (TabPage page in tabControl.TabPages)
+                {
+                    // Store in mappings if not already there
+                    if (!_TabPageToOriginalPositionMappings.ContainsKey(page))
+                    {
+                        _TabPageToOriginalPositionMappings.Add(page, tabControl.TabPages.IndexOf(page));
+                    }
+                }
 
                 // Remove tab
                 tabControl.TabPages.Remove(toDisable);
-
-                // Store in mappings if not already there
-                if (_TabPageToOriginalPositionMappings.ContainsKey(toDisable))
-                {
-                    _TabPageToOriginalPositionMappings[toDisable] = indexToStore;
-                }
-                else
-                {
-                    _TabPageToOriginalPositionMappings.Add(toDisable, indexToStore);
-                }
 
                 // Hide tab control if all its pages are disabled
                 if (tabControl.TabPages.Count <= 0)
@@ -443,18 +446,25 @@ namespace lornelix.Plugins.Display
             }
         }
         /// <summary>
-        /// A page with no recorded index is inserted at 0. The tab control is made visible before
-        /// the insert because DisableTab hides it when it is empty.
+        /// A page with no recorded index is inserted at 0, any other after the shown pages that came
+        /// before it. The tab control is made visible before the insert because DisableTab hides it
+        /// when it is empty.
         /// </summary>
         protected void EnableTab(TabControl tabControl, TabPage toEnable)
         {
             if (!tabControl.TabPages.Contains(toEnable))
             {
-                // Find original position
+                // Find original position: after each shown page that came before it
                 int intPosition = 0;
                 if (_TabPageToOriginalPositionMappings.ContainsKey(toEnable))
                 {
-                    intPosition = _TabPageToOriginalPositionMappings[toEnable];
+                    foreach (TabPage page in tabControl.TabPages)
+                    {
+                        if (_TabPageToOriginalPositionMappings[page] < _TabPageToOriginalPositionMappings[toEnable])
+                        {
+                            intPosition++;
+                        }
+                    }
                 }
 
                 // Show tab control if not visible

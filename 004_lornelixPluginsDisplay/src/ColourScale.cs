@@ -77,8 +77,8 @@ namespace lornelix.Plugins.Display
 
         public override int GetHashCode()
         {
-            //we'll be using this in a dictionary so we'll be using Equals instead
-            return base.GetHashCode();
+            //built from the values Equals compares, so equal scales share a hash code
+            return new { ID, Name, ImagePath, IsDefault, Max, Min, Locked }.GetHashCode();
         }
 
 

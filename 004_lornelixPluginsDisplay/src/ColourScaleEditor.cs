@@ -325,7 +325,10 @@ namespace lornelix.Plugins.Display
                 // Path.Combine returns ImagePath unchanged when it is rooted; otherwise the path
                 // is taken relative to the application folder. Only a missing file is handled
                 // here; other load errors propagate to the caller.
+                Image oldSample = picColourScales_ScaleInfo_Sample_Sample.Image;
                 picColourScales_ScaleInfo_Sample_Sample.Image = Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, scale.ImagePath));
+                if (oldSample is not null)
+                    oldSample.Dispose();
                 lblColourScales_ScaleInfo_Sample_SampleHeader.Text = string.Format(FORMAT_SAMPLE_HEADER, scaleBeingEdited.Name);
                 pnlColourScales_ScaleInfo_Sample.Show();
             }

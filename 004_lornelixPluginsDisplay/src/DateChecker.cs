@@ -104,6 +104,7 @@ namespace lornelix.Plugins.Display
                         AutoResetEvent waitEvent = new AutoResetEvent(false);
                         this.checkingRegisteredHandle.Unregister(waitEvent);
                         waitEvent.WaitOne();
+                        waitEvent.Close();
                         this.checkingRegisteredHandle = null;
                     }
                 }

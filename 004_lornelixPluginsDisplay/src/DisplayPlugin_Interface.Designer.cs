@@ -1005,6 +1005,7 @@ namespace lornelix.Plugins.Display
                 foreach (DataTable dataTable in currentConfig.Tables)
                     foreach (DataRow dataRow in dataTable.GetErrors())
                         Console.WriteLine(dataRow.RowError);
+                currentConfig = null;   // a partly read set is not used: the served one is fetched
             }
 
             hasPreference = configPreference != null && configPreference.ToLower() == "true" && currentConfig != null;

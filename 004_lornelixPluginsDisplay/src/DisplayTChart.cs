@@ -993,8 +993,8 @@ namespace lornelix.Plugins.Display
             t.BringToFront();
 
             // _TChart must point at the new chart before UserSettings is set, because template
-            // loading and the price axis work on _TChart.
-            _TChart = t;
+            // loading and the price axis work on _TChart. The setter disposes the old chart.
+            TChart = t;
 
             UserSettings = userSettings;
 

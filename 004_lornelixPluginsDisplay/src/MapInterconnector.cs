@@ -105,6 +105,14 @@ namespace lornelix.Plugins.Display
 				    components.Dispose();
 			}
 			base.Dispose( disposing );
+			// the cached arrows, once the picture box showing one is gone
+			if( disposing )
+			{
+				foreach( Bitmap bitmap in new Bitmap[] { _NoneHorizontalBitmap, _ConstrainedNoneHorizontalBitmap, _NoneVerticalBitmap, _ConstrainedNoneVerticalBitmap,
+					_NorthBitmap, _ConstrainedNorthBitmap, _SouthBitmap, _ConstrainedSouthBitmap, _EastBitmap, _ConstrainedEastBitmap, _WestBitmap, _ConstrainedWestBitmap } )
+					if( bitmap != null )
+						bitmap.Dispose();
+			}
 		}
 
 		#region Component Designer generated code

@@ -196,6 +196,7 @@ namespace lornelix.Plugins.Display
 					result = localFont;
 				}
 			}
+			graphics.Dispose();
 			return result;
 		}
 		#endregion

@@ -61,7 +61,7 @@ namespace lornelix.Plugins.Display
 
             if ((thresholds == null) || (thresholds.Count == 0))
             {
-                thresholdDisplayStatuses = new Dictionary<string, bool>();
+                thresholdDisplayStatuses.Clear();
                 lstvDisplayedPriceThresholds.EndUpdate();
                 return;
             }

@@ -106,6 +106,26 @@ namespace lornelix.Tests
 			});
 		}
 
+		/// <summary>A NEM12 file with one 30-minute KWH series: 48 readings a day from the given day on.</summary>
+		string Nem12(DateTime day, params double[][] days)
+		{
+			return TempFile("100,NEM12,202401020000,MDPA,RETAILER\n" +
+				"200,6001234567,E1Q1,1,E1,N1,MTR001,KWH,30,20240301\n" +
+				string.Concat(days.Select((values, i) => "300," + day.AddDays(i).ToString("yyyyMMdd") + "," +
+					string.Join(",", values.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture))) + ",A,,,20240102120000,20240102120000\n")) +
+				"900\n");
+		}
+
+		void Nem12Wizard()
+		{
+			dialogs.On("WizardChooser", chooser => Get<Button>(chooser, "btnStartNEM").PerformClick());
+			dialogs.On("NEMStandardCSV", wizard =>
+			{
+				Get<ComboBox>(wizard, "cmbSeries").SelectedIndex = 0;
+				Get<Button>(wizard, "btnSave").PerformClick();
+			});
+		}
+
 		static void InsertLoad(string name, int type, int units)
 		{
 			Execute("INSERT INTO Load_Details (Load_Name, Load_Region, Load_Substation, Load_Type, Units_Used, Load_NMI) VALUES (@p0, 'VIC1', 'VMEL1', @p1, @p2, 'NMI1')", name, type, units);
@@ -274,6 +294,116 @@ namespace lornelix.Tests
 			// The old series keeps the conflicting timestamps; the new file's earlier readings are added.
 			Assert.Empty(dialogs.Errors);
 			Assert.Equal(Series(Day.AddMinutes(-30), 8, 9, 10, 11, 22, 23, 24, 25), Readings(name));
+
+			// A file that starts before and ends after every stored reading also asks; the new series replaces them all.
+			Ui<TextBox>("txtAddCSVBrowse").Text = Csv(Day.AddMinutes(-60), 1, 2, 3, 4, 5, 6, 7, 8, 9, 10);
+			NormalWizard(2);
+			dialogs.On("SeriesSelector", selector => Get<Button>(selector, "btnNewSeries").PerformClick());
+			dialogs.Answer(DialogResult.OK);
+			Click("btnAddCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(Series(Day.AddMinutes(-60), 1, 2, 3, 4, 5, 6, 7, 8, 9, 10), Readings(name));
+		}
+
+		[Fact]
+		public void TheCsvWizardNeedsALoadColumnAndReadsSeparateDateAndTimeColumns()
+		{
+			string name = Prefix + "Columns";
+			// Month-first dates; the file's later line has one field more than the first.
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+			try
+			{
+				Open();
+				Ui<TextBox>("txtLoadName").Text = name;
+				Ui<TextBox>("txtImportFilePath").Text = TempFile("Date,Time,Load\n2024-01-13,10:30,5\n2024-01-13,11:00,6,checked\n");
+				foreach (int load in new[] { -1, 2 })
+				{
+					dialogs.On("WizardChooser", chooser =>
+					{
+						Get<Button>(chooser, "btnStartNormal").PerformClick();
+						if (chooser.DialogResult == DialogResult.None)
+							chooser.DialogResult = DialogResult.Cancel;
+					});
+					dialogs.On("CSVImportWizard", wizard =>
+					{
+						Get<ComboBox>(wizard, "cmbDate").SelectedIndex = 0;
+						Get<ComboBox>(wizard, "cmbTime").SelectedIndex = 1;
+						Get<ComboBox>(wizard, "cmbSeries").SelectedIndex = load;
+						Get<Button>(wizard, "btnSaveProfile").PerformClick();
+						if (!wizard.IsDisposed)
+							Get<Button>(wizard, "btnCancel").PerformClick();
+					});
+					Click("btnImportCSV");
+					// Without a load column the wizard imports nothing.
+					if (load == -1)
+						Assert.Empty(Query("SELECT 1 FROM Load_Details WHERE Load_Name = @p0", name));
+				}
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Empty(dialogs.Messages);
+			Assert.Equal(Series(new DateTime(2024, 1, 13, 10, 30, 0), 5, 6), Readings(name));
+		}
+
+		[Fact]
+		public void Nem12SeriesAddedToALoadKeepTheirReadingsOutsideTheStoredOnes()
+		{
+			string name = Prefix + "Nem12Add";
+			double[][] days = new[] { 1, 51, 101 }.Select(start => Enumerable.Range(start, 48).Select(i => i / 10.0).ToArray()).ToArray();
+			InsertLoad(name, 2, 1);
+			InsertReadings(name, Day.AddHours(10), 100, 101, 102);
+			Open();
+			Select(name);
+
+			// Day 1 spans the stored readings; then days 1-2 overlap and run past them (the old series keeps the
+			// overlap each time); then day 3 lies wholly after them.
+			string[] files = { Nem12(Day, days[0]), Nem12(Day, days[0], days[1]), Nem12(Day.AddDays(2), days[2]) };
+			for (int i = 0; i < files.Length; i++)
+			{
+				Ui<TextBox>("txtAddCSVBrowse").Text = files[i];
+				Nem12Wizard();
+				if (i < 2)
+					dialogs.On("SeriesSelector", selector => Get<Button>(selector, "btnOldSeries").PerformClick());
+				dialogs.Answer(DialogResult.OK);
+				Click("btnAddCSV");
+			}
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(Enumerable.Repeat("Saving Load Profile is Complete. The Wizard will now close.", 3), dialogs.Messages);
+			Assert.Equal(Series(Day.AddMinutes(30), days[0].Take(19).Concat(new double[] { 100, 101, 102 }).Concat(days[0].Skip(22)).Concat(days[1]).Concat(days[2]).ToArray()), Readings(name));
+		}
+
+		[Fact]
+		public void AFailedSaveIsReportedAndALaterSaveStillStores()
+		{
+			InsertLoad(Prefix + "Taken", 2, 3);
+			LoadProfileInput taken = new LoadProfileInput(), next = new LoadProfileInput();
+			taken.LoadDetails.LoadId = Prefix + "Taken";
+			next.LoadDetails.LoadId = Prefix + "Next";
+			foreach (LoadProfileInput load in new[] { taken, next })
+			{
+				load.LoadDetails.RegionId = "VIC1";
+				load.LoadDetails.ConnectionPointId = "VREF1";
+				load.LoadDetails.loadType = LoadDetailsInput.TypeOfLoads.Simple;
+				load.LoadDetails.UnitsUsed = 3;
+				load.SimpleBaseComponent = 1.5;
+				load.SimplePeakComponent = 2;
+			}
+
+			// The name is taken; then the details are stored but a base that is not a number is not.
+			Assert.Equal(1, pelriTroDataAccess.writeLoadProfile(taken));
+			taken.LoadDetails.LoadId = Prefix + "NoBase";
+			taken.SimpleBaseComponent = double.NaN;
+			Assert.Equal(1, pelriTroDataAccess.writeLoadProfile(taken));
+			Assert.Equal(0, pelriTroDataAccess.writeLoadProfile(next));
+
+			Assert.Equal(new object[] { 1.5, 2.0 }, Query("SELECT Load_Base, Load_Peak FROM User_Defined_Loads WHERE Load_Name = @p0", Prefix + "Next").Single());
 		}
 
 		[Fact]
@@ -281,19 +411,10 @@ namespace lornelix.Tests
 		{
 			string name = Prefix + "Nem12";
 			double[] values = Enumerable.Range(1, 48).Select(i => i / 10.0).ToArray();
-			string nem12 = TempFile("100,NEM12,202401020000,MDPA,RETAILER\n" +
-				"200,6001234567,E1Q1,1,E1,N1,MTR001,KWH,30,20240301\n" +
-				"300,20240101," + string.Join(",", values.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture))) + ",A,,,20240102120000,20240102120000\n" +
-				"900\n");
 			Open();
 			Ui<TextBox>("txtLoadName").Text = name;
-			Ui<TextBox>("txtImportFilePath").Text = nem12;
-			dialogs.On("WizardChooser", chooser => Get<Button>(chooser, "btnStartNEM").PerformClick());
-			dialogs.On("NEMStandardCSV", wizard =>
-			{
-				Get<ComboBox>(wizard, "cmbSeries").SelectedIndex = 0;
-				Get<Button>(wizard, "btnSave").PerformClick();
-			});
+			Ui<TextBox>("txtImportFilePath").Text = Nem12(Day, values);
+			Nem12Wizard();
 			dialogs.Answer(DialogResult.OK);
 
 			Click("btnImportCSV");
@@ -338,6 +459,8 @@ namespace lornelix.Tests
 			Assert.Empty(Query("SELECT 1 FROM Load_Details WHERE Load_Name = @p0", name));
 			Assert.Empty(Readings(name));
 			Assert.DoesNotContain(name, Ui<ComboBox>("cmbLoadSelect").Items.Cast<object>().Select(item => item.ToString()));
+			// It was the only load: nothing is left to view.
+			Assert.False(Ui<Button>("btnCSVView").Visible);
 		}
 	}
 }

@@ -256,9 +256,10 @@ namespace lornelix.Plugins.LoadProfiles
 
 		private void btnSaveProfile_Click(object sender, System.EventArgs e)
 		{
-			// The load column must differ from both timestamp columns, and both timestamp columns
-			// must be chosen.
-			if (cmbSeries.SelectedIndex != cmbDate.SelectedIndex && 
+			// The load column must be chosen and differ from both timestamp columns, and both
+			// timestamp columns must be chosen.
+			if (cmbSeries.SelectedIndex != -1 && 
+				cmbSeries.SelectedIndex != cmbDate.SelectedIndex && 
 				cmbSeries.SelectedIndex != cmbTime.SelectedIndex && 
 				cmbDate.SelectedIndex != -1 && 
 				cmbTime.SelectedIndex != -1)
@@ -402,7 +403,7 @@ namespace lornelix.Plugins.LoadProfiles
 				dt.AddMinutes(15);
 
 				tstmp = new DateTime(dt.Year,dt.Month,dt.Day,tm.Hour,tm.Minute,0,0);
-				DateTime dt2 = Convert.ToDateTime(tstmp.ToString("dd/MM/yyyy HH:mm"));
+				DateTime dt2 = DateTime.ParseExact(tstmp.ToString("dd/MM/yyyy HH:mm"), "dd/MM/yyyy HH:mm", null);
 				Console.WriteLine(dt2);
 			}
 			return tstmp;
@@ -427,7 +428,9 @@ namespace lornelix.Plugins.LoadProfiles
 			DataTable clData = this.createNewConflictingDataTable();
 			clData.TableName = "ConflictingData";
 
-			if (this.datesConflict(minImportedDate))
+			// A file that starts before and ends after the stored readings conflicts with all of them.
+			if (this.datesConflict(minImportedDate) || (minImportedDate < pelriTroDataAccess.getMinTimestamp(lpi.LoadDetails.LoadId) &&
+				maxImportedDate > pelriTroDataAccess.getMaxTimestamp(lpi.LoadDetails.LoadId)))
 			{
 				//need to fill up my load profile object with the dates which I need to check against
 				LoadProfileInput lpInput = LoadProfileManager.fillLoadData(lpi.LoadDetails.LoadId,minImportedDate,maxImportedDate,false);

@@ -41,6 +41,8 @@ namespace lornelix.Plugins.LoadProfiles
                     using (StreamReader sr = new StreamReader(Filename))
                     {
                     string lineRead = sr.ReadLine();
+                    if (lineRead == null)
+                        return toReturn;
                     string[] aLine= lineRead.Split(toSplit);
                     //Check the file for NEM12 Label
                     
@@ -50,8 +52,8 @@ namespace lornelix.Plugins.LoadProfiles
                         MessageBox.Show("The File you have entered appears to be in the NEM12 standard, please close the wizard and start the NEM 12 wizard");
                         return new DataTable();
                     }
-                    // The column count is fixed by the first line. A later line with more fields
-                    // fails when its extra values are assigned.
+                    // The first line sets the starting columns; a later line with more fields adds
+                    // the columns it needs.
                     for (int i = 0; i < aLine.Length; i++)
                     {
                         DataColumn tempColumn = new DataColumn("Field " + i.ToString());
@@ -63,6 +65,8 @@ namespace lornelix.Plugins.LoadProfiles
                     {
                     
                         aLine = lineRead.Split(toSplit);
+                        for (int i = toReturn.Columns.Count; i < aLine.Length; i++)
+                            toReturn.Columns.Add(new DataColumn("Field " + i.ToString()));
                         DataRow tempRow = toReturn.NewRow();
                     
                         for (int i = 0; i < aLine.Length; i++)
@@ -113,6 +117,8 @@ namespace lornelix.Plugins.LoadProfiles
                   using (StreamReader sr = new StreamReader(FileName))
                   {
                   string lineRead = sr.ReadLine();
+                  if (lineRead == null)
+                      return null;
                   string[] splitText = lineRead.Split(delimiters);
                   // The header must have "NEM12" in its second field, in any case. Otherwise this
                   // returns null, the same result as a missing file.

@@ -130,6 +130,8 @@ namespace lornelix.Plugins.LoadProfiles
         {
             if (disposing)
             {
+                // Changed is static: a disposed screen must stop listening to it.
+                LoadProfileManager.Changed -= new LoadListChangedEventHandler(Loads_Changed);
                 if (components != null)
                 {
                     components.Dispose();
@@ -1264,8 +1266,8 @@ namespace lornelix.Plugins.LoadProfiles
                 }
                 else
                 {
-                    // When no loads remain, the edit fields are emptied and both panels are hidden
-                    // by hand, because no selection event will do it.
+                    // When no loads remain, the edit fields are emptied and both panels and the
+                    // View Current Data button are hidden by hand, because no selection event will do it.
                     cmbLoadSelect.Items.Clear();
                     cmbLoadSelect.Text = "Please Select a Load...";
                     txtEditName.Clear();
@@ -1273,6 +1275,7 @@ namespace lornelix.Plugins.LoadProfiles
                     txtEditNMI.Clear();
                     grpEditSimpleLoad.Visible = false;
                     grpEditCSVLoad.Visible = false;
+                    btnCSVView.Visible = false;
                 }
             }
             catch (Exception ex)

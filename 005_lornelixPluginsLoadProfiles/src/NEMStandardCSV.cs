@@ -218,15 +218,14 @@ namespace lornelix.Plugins.LoadProfiles
 				}
 				else
 				{
-					// Rows are added only when this returns true. That needs the first or last
-					// imported timestamp inside the stored range and a non-cancelled choice;
-					// otherwise nothing is saved.
+					// Rows are added only when this returns true: false means an overlap was found
+					// and the choice was cancelled, and then nothing is saved.
 					bool resolvedconflicts = manageConflicteddata();
 					if(resolvedconflicts)
 					{
 						Cursor.Current = Cursors.WaitCursor;
-						// Must run after conflict handling, because that step removes rows from
-						// the selected series table.
+						// Must run after conflict handling, because keeping the old series removes
+						// the overlapping rows from the selected series table.
 						LoadData ld = ImportSeries();
 						if(ld != null)
 						{
@@ -296,7 +295,8 @@ namespace lornelix.Plugins.LoadProfiles
 
 		/// <summary>
 		/// Rows[0] and the last row are taken as the earliest and latest timestamps, so the series
-		/// must be in time order. An empty series throws on Rows[0].
+		/// must be in time order. An empty series throws on Rows[0]. Returns false only when an
+		/// overlap was found and the SeriesSelector was cancelled; otherwise true.
 		/// </summary>
 		private bool manageConflicteddata()
 		{
@@ -309,27 +309,22 @@ namespace lornelix.Plugins.LoadProfiles
 			
 
 			// The stored values for the imported span are loaded to show beside the new ones.
-			if(datesConflict(newearliest))
+			// A series that starts before and ends after the stored readings conflicts with all of them.
+			if(datesConflict(newearliest) || (newearliest < pelriTroDataAccess.getMinTimestamp(load.LoadDetails.LoadId) &&
+				newlatest > pelriTroDataAccess.getMaxTimestamp(load.LoadDetails.LoadId)))
 			{
 				
 				LoadProfileInput lpi = LoadProfileManager.fillLoadData(load.LoadDetails.LoadId, newearliest, newlatest, false);
 				eldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
 				eldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
 				
-				//Remove values that fall outside of the conflicting time-frame
+				//The values inside the conflicting time-frame go to a separate table for the SeriesSelector;
+				//the series keeps every row, so the values outside it are added as well
 				for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 				{
 					
-					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) < eldearliest ||
-						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) > eldlatest)
-					{
-						// i is stepped back after RemoveAt so the row shifted into index i is not
-						// skipped.
-						CSVData.Tables[meta].Rows.RemoveAt(i);
-						i--;
-						
-					}
-					else
+					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= eldearliest &&
+						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= eldlatest)
 					{
 						DataRow dr = newTable.NewRow();
 						// newTable columns are untyped and hold strings, so the timestamp is
@@ -363,6 +358,7 @@ namespace lornelix.Plugins.LoadProfiles
 					}
 					return true;
 				}
+				return false;
 			}
 			else if(datesConflict(newlatest))
 			{
@@ -375,13 +371,8 @@ namespace lornelix.Plugins.LoadProfiles
 
 				for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 				{
-					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) < eldlatest ||
-						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) > eldearliest)
-					{
-						CSVData.Tables[meta].Rows.RemoveAt(i);
-						i--;
-					}
-					else
+					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= eldlatest &&
+						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= eldearliest)
 					{
 						DataRow dr = newTable.NewRow();
 						dr[0] = Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]).ToString("dd/MM/yyyy HH:mm");
@@ -409,9 +400,10 @@ namespace lornelix.Plugins.LoadProfiles
 					}
 					return true;
 				}
+				return false;
 			}
 			
-			return false;
+			return true;
 		
 	}
 

@@ -143,6 +143,7 @@ namespace lornelix.Plugins.LoadProfiles
 		{
 			ExamplePicture ep = new ExamplePicture();
 			ep.ShowDialog();
+			ep.Dispose();
 			
 		
 		}

@@ -12,9 +12,9 @@ namespace lornelix.Plugins.LoadProfiles
 	public class pelriTroDataAccess
 	{
 		/// <summary>
-		/// Shared by every call and never recreated, so rows added by the write methods stay in
-		/// these tables for the life of the process. Each UpdateData call is handed the whole
-		/// shared table, not just the new row.
+		/// Shared by every call and never recreated, so rows stored by the write methods stay in
+		/// these tables for the life of the process (a failed write drops its rows again). Each
+		/// UpdateData call is handed the whole shared table, not just the new row.
 		/// </summary>
 		private static readonly dsLoadProfiles currentProfiles = new dsLoadProfiles(); //to build the update rows on
 
@@ -45,8 +45,8 @@ namespace lornelix.Plugins.LoadProfiles
 
             string qString = "Insert_Load_Details";
 
-            // The new row is added to the shared table before the update, so it is still there
-            // even if the update throws.
+            // The new row is added to the shared table before the update; if the update throws,
+            // the catch drops it again so that later updates do not send it once more.
             currentProfiles.Tables["LoadDetails"].Rows.Add(aRow);
             try
             {
@@ -57,7 +57,7 @@ namespace lornelix.Plugins.LoadProfiles
                 switch (lpi.LoadDetails.loadType)
                 {
                     case (LoadDetailsInput.TypeOfLoads.Simple):
-                        writeSimpleLoadTable(lpi);
+                        result = writeSimpleLoadTable(lpi);
                         break;
                     case (LoadDetailsInput.TypeOfLoads.CSVImport):
                         result = writeCSVImportedTable(lpi);
@@ -67,13 +67,14 @@ namespace lornelix.Plugins.LoadProfiles
                         break;
                 }
 
-                // Only the CSVImport branch sets result. For the other load types a 0 comes back
-                // once the details insert has succeeded.
+                // The Simple and CSVImport branches set result. For the other load types a 0 comes
+                // back once the details insert has succeeded.
                 return result;
             }
             catch
             (Exception)
             {
+                currentProfiles.Tables["LoadDetails"].RejectChanges();
                 return 1;
             }
 
@@ -414,6 +415,8 @@ namespace lornelix.Plugins.LoadProfiles
             catch
             (Exception)
             {
+                // the failed row is dropped, so later updates do not send it again
+                currentProfiles.Tables["UserDefinedLoads"].RejectChanges();
                 return 1;
             }
 

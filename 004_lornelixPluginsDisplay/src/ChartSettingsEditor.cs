@@ -270,7 +270,7 @@ namespace lornelix.Plugins.Display
                 TreeNode[] parentNodes = (parentNodeName == string.Empty) ? new TreeNode[0] : toLoadInto.Nodes.Find(parentNodeName, true);
                 if (parentNodes.Length == 0)
                 {
-                    // Create the parent nodes not in the tree yet, reusing the ancestors that are
+                    // Create the parent nodes not in the tree yet, reusing the ancestors that are there
                     TreeNode currTreeNode = null;
                     List<string[]> allParentNodeNames = GetAllParentNodeNames(currChart.Nodes, NODE_NAME_SEPARATOR);
                     foreach (string[] nodeNames in allParentNodeNames)

@@ -304,6 +304,16 @@ namespace lornelix.Tests
 
 			Assert.Empty(dialogs.Errors);
 			Assert.Equal(Series(Day.AddMinutes(-60), 1, 2, 3, 4, 5, 6, 7, 8, 9, 10), Readings(name));
+
+			// A file that falls in a gap between stored readings conflicts with none and fills the gap.
+			Execute("DELETE FROM CSV_Imported_Data_Loads WHERE Load_Name = @p0 AND `Timestamp` IN (@p1, @p2)", name, Day.AddMinutes(30), Day.AddMinutes(60));
+			Ui<TextBox>("txtAddCSVBrowse").Text = Csv(Day.AddMinutes(30), 40, 41);
+			NormalWizard(2);
+			dialogs.Answer(DialogResult.OK);
+			Click("btnAddCSV");
+
+			Assert.Empty(dialogs.Errors);
+			Assert.Equal(Series(Day.AddMinutes(-60), 1, 2, 3, 40, 41, 6, 7, 8, 9, 10), Readings(name));
 		}
 
 		[Fact]
@@ -355,15 +365,15 @@ namespace lornelix.Tests
 		public void Nem12SeriesAddedToALoadKeepTheirReadingsOutsideTheStoredOnes()
 		{
 			string name = Prefix + "Nem12Add";
-			double[][] days = new[] { 1, 51, 101 }.Select(start => Enumerable.Range(start, 48).Select(i => i / 10.0).ToArray()).ToArray();
+			double[][] days = new[] { 1, 51, 101, 151 }.Select(start => Enumerable.Range(start, 48).Select(i => i / 10.0).ToArray()).ToArray();
 			InsertLoad(name, 2, 1);
 			InsertReadings(name, Day.AddHours(10), 100, 101, 102);
 			Open();
 			Select(name);
 
 			// Day 1 spans the stored readings; then days 1-2 overlap and run past them (the old series keeps the
-			// overlap each time); then day 3 lies wholly after them.
-			string[] files = { Nem12(Day, days[0]), Nem12(Day, days[0], days[1]), Nem12(Day.AddDays(2), days[2]) };
+			// overlap each time); then day 4 lies wholly after them, and day 3 in the gap before it.
+			string[] files = { Nem12(Day, days[0]), Nem12(Day, days[0], days[1]), Nem12(Day.AddDays(3), days[2]), Nem12(Day.AddDays(2), days[3]) };
 			for (int i = 0; i < files.Length; i++)
 			{
 				Ui<TextBox>("txtAddCSVBrowse").Text = files[i];
@@ -375,8 +385,8 @@ namespace lornelix.Tests
 			}
 
 			Assert.Empty(dialogs.Errors);
-			Assert.Equal(Enumerable.Repeat("Saving Load Profile is Complete. The Wizard will now close.", 3), dialogs.Messages);
-			Assert.Equal(Series(Day.AddMinutes(30), days[0].Take(19).Concat(new double[] { 100, 101, 102 }).Concat(days[0].Skip(22)).Concat(days[1]).Concat(days[2]).ToArray()), Readings(name));
+			Assert.Equal(Enumerable.Repeat("Saving Load Profile is Complete. The Wizard will now close.", 4), dialogs.Messages);
+			Assert.Equal(Series(Day.AddMinutes(30), days[0].Take(19).Concat(new double[] { 100, 101, 102 }).Concat(days[0].Skip(22)).Concat(days[1]).Concat(days[3]).Concat(days[2]).ToArray()), Readings(name));
 		}
 
 		[Fact]

@@ -434,6 +434,9 @@ namespace lornelix.Plugins.LoadProfiles
 			{
 				//need to fill up my load profile object with the dates which I need to check against
 				LoadProfileInput lpInput = LoadProfileManager.fillLoadData(lpi.LoadDetails.LoadId,minImportedDate,maxImportedDate,false);
+				// a file that falls in a gap between stored readings conflicts with none of them
+				if (lpInput.LData.Tables[0].Rows.Count == 0)
+					return true;
 				minLoadDate = Convert.ToDateTime(lpInput.LData.Tables[0].Rows[0][0]);
 				maxLoadDate = Convert.ToDateTime(lpInput.LData.Tables[0].Rows[lpInput.LData.Tables[0].Rows.Count-1][0]);
 

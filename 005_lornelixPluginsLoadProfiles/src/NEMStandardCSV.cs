@@ -315,6 +315,9 @@ namespace lornelix.Plugins.LoadProfiles
 			{
 				
 				LoadProfileInput lpi = LoadProfileManager.fillLoadData(load.LoadDetails.LoadId, newearliest, newlatest, false);
+				// a series that falls in a gap between stored readings conflicts with none of them
+				if(lpi.LData.Tables[0].Rows.Count == 0)
+					return true;
 				eldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
 				eldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
 				

@@ -63,7 +63,7 @@ namespace lornelix.Plugins
 		}
 
 		/// <summary>
-		/// Called by the base classes to check whether the object is disposed.
+		/// Called by the derived classes to check whether the object is disposed.
 		/// </summary>
 		protected void CheckDisposed()
 		{

@@ -45,12 +45,12 @@ namespace lornelix.Plugins
 		void Start();
 
 		/// <summary>
-		/// Called at shutdown to release all resources.
+		/// Locks the plugin's user interface so that it cannot be used.
 		/// </summary>
 		void Lock();
 
 		/// <summary>
-		/// Called at startup to acquire resources.
+		/// Unlocks the plugin's user interface again.
 		/// </summary>
 		void Unlock();
 	}

@@ -116,12 +116,12 @@ namespace lornelix.pelriTro
 			{
 				_logger.Information("Startup");
 
-				var logForceSingleInstance = System.Configuration.ConfigurationManager.AppSettings["ForceSingleInstance"];
+				var forceSingleInstanceSetting = System.Configuration.ConfigurationManager.AppSettings["ForceSingleInstance"];
 				// A missing key enforces a single instance. Only "true", in any case, keeps it on;
 				// any other value turns the check off.
-				var logSingleInstanceSetting = logForceSingleInstance == null || logForceSingleInstance.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "true";
+				var forceSingleInstance = forceSingleInstanceSetting == null || forceSingleInstanceSetting.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "true";
 
-				if (logSingleInstanceSetting == true)
+				if (forceSingleInstance)
 				{
 					// Check if another instance is already running
 					_logger.Information("Checking for already running Instance.");
@@ -294,8 +294,8 @@ namespace lornelix.pelriTro
 				}
 
 				// delete files
-				var files2 = new[] { "BELRAVELMessaging_CLIENT.config.xml" };
-				foreach (var file in files2)
+				var filesToDelete = new[] { "BELRAVELMessaging_CLIENT.config.xml" };
+				foreach (var file in filesToDelete)
 				{
 
 					var originalFile = Path.Combine(LorneLix.AssemblyHelpers.GetCommonApplicationDataDirectory(), file);

@@ -61,9 +61,7 @@ namespace lornelix.pelriTro
 			{
 			}
 			
-			string command = "mailto:support@vendor.example?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body);
-			
-			return command;
+			return "mailto:support@vendor.example?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body);
 		}
 		
 		public static void ExecuteCommand(string command)

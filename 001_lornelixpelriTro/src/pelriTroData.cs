@@ -143,7 +143,7 @@ namespace lornelix.pelriTro
 				Application.DoEvents();
 
 				_logger.Verbose("Loading Settings");
-				var loadSettings = LoadSettings();
+				LoadSettings();
 
 				_logger.Verbose("Loading FrameworkForm");
 				// The form is created before the splash screen because InitHttpEngine uses it as
@@ -362,9 +362,7 @@ namespace lornelix.pelriTro
 
 		private static FrameworkForm LoadFrameworkForm()
 		{
-			FrameworkForm frameworkForm = null;
-
-			frameworkForm = new FrameworkForm();
+			FrameworkForm frameworkForm = new FrameworkForm();
 			// Empty bounds mean nothing was saved, and the default start position applies.
 			if (!ApplicationSettings.DesktopBounds.IsEmpty) PositionFrameworkForm(frameworkForm);
 

@@ -751,7 +751,7 @@ namespace lornelix.Plugins.Analysis
 		protected int NumBands(double minBand, double maxBand, double bandSize)
 		{
 			int res = 0;
-			for(double num = minBand; num <= maxBand + bandSize / 2; num += bandSize)
+			for(double band = minBand; band <= maxBand + bandSize / 2; band += bandSize)
 			{
 				res++;
 			}

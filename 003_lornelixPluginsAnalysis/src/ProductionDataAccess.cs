@@ -25,20 +25,20 @@ public class ProductionDataAccess
 
     public static void CommitChanges()
     {
-        bool msg = false;
+        bool emptyRowsRemoved = false;
         // Rows are collected by Select() into an array first, so deleting them does not alter the
         // collection being iterated.
         foreach (ProductionData.WidgetRow r in Data.Widget.Select())
             if (r.HasErrors)
             {
                 r.Delete();
-                msg = true;
+                emptyRowsRemoved = true;
             }
         Data.AcceptChanges();
         // The roaming folder may not exist on first save; CreateDirectory does nothing if it does.
         Directory.CreateDirectory(Path.GetDirectoryName(confPath));
         Data.WriteXml(confPath);
-        if (msg) MessageBox.Show("There were empty rows in the Production Units table. These have been removed.");
+        if (emptyRowsRemoved) MessageBox.Show("There were empty rows in the Production Units table. These have been removed.");
     }
 
     public static void RejectChanges()

@@ -186,9 +186,9 @@ public class QueryTextBox : RichTextBox
                 // removed.
                 Interlocked.CompareExchange(ref _RefreshSuspended, null, suspend);
             });
-            var spinner = Interlocked.CompareExchange(ref _RefreshSuspended, suspend, null);
-            if (spinner != null)
-                return spinner;
+            var installed = Interlocked.CompareExchange(ref _RefreshSuspended, suspend, null);
+            if (installed != null)
+                return installed;
         }
 
         return suspend;

@@ -284,11 +284,11 @@ namespace lornelix.Plugins.Analysis
 										tabcQueries.TabPages.Remove( tabpAnalyserSheet );
 									}
 								}
-								catch( Exception e2 )
+								catch( Exception ex )
 								{
-                                    _logger.Error(e2, "Exception caught");
+                                    _logger.Error(ex, "Exception caught");
 									MessageBox.Show( string.Format( "The Query failed to Load.\n\nException:\n{0}\n\n" +
-										"Stack Trace:\n{1}", e2.Message, e2.StackTrace ), "Load Query Failed", MessageBoxButtons.OK, MessageBoxIcon.Error );
+										"Stack Trace:\n{1}", ex.Message, ex.StackTrace ), "Load Query Failed", MessageBoxButtons.OK, MessageBoxIcon.Error );
 								}
 							}
 						}
@@ -311,9 +311,9 @@ namespace lornelix.Plugins.Analysis
 						if( sfdSaveDialog.ShowDialog( this ) == DialogResult.OK )
 						{
 							// Get the inputs.
-							AnalysisInputList _AnalysisInputList = tabpSheet.usrcAnalyserSheet.GetInputs();
+							AnalysisInputList analysisInputList = tabpSheet.usrcAnalyserSheet.GetInputs();
 
-							if( _AnalysisInputList != null )
+							if( analysisInputList != null )
 							{
 								try
 								{
@@ -329,13 +329,13 @@ namespace lornelix.Plugins.Analysis
 									sfrmFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
 									using( fsStream )
 									{
-										sfrmFormatter.Serialize( fsStream, _AnalysisInputList );
+										sfrmFormatter.Serialize( fsStream, analysisInputList );
 									}
 								}
-								catch( Exception e2 )
+								catch( Exception ex )
 								{
-                                    _logger.Error(e2, "Exception caught");
-									MessageBox.Show( string.Format( "The Query failed to Save.\n\nException:\n{0}\n\nStack Trace:\n{1}", e2.Message, e2.StackTrace ), "Load Query Failed", MessageBoxButtons.OK, MessageBoxIcon.Error );
+                                    _logger.Error(ex, "Exception caught");
+									MessageBox.Show( string.Format( "The Query failed to Save.\n\nException:\n{0}\n\nStack Trace:\n{1}", ex.Message, ex.StackTrace ), "Load Query Failed", MessageBoxButtons.OK, MessageBoxIcon.Error );
 								}
 							}
 							else
@@ -378,9 +378,9 @@ namespace lornelix.Plugins.Analysis
 					_aiInterface.ShowHelp( _aDefault.usrcWelcome );
 				}
 			}
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                _logger.Error(ex2, "Exception caught");
+                _logger.Error(ex, "Exception caught");
 			}
 		}
 		#endregion Button Handlers

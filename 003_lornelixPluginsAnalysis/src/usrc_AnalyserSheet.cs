@@ -574,9 +574,9 @@ namespace lornelix.Plugins.Analysis
 
 		private void MarkSeries(SeriesCollection seriesCollection, bool selected)
 		{
-			foreach (Series seriesSeries in seriesCollection)
+			foreach (Series series in seriesCollection)
 			{
-				MarkSeries(seriesSeries, selected);
+				MarkSeries(series, selected);
 			}
 		}
 
@@ -712,13 +712,13 @@ namespace lornelix.Plugins.Analysis
 			{
 				foreach (SeriesCollection scChartSeries in inputInfo.alSeries)
 				{
-					foreach (Series seriesSeries in scChartSeries)
+					foreach (Series series in scChartSeries)
 					{
-						int countOccurences = CountOccurencesOfStringInString(sOldInputName, seriesSeries.Title); 
+						int countOccurences = CountOccurencesOfStringInString(sOldInputName, series.Title); 
 						if(countOccurences> 0)
 						{
 							if(countOccurences == 1)
-								seriesSeries.Title = seriesSeries.Title.Replace(sOldInputName, newInputName);
+								series.Title = series.Title.Replace(sOldInputName, newInputName);
 							else 
 							{
 								bRecalcRequired = true;
@@ -833,12 +833,12 @@ namespace lornelix.Plugins.Analysis
 
 				foreach (AnalysisInput analysisInput in ailInputs)
 				{
-					AnalysisInputInfo aiInfo2 = new AnalysisInputInfo(analysisInput);
-					AddAnalysisInputInfo(aiInfo2);
+					AnalysisInputInfo aiInfo = new AnalysisInputInfo(analysisInput);
+					AddAnalysisInputInfo(aiInfo);
 					// Passing the input as its own replacement keeps its name and only refreshes
 					// the display. Each loaded input is then calculated straight away.
-					SaveAnalysisInputInfo(aiInfo2, aiInfo2.aiInput);
-					CalculateAnalysisInputInfo(aiInfo2);
+					SaveAnalysisInputInfo(aiInfo, aiInfo.aiInput);
+					CalculateAnalysisInputInfo(aiInfo);
 					frm.UpdateProgress("Loading Input: " + analysisInput.sName, iCount++);
 				}
 
@@ -857,9 +857,9 @@ namespace lornelix.Plugins.Analysis
 				// Exceptions are logged here so a layout failure does not escape the resize event.
 				LayoutCharts();
 			}
-            catch (Exception eX)
+            catch (Exception ex)
             {
-                _logger.Error(eX, "Exception caught");
+                _logger.Error(ex, "Exception caught");
             }
 		}
 
@@ -948,9 +948,9 @@ namespace lornelix.Plugins.Analysis
 					}
 				}
 			}
-			catch (Exception eX)
+			catch (Exception ex)
 			{
-                _logger.Error(eX, "Exception caught");
+                _logger.Error(ex, "Exception caught");
             }
 		}
 
@@ -961,9 +961,9 @@ namespace lornelix.Plugins.Analysis
 				AnalysisInputInfo aiInputInfo = (AnalysisInputInfo) cmbSelectedInput.SelectedItem;
 				LoadAnalysisInputInfo(aiInputInfo);
 			}
-			catch (Exception eX)
+			catch (Exception ex)
 			{
-                _logger.Error(eX, "Exception caught");
+                _logger.Error(ex, "Exception caught");
             }
 		}
 
@@ -998,9 +998,9 @@ namespace lornelix.Plugins.Analysis
 				}
 				System.Windows.Forms.Cursor.Current = cCurrent;
 			}
-			catch (Exception eX)
+			catch (Exception ex)
 			{
-                _logger.Error(eX, "Exception caught");
+                _logger.Error(ex, "Exception caught");
 				System.Windows.Forms.Cursor.Current = cCurrent;
 			}
 		}
@@ -1018,9 +1018,9 @@ namespace lornelix.Plugins.Analysis
 				chkHighlight.Checked = bHighlight;
 				cmbSelectedInput_SelectedIndexChanged(null, null);
 			}
-			catch (Exception eX)
+			catch (Exception ex)
 			{
-                _logger.Error(eX, "Exception caught");
+                _logger.Error(ex, "Exception caught");
             }
 		}
 	}

@@ -221,25 +221,24 @@ namespace lornelix.Plugins.Analysis
 				return Color.FromArgb(rand.Next(256), rand.Next(256), rand.Next(256));
 			}
 
-			ArrayList t = (ArrayList)colourKeys[cKey];
-			if(t == null)
+			ArrayList usedColours = (ArrayList)colourKeys[cKey];
+			if(usedColours == null)
 			{
-				t = new ArrayList();
-				colourKeys.Add(cKey, t);
+				usedColours = new ArrayList();
+				colourKeys.Add(cKey, usedColours);
 			}
 			Color curCol;
 			// Retries until an unused colour for this key is drawn; there is no limit on attempts.
 			do
 			{
-				ArrayList temp = t;	
 				curCol = Color.FromArgb(rand.Next(256), rand.Next(256), rand.Next(256));
-				if(!temp.Contains(curCol))
+				if(!usedColours.Contains(curCol))
 				{
 					break;
 				}
 			}
 			while(true);
-			t.Add(curCol);
+			usedColours.Add(curCol);
 			return curCol;
 		}
 	}

@@ -33,7 +33,7 @@ namespace lornelix.Plugins.Analysis
 		private System.Windows.Forms.ToolBarButton saveToolBarButton;
 		private System.Windows.Forms.Splitter splitter;
 
-		int next;
+		int nextQueryNumber;
 		private System.Windows.Forms.Splitter spltInputChart;
 		private System.Windows.Forms.Panel pnlInput;
 		protected System.Windows.Forms.TabControl chartsTabControl;
@@ -389,7 +389,7 @@ namespace lornelix.Plugins.Analysis
 		/// </summary>
 		private int NextNumber()
 		{
-			return next++;
+			return nextQueryNumber++;
 		}
 
 		/// <param name="def">If [def] is true, no dialog is displayed.</param>
@@ -643,10 +643,10 @@ namespace lornelix.Plugins.Analysis
 			// the page height and the rest extend below, reachable through AutoScroll. For
 			// example, a 600-pixel page with 3 charts gives 300-pixel charts at y = 0, 300 and
 			// 600.
-			if(alCharts.Count <= 2)
+			if(alCharts.Count <= MaxVisibleCharts)
 				iHeight = tp.Height / alCharts.Count;
 			else
-				iHeight = tp.Height / 2;
+				iHeight = tp.Height / MaxVisibleCharts;
 
 			int iWidth = tp.Width;
 
@@ -892,7 +892,6 @@ namespace lornelix.Plugins.Analysis
 				}
 				else
 				{
-					string oldName = aiInput.sName;
 					((ChartTabPage)this.chartsTabControl.SelectedTab).RemoveInput(aiInput);
 					AnalysisInput aiNewInput = this.theAnalyser.acInputForm.GetInput();
 					// The replacement input takes the old input's name, so a rename survives a

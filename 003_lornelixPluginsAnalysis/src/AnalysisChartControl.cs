@@ -88,8 +88,8 @@ namespace lornelix.Plugins.Analysis
 			btnChartView.ToolTipText = "View the Data in Chart Form";
 			btnTableView.ToolTipText = "View the Data in Tabulated Form";
 
-			((ToolBar)this.chartCommander).ImageList.Images.Add(customImageList.Images[0]);
-			((ToolBar)this.chartCommander).ImageList.Images.Add(customImageList.Images[1]);
+			this.chartCommander.ImageList.Images.Add(customImageList.Images[0]);
+			this.chartCommander.ImageList.Images.Add(customImageList.Images[1]);
 
 			// Indices 10 and 11 reach the two images appended above only if the commander's image
 			// list held exactly ten images before them.
@@ -346,8 +346,8 @@ namespace lornelix.Plugins.Analysis
 					teeSeries.XValues.DataMember = "XValue";
 					teeSeries.YValues.DataMember = "YValue";
 					teeSeries.Marks.Visible = false;
-					((Points)teeSeries).Pointer.VertSize = (int)series.Size;
-					((Points)teeSeries).Pointer.HorizSize = (int)series.Size;
+					((Points)teeSeries).Pointer.VertSize = series.Size;
+					((Points)teeSeries).Pointer.HorizSize = series.Size;
 					break;
 
 				case AnalysisSeriesType.AREA:

@@ -28,7 +28,7 @@ namespace lornelix.Plugins.Analysis
             set 
             {
                 _sChartTitle = value;
-				((Steema.TeeChart.Drawing.TextShape)this.chtMain.Header).Lines = new string[] { _sChartTitle };
+				this.chtMain.Header.Lines = new string[] { _sChartTitle };
 			}
         }
 
@@ -39,7 +39,7 @@ namespace lornelix.Plugins.Analysis
 			set 
 			{
 				_sChartFooter = value;
-				((Steema.TeeChart.Drawing.TextShape)this.chtMain.Footer).Lines = new string[] { _sChartFooter };
+				this.chtMain.Footer.Lines = new string[] { _sChartFooter };
 			}
 		}
 

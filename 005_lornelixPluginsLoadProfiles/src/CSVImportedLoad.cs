@@ -25,8 +25,7 @@ namespace lornelix.Plugins.LoadProfiles
       public static int saveLoadProfile(LoadProfileInput lpi)
       {
           // This returns the data layer's result unchanged.
-          int result = pelriTroDataAccess.writeLoadProfile(lpi);
-          return result;
+          return pelriTroDataAccess.writeLoadProfile(lpi);
       }
 
 
@@ -91,7 +90,7 @@ namespace lornelix.Plugins.LoadProfiles
 
       public static DataSet readNEM12CSVFile(string FileName)
       {
-          DataSet temp = new DataSet();
+          DataSet nem12Data = new DataSet();
 
           DataTable metaData = new DataTable("Meta_Data");
 
@@ -104,7 +103,7 @@ namespace lornelix.Plugins.LoadProfiles
           metaData.Columns.Add(NMIName);
           metaData.Columns.Add(Units);
           metaData.Columns.Add(Interval);
-          temp.Tables.Add(metaData);
+          nem12Data.Tables.Add(metaData);
 
           char[] delimiters = { ',' };
           string tableName = null;
@@ -126,7 +125,7 @@ namespace lornelix.Plugins.LoadProfiles
                   {
                       return null;
                   }
-                  bool temp2 = false;
+                  bool keepReadings = false;
                   while (lineRead != null)
                   {
                       splitText = lineRead.Split(delimiters);
@@ -141,60 +140,60 @@ namespace lornelix.Plugins.LoadProfiles
                               // This flag tells the following 300 records whether to be read. It
                               // stays set until the next 200 record, so readings under a skipped
                               // 200 record are dropped.
-                              temp2 = true;
+                              keepReadings = true;
                               bool exists = false;
                               // The table key is the NMI, interval and unit joined with no
                               // separator, for example "NMI" + "30" + "KWH". A later 200 record
                               // with the same three values reuses the existing table, so its
                               // readings are appended.
                               tableName = splitText[4] + splitText[8] + splitText[7];
-                              for (int j = 0; j < temp.Tables.Count; j++)
+                              for (int j = 0; j < nem12Data.Tables.Count; j++)
                               {
-                                  if (tableName.Equals(temp.Tables[j].TableName))
+                                  if (tableName.Equals(nem12Data.Tables[j].TableName))
                                       exists = true;
                               }
                               if (!exists)
                               {
-                                  DataRow tempRow = temp.Tables["Meta_Data"].NewRow();
+                                  DataRow tempRow = nem12Data.Tables["Meta_Data"].NewRow();
                                   tempRow["TableName"] = tableName;
                                   tempRow["NMIName"] = splitText[4];
                                   tempRow["Units"] = splitText[7];
                                   tempRow["Interval"] = splitText[8];
-                                  temp.Tables["Meta_Data"].Rows.Add(tempRow);
+                                  nem12Data.Tables["Meta_Data"].Rows.Add(tempRow);
 
                                   DataTable tempTable = new DataTable(tableName);
                                   DataColumn DateValue = new DataColumn("Date");
                                   DataColumn MeterValue = new DataColumn("Value");
                                   tempTable.Columns.Add(DateValue);
                                   tempTable.Columns.Add(MeterValue);
-                                  temp.Tables.Add(tempTable);
+                                  nem12Data.Tables.Add(tempTable);
                               }
                           }
                           else
                           {
-                              temp2 = false;
+                              keepReadings = false;
                           }
                       }
-                      if (splitText[0].Equals("300") & temp2)
+                      if (splitText[0].Equals("300") & keepReadings)
                       {
                            DateTime tempDT = DateTime.ParseExact(splitText[1], "yyyyMMdd", CI);
                            // The interval comes from the most recently added Meta_Data row, not
                            // from the table this 300 row is written into.
-                           int interval = Convert.ToInt32(temp.Tables["Meta_Data"].Rows[temp.Tables["Meta_Data"].Rows.Count-1]["Interval"]);
+                           int interval = Convert.ToInt32(nem12Data.Tables["Meta_Data"].Rows[nem12Data.Tables["Meta_Data"].Rows.Count-1]["Interval"]);
                            
                            // The loop reads 1440 / interval values starting at field 2, so a
                            // 30-minute row supplies 48 readings in fields 2 to 49. A row with
                            // fewer fields throws, and any fields after these are ignored.
-                           for (int x = 2; x < (MINUTES_IN_DAY / Convert.ToInt32(temp.Tables["Meta_Data"].Rows[temp.Tables["Meta_Data"].Rows.Count - 1]["Interval"])) + 2; x++)
+                           for (int x = 2; x < (MINUTES_IN_DAY / Convert.ToInt32(nem12Data.Tables["Meta_Data"].Rows[nem12Data.Tables["Meta_Data"].Rows.Count - 1]["Interval"])) + 2; x++)
                           {
-                              DataRow tempRow = temp.Tables[tableName].NewRow();
+                              DataRow tempRow = nem12Data.Tables[tableName].NewRow();
                               // The time is advanced before it is stored, so each reading is
                               // stamped at the end of its interval. For 20240101, the first value
                               // is 00:30 and the 48th is 00:00 on the next day.
                               tempDT = tempDT.AddMinutes(interval);
                               tempRow["Date"] = tempDT;
                               tempRow["Value"] = splitText[x];
-                              temp.Tables[tableName].Rows.Add(tempRow);
+                              nem12Data.Tables[tableName].Rows.Add(tempRow);
                           }
                       }
 
@@ -212,12 +211,12 @@ namespace lornelix.Plugins.LoadProfiles
 
 
 
-          return temp;
+          return nem12Data;
       }
 
       public static DataSet readNEM12CSVFile(string FileName, LoadProfileInput lpi)
       {
-          DataSet temp = new DataSet();
+          DataSet nem12Data = new DataSet();
 
           DataTable metaData = new DataTable("Meta_Data");
 
@@ -230,7 +229,7 @@ namespace lornelix.Plugins.LoadProfiles
           metaData.Columns.Add(NMIName);
           metaData.Columns.Add(Units);
           metaData.Columns.Add(Interval);
-          temp.Tables.Add(metaData);
+          nem12Data.Tables.Add(metaData);
 
           char[] delimiters = { ',' };
           string tableName = null;
@@ -246,7 +245,7 @@ namespace lornelix.Plugins.LoadProfiles
                   
                   
 
-                  bool temp2 = false;
+                  bool keepReadings = false;
                   while (lineRead != null)
                   {
                       string[] splitText = lineRead.Split(delimiters);
@@ -256,51 +255,51 @@ namespace lornelix.Plugins.LoadProfiles
                           // 200 records whose unit matches the wanted unit.
                           if (Convert.ToInt32(splitText[8]) == 30 && sameUnits(lpi.LoadDetails.UnitsUsed, splitText[7].ToUpper()))
                           {
-                              temp2 = true;
+                              keepReadings = true;
                               bool exists = false;
                               tableName = splitText[4] + splitText[8] + splitText[7];
-                              for (int j = 0; j < temp.Tables.Count; j++)
+                              for (int j = 0; j < nem12Data.Tables.Count; j++)
                               {
-                                  if (tableName.Equals(temp.Tables[j].TableName))
+                                  if (tableName.Equals(nem12Data.Tables[j].TableName))
                                       exists = true;
                               }
                               if(!exists)
                               {
-                                  DataRow tempRow = temp.Tables["Meta_Data"].NewRow();
+                                  DataRow tempRow = nem12Data.Tables["Meta_Data"].NewRow();
                                   tempRow["TableName"] = tableName;
                                   tempRow["NMIName"] = splitText[4];
                                   tempRow["Units"] = splitText[7];
                                   tempRow["Interval"] = splitText[8];
-                                  temp.Tables["Meta_Data"].Rows.Add(tempRow);
+                                  nem12Data.Tables["Meta_Data"].Rows.Add(tempRow);
 
                                   DataTable tempTable = new DataTable(tableName);
                                   DataColumn DateValue = new DataColumn("Date");
                                   DataColumn MeterValue = new DataColumn("Value");
                                   tempTable.Columns.Add(DateValue);
                                   tempTable.Columns.Add(MeterValue);
-                                  temp.Tables.Add(tempTable);
+                                  nem12Data.Tables.Add(tempTable);
                               }
                           }
                           else
                           {
-                              temp2 = false;
+                              keepReadings = false;
                           }
 
                       }
 
 
-                      if (splitText[0].Equals("300") & temp2)
+                      if (splitText[0].Equals("300") & keepReadings)
                       {
                            DateTime tempDT = DateTime.ParseExact(splitText[1], "yyyyMMdd", CI);
-                           int interval = Convert.ToInt32(temp.Tables["Meta_Data"].Rows[temp.Tables["Meta_Data"].Rows.Count-1]["Interval"]);
+                           int interval = Convert.ToInt32(nem12Data.Tables["Meta_Data"].Rows[nem12Data.Tables["Meta_Data"].Rows.Count-1]["Interval"]);
                            
-                           for (int x = 2; x < (MINUTES_IN_DAY / Convert.ToInt32(temp.Tables["Meta_Data"].Rows[temp.Tables["Meta_Data"].Rows.Count - 1]["Interval"])) + 2; x++)
+                           for (int x = 2; x < (MINUTES_IN_DAY / Convert.ToInt32(nem12Data.Tables["Meta_Data"].Rows[nem12Data.Tables["Meta_Data"].Rows.Count - 1]["Interval"])) + 2; x++)
                           {
-                              DataRow tempRow = temp.Tables[tableName].NewRow();
+                              DataRow tempRow = nem12Data.Tables[tableName].NewRow();
                               tempDT = tempDT.AddMinutes(interval);
                               tempRow["Date"] = tempDT;
                               tempRow["Value"] = splitText[x];
-                              temp.Tables[tableName].Rows.Add(tempRow);
+                              nem12Data.Tables[tableName].Rows.Add(tempRow);
                           }
                       }
 
@@ -318,7 +317,7 @@ namespace lornelix.Plugins.LoadProfiles
 
 
 
-          return temp;
+          return nem12Data;
       }
 
 

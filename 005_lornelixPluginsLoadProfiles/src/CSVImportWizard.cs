@@ -330,16 +330,16 @@ namespace lornelix.Plugins.LoadProfiles
 		/// </summary>
 		private LoadData ImportSeries(bool newLoad)
 		{
-			LoadData dt_2return = new LoadData();
+			LoadData seriesData = new LoadData();
 			
-			int counter = 0;
+			int firstDataRow = 0;
 
 			if (this.chkHeader.Checked == true)//do not inlude headers when importing
-				counter = 1;
+				firstDataRow = 1;
 
-			for (int i=counter;i<ImportedData.Rows.Count;i++)
+			for (int i=firstDataRow;i<ImportedData.Rows.Count;i++)
 			{
-				DataRow newRow = dt_2return.Tables[0].NewRow();
+				DataRow newRow = seriesData.Tables[0].NewRow();
 				DateTime dtVal = createDateTime(i);
 				if (!(dtVal.Minute == 0 || dtVal.Minute == 30))
 				{
@@ -359,9 +359,9 @@ namespace lornelix.Plugins.LoadProfiles
 					newRow[1] = 0;
 				}
 				
-				dt_2return.Tables[0].Rows.Add(newRow);
+				seriesData.Tables[0].Rows.Add(newRow);
 			}
-			return dt_2return;
+			return seriesData;
 		}
 
 		private void displayExistingLoad()
@@ -416,12 +416,12 @@ namespace lornelix.Plugins.LoadProfiles
 		/// </summary>
 		private bool manageConflicteddata()
 		{
-			int counter = 0;
+			int firstDataRow = 0;
 
 			if (this.chkHeader.Checked == true)//do not inlude headers when importing
-				counter = 1;
+				firstDataRow = 1;
 
-			DateTime minImportedDate = this.createDateTime(counter);
+			DateTime minImportedDate = this.createDateTime(firstDataRow);
 			DateTime maxImportedDate = this.createDateTime(ImportedData.Rows.Count-1);
 			DateTime minLoadDate,maxLoadDate;
 
@@ -443,7 +443,7 @@ namespace lornelix.Plugins.LoadProfiles
 				//the conflicting readings go to a separate table for the SeriesSelector; the imported data keeps
 				//every row, so the readings outside the stored range are added as well
 
-				for (int i = counter;i<ImportedData.Rows.Count;i++)
+				for (int i = firstDataRow;i<ImportedData.Rows.Count;i++)
 				{
 					if (this.createDateTime(i) >= minLoadDate && this.createDateTime(i) <= maxLoadDate)
 					{
@@ -490,7 +490,7 @@ namespace lornelix.Plugins.LoadProfiles
 				//the conflicting readings go to a separate table for the SeriesSelector; the imported data keeps
 				//every row, so the readings outside the stored range are added as well
 
-				for (int i = counter;i<ImportedData.Rows.Count;i++)
+				for (int i = firstDataRow;i<ImportedData.Rows.Count;i++)
 				{
 					if (this.createDateTime(i) >= minLoadDate && this.createDateTime(i) <= maxLoadDate)
 					{

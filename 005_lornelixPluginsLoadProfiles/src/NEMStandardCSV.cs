@@ -251,22 +251,22 @@ namespace lornelix.Plugins.LoadProfiles
 		private LoadData ImportSeries()
 		{
 			
-			LoadData lfc = new LoadData();
+			LoadData seriesData = new LoadData();
 			
 			string meta = CSVData.Tables["Meta_Data"].Rows[cmbSeries.SelectedIndex][0].ToString();
 
 			
 			for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 			{	
-				DataRow dr = lfc.Tables[0].NewRow();
+				DataRow dr = seriesData.Tables[0].NewRow();
 				// The reader keeps the time as text in the current culture; LoadData's own locale is
 				// en-US, so the text is turned back into a time here.
 				dr[0] = Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]);
 				dr[1] = CSVData.Tables[meta].Rows[i][1];
-				lfc.Tables[0].Rows.Add(dr);
+				seriesData.Tables[0].Rows.Add(dr);
 			}
 
-			return lfc;
+			return seriesData;
 		}
 
 
@@ -304,7 +304,7 @@ namespace lornelix.Plugins.LoadProfiles
 			DateTime newearliest = Convert.ToDateTime(CSVData.Tables[meta].Rows[0][0]);
 			DateTime newlatest = Convert.ToDateTime(CSVData.Tables[meta].Rows[CSVData.Tables[meta].Rows.Count - 1][0]);
 			
-			DateTime eldlatest, eldearliest;
+			DateTime oldlatest, oldearliest;
 			DataTable newTable = createNewConflictingDataTable();
 			
 
@@ -318,16 +318,16 @@ namespace lornelix.Plugins.LoadProfiles
 				// a series that falls in a gap between stored readings conflicts with none of them
 				if(lpi.LData.Tables[0].Rows.Count == 0)
 					return true;
-				eldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
-				eldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
+				oldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
+				oldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
 				
 				//The values inside the conflicting time-frame go to a separate table for the SeriesSelector;
 				//the series keeps every row, so the values outside it are added as well
 				for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 				{
 					
-					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= eldearliest &&
-						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= eldlatest)
+					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= oldearliest &&
+						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= oldlatest)
 					{
 						DataRow dr = newTable.NewRow();
 						// newTable columns are untyped and hold strings, so the timestamp is
@@ -369,13 +369,13 @@ namespace lornelix.Plugins.LoadProfiles
 				// Reached when only the last imported timestamp is in the stored range. The flag
 				// is true here, and later calls take newlatest before newearliest.
 				LoadProfileInput lpi = LoadProfileManager.fillLoadData(load.LoadDetails.LoadId, newearliest, newlatest, true);
-				eldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
-				eldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
+				oldlatest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[lpi.LData.Tables[0].Rows.Count - 1][0]);
+				oldearliest = Convert.ToDateTime(lpi.LData.Tables[0].Rows[0][0]);
 
 				for(int i = 0; i < CSVData.Tables[meta].Rows.Count; i++)
 				{
-					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= eldlatest &&
-						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= eldearliest)
+					if(Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) >= oldlatest &&
+						Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]) <= oldearliest)
 					{
 						DataRow dr = newTable.NewRow();
 						dr[0] = Convert.ToDateTime(CSVData.Tables[meta].Rows[i][0]).ToString("dd/MM/yyyy HH:mm");

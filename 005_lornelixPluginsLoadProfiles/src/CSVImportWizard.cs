@@ -468,7 +468,7 @@ namespace lornelix.Plugins.LoadProfiles
 					// A value of 2 deletes the stored values in the imported span so the imported
 					// readings replace them. Any other choice drops the imported rows that fall
 					// inside the stored range.
-					if (ss.useOldSeries == 2)
+					if (ss.seriesChoice == 2)
 						pelriTroDataAccess.deleteSelectedCSVValues(lpi.LoadDetails.LoadId,minImportedDate,maxImportedDate);
 					else
 						this.deleteImportedData();
@@ -514,7 +514,7 @@ namespace lornelix.Plugins.LoadProfiles
 				ss.ShowDialog();
 				if (ss.DialogResult != DialogResult.Cancel)
 				{
-					if (ss.useOldSeries == 2)
+					if (ss.seriesChoice == 2)
 						pelriTroDataAccess.deleteSelectedCSVValues(lpi.LoadDetails.LoadId,maxImportedDate,minImportedDate);
 					else
 						this.deleteImportedData();

@@ -351,7 +351,7 @@ namespace lornelix.Plugins.LoadProfiles
 					// A value of 2 means the new series was chosen, so stored values in the
 					// imported span are deleted to be replaced. Any other value drops the
 					// overlapping imported rows, keeping stored values.
-					if(ss.useOldSeries == 2)
+					if(ss.seriesChoice == 2)
 					{
 						pelriTroDataAccess.deleteSelectedCSVValues(load.LoadDetails.LoadId, newearliest, newlatest);
 					}
@@ -393,7 +393,7 @@ namespace lornelix.Plugins.LoadProfiles
 				ss.ShowDialog();
 				if(ss.DialogResult != DialogResult.Cancel)
 				{
-					if(ss.useOldSeries == 2)
+					if(ss.seriesChoice == 2)
 					{
 						pelriTroDataAccess.deleteSelectedCSVValues(load.LoadDetails.LoadId, newlatest, newearliest);
 					}

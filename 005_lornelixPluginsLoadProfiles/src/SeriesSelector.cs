@@ -21,7 +21,7 @@ namespace lornelix.Plugins.LoadProfiles
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
-	    private int _useOld;
+	    private int _seriesChoice;
 		private System.Windows.Forms.Button button2;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
@@ -34,29 +34,29 @@ namespace lornelix.Plugins.LoadProfiles
 		private DataTable newSeries;
 		
 		/// <summary>
-		/// dt holds the new rows and dt2 the stored rows; each needs at least two columns. The
+		/// newRows and storedRows (the rows already stored) each need at least two columns. The
 		/// designer leaves every MappingName empty, and a DataGrid applies a table style only when
 		/// its MappingName matches the bound table's name. So the names are set here from the
 		/// actual tables.
 		/// </summary>
-		public SeriesSelector(string LoadName, DataTable dt, DateTime earliestDate, DateTime latestDate, 
-			bool orderDesc, DataTable dt2)
+		public SeriesSelector(string LoadName, DataTable newRows, DateTime earliestDate, DateTime latestDate, 
+			bool orderDesc, DataTable storedRows)
 		{
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			newSeries = dt;
-			dgOldSeries.DataSource = dt2;
+			newSeries = newRows;
+			dgOldSeries.DataSource = storedRows;
 			dgNewSeries.DataSource = newSeries;
 
-			dgOldSeries.TableStyles[0].MappingName = dt2.TableName;
-			dgOldSeries.TableStyles[0].GridColumnStyles[0].MappingName = dt2.Columns[0].ColumnName;
-			dgOldSeries.TableStyles[0].GridColumnStyles[1].MappingName = dt2.Columns[1].ColumnName;
+			dgOldSeries.TableStyles[0].MappingName = storedRows.TableName;
+			dgOldSeries.TableStyles[0].GridColumnStyles[0].MappingName = storedRows.Columns[0].ColumnName;
+			dgOldSeries.TableStyles[0].GridColumnStyles[1].MappingName = storedRows.Columns[1].ColumnName;
 			
 			dgNewSeries.TableStyles[0].MappingName = newSeries.TableName;
-			dgNewSeries.TableStyles[0].GridColumnStyles[0].MappingName = dt.Columns[0].ColumnName;
-			dgNewSeries.TableStyles[0].GridColumnStyles[1].MappingName = dt.Columns[1].ColumnName;
+			dgNewSeries.TableStyles[0].GridColumnStyles[0].MappingName = newRows.Columns[0].ColumnName;
+			dgNewSeries.TableStyles[0].GridColumnStyles[1].MappingName = newRows.Columns[1].ColumnName;
 		}
 
 		/// <summary>
@@ -77,15 +77,15 @@ namespace lornelix.Plugins.LoadProfiles
 		/// Set to 2 by Use New Series and -1 by Cancel; otherwise it keeps its default of 0. The
 		/// caller treats only 2 as choosing the new series.
 		/// </summary>
-		public int useOldSeries
+		public int seriesChoice
 		{
 			get
 			{
-				return _useOld;
+				return _seriesChoice;
 			}
 			set
 			{
-				_useOld = value;
+				_seriesChoice = value;
 			}
 		}
 
@@ -283,14 +283,14 @@ namespace lornelix.Plugins.LoadProfiles
 		private void btnNewSeries_Click(object sender, System.EventArgs e)
 		{
 			// This button's DialogResult is OK, so the dialog closes after this handler runs.
-			_useOld = 2;
+			_seriesChoice = 2;
 		}
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
-			// The caller checks DialogResult for Cancel before reading useOldSeries, so this value
+			// The caller checks DialogResult for Cancel before reading seriesChoice, so this value
 			// is not read on that path.
-			_useOld = -1;
+			_seriesChoice = -1;
 		}
 	}
 }

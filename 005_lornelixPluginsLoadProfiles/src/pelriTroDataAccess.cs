@@ -97,8 +97,7 @@ namespace lornelix.Plugins.LoadProfiles
 				switch (lpi.LoadDetails.loadType) 
 				{
 					case (LoadDetailsInput.TypeOfLoads.Simple):
-						DataTable dt = new DataTable();
-						dt = readSimpleLoadTable(lpi);
+						DataTable dt = readSimpleLoadTable(lpi);
 						// A Simple load with no user-defined row keeps the default base and peak
 						// components.
 						if (dt.Rows.Count > 0) 
@@ -128,7 +127,7 @@ namespace lornelix.Plugins.LoadProfiles
         public static LoadDetailsInput getLoadDetails(string LoadName)
         {
             var dt = new DataTable();
-            var lpi = new LoadDetailsInput();
+            var ldi = new LoadDetailsInput();
             var paramList = new Dictionary<string, object>();
 
             paramList.Add("Load_Name", LoadName);
@@ -139,14 +138,14 @@ namespace lornelix.Plugins.LoadProfiles
             if (dt.Rows.Count < 1)
                 return null;
 
-            lpi.LoadId = Convert.ToString(dt.Rows[0][0]);
-            lpi.RegionId = Convert.ToString(dt.Rows[0][1]);
-            lpi.ConnectionPointId = Convert.ToString(dt.Rows[0][2]);
+            ldi.LoadId = Convert.ToString(dt.Rows[0][0]);
+            ldi.RegionId = Convert.ToString(dt.Rows[0][1]);
+            ldi.ConnectionPointId = Convert.ToString(dt.Rows[0][2]);
             // The type column holds the integer value of TypeOfLoads.
-            lpi.loadType = (LoadDetailsInput.TypeOfLoads)Convert.ToInt32(dt.Rows[0][3]);
-            lpi.UnitsUsed = Convert.ToInt32(dt.Rows[0][4]);
+            ldi.loadType = (LoadDetailsInput.TypeOfLoads)Convert.ToInt32(dt.Rows[0][3]);
+            ldi.UnitsUsed = Convert.ToInt32(dt.Rows[0][4]);
 
-            return lpi;
+            return ldi;
 
         }
 
@@ -157,8 +156,7 @@ namespace lornelix.Plugins.LoadProfiles
         public static DataTable getAvailableLoads()
         {
             // Always returns an empty table with no columns.
-            DataTable dt = new DataTable();
-            return dt;
+            return new DataTable();
         }
 
         #region Private Functions
@@ -352,9 +350,7 @@ namespace lornelix.Plugins.LoadProfiles
 		/// <returns>LoadData</returns>
 		private static LoadData readExternalDatabaseTable(LoadProfileInput load)
 		{
-            var dt = new LoadData();
-
-            return dt;
+            return new LoadData();
 
         }
 
@@ -509,9 +505,9 @@ namespace lornelix.Plugins.LoadProfiles
 
 				// Only Simple loads get extra data, their base and peak components. Other types
 				// keep just their details.
-				switch ((int)lpi.LoadDetails.loadType)
+				switch (lpi.LoadDetails.loadType)
 				{
-					case (int)LoadDetailsInput.TypeOfLoads.Simple:
+					case LoadDetailsInput.TypeOfLoads.Simple:
 
                         paramList.Add("Load_Name", Convert.ToString(dtResult.Rows[i][0]));
                         DataAccessManager.ReadData("Get_Specific_User_Defined_Details", dt, paramList);
@@ -713,9 +709,9 @@ namespace lornelix.Plugins.LoadProfiles
 
                 Dictionary<string, object> paramList = new Dictionary<string, object>();
 
-                switch ((int)lpi.LoadDetails.loadType)
+                switch (lpi.LoadDetails.loadType)
                 {
-                    case (int)LoadDetailsInput.TypeOfLoads.Simple:
+                    case LoadDetailsInput.TypeOfLoads.Simple:
 
                         paramList.Add("Load_Name", Convert.ToString(dtResult.Rows[i][0]));
                         DataAccessManager.ReadData("Get_Specific_User_Defined_Details", dt, paramList);

@@ -67,11 +67,7 @@ namespace lornelix.Plugins.LoadProfiles
 		public static LoadProfileInput readLoadProfile(String LoadName)
 		{
 
-			LoadProfileInput lpi = new LoadProfileInput();
-
-		
-
-			return lpi;
+			return new LoadProfileInput();
 		}
 
 		public static void deleteLoadProfile(String LoadName, int index)
@@ -88,17 +84,12 @@ namespace lornelix.Plugins.LoadProfiles
 		public static LoadProfileInput retrieveLoadProfile(String LoadName)
 		{
 
-			LoadProfileInput lpi = new LoadProfileInput();
-			lpi = pelriTroDataAccess.getLoadProfile(LoadName);
-
-
-			return lpi;
+			return pelriTroDataAccess.getLoadProfile(LoadName);
 		}
 
 		public static DataTable retrieveAllLoadDetails()
 		{
-			DataTable dtLoadDetails = new DataTable();
-			return dtLoadDetails;					
+			return new DataTable();
 
 		}
 
@@ -119,8 +110,7 @@ namespace lornelix.Plugins.LoadProfiles
 		/// </summary>
 		public static bool keyExists(string LoadName)
 		{
-			LoadDetailsInput ldi = new LoadDetailsInput();
-			ldi = pelriTroDataAccess.getLoadDetails(LoadName);
+			LoadDetailsInput ldi = pelriTroDataAccess.getLoadDetails(LoadName);
 
 			if(ldi == null)
 				return false;
@@ -144,8 +134,7 @@ namespace lornelix.Plugins.LoadProfiles
 		//Method to invoke when the Loads change
 		public static void OnChanged(LoadListEventArgs e)
 		{
-			// Reading the event once keeps a handler that removes itself from causing a null call
-			// between the check and the raise.
+			// Changed is null while no handler is registered.
 			if (Changed != null)
 				Changed(e);
 		}
@@ -153,20 +142,17 @@ namespace lornelix.Plugins.LoadProfiles
 
 		public static LoadProfileInput fillLoadData(String LoadName)
 		{
-			LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName);
-			return lpi;
+			return pelriTroDataAccess.getLoadProfile(LoadName);
 		}
 
 		public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc)
 		{
-			LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc);
-			return lpi;
+			return pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc);
 		}
 
     public static LoadProfileInput fillLoadData(String LoadName, DateTime startDate, DateTime endDate, bool orderDesc, int UnitsUsed)
     {
-      LoadProfileInput lpi = pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc, UnitsUsed);
-      return lpi;
+      return pelriTroDataAccess.getLoadProfile(LoadName, startDate, endDate, orderDesc, UnitsUsed);
     }
 
 		public static void addToCSVImport(String LoadName, LoadData data)

@@ -1407,8 +1407,8 @@ namespace lornelix.Plugins.LoadProfiles
 
                     // The profile built above has not been saved here. Passing true and the
                     // profile to the wizard is the only step that carries it any further.
-                    WizardChooser theChoose = new WizardChooser(newProfile, true);
-                    theChoose.ShowDialog();
+                    WizardChooser chooser = new WizardChooser(newProfile, true);
+                    chooser.ShowDialog();
                 }
                 else
                 {
@@ -1486,8 +1486,8 @@ namespace lornelix.Plugins.LoadProfiles
                     LoadProfileInput loadProfile = ((LoadProfileInput)cmbLoadSelect.SelectedItem);//collects the selected load
 
                     loadProfile.CSVFilename = txtAddCSVBrowse.Text;
-                    WizardChooser theChoose = new WizardChooser(loadProfile, false);
-                    theChoose.ShowDialog();
+                    WizardChooser chooser = new WizardChooser(loadProfile, false);
+                    chooser.ShowDialog();
                 }
                 else
                 {

@@ -13,7 +13,7 @@ namespace lornelix.Plugins.MarketNotices
         private System.Windows.Forms.Panel pnlSearch;
         private System.Windows.Forms.ListView notices_ListView;
         private ColumnHeader noticeId_ColumnHeader;
-        private ColumnHeader creationDate_ColumnHeader;
+        private ColumnHeader lastChanged_ColumnHeader;
         private ColumnHeader type_ColumnHeader;
         private ColumnHeader externalReference_ColumnHeader;
         private Splitter spltListToDisplay;
@@ -66,7 +66,7 @@ namespace lornelix.Plugins.MarketNotices
             this.notices_ListView = new System.Windows.Forms.ListView();
             this.noticeId_ColumnHeader = new System.Windows.Forms.ColumnHeader();
             this.colh_IssueDate = new System.Windows.Forms.ColumnHeader();
-            this.creationDate_ColumnHeader = new System.Windows.Forms.ColumnHeader();
+            this.lastChanged_ColumnHeader = new System.Windows.Forms.ColumnHeader();
             this.type_ColumnHeader = new System.Windows.Forms.ColumnHeader();
             this.externalReference_ColumnHeader = new System.Windows.Forms.ColumnHeader();
             this.spltListToDisplay = new System.Windows.Forms.Splitter();
@@ -184,7 +184,7 @@ namespace lornelix.Plugins.MarketNotices
             this.notices_ListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.noticeId_ColumnHeader,
             this.colh_IssueDate,
-            this.creationDate_ColumnHeader,
+            this.lastChanged_ColumnHeader,
             this.type_ColumnHeader,
             this.externalReference_ColumnHeader});
             this.notices_ListView.Dock = System.Windows.Forms.DockStyle.Top;
@@ -204,8 +204,8 @@ namespace lornelix.Plugins.MarketNotices
             this.colh_IssueDate.Text = "Issued";
             this.colh_IssueDate.Width = 88;
 
-            this.creationDate_ColumnHeader.Text = "Last Changed";
-            this.creationDate_ColumnHeader.Width = 150;
+            this.lastChanged_ColumnHeader.Text = "Last Changed";
+            this.lastChanged_ColumnHeader.Width = 150;
 
             this.type_ColumnHeader.Text = "Type";
             this.type_ColumnHeader.Width = 181;

@@ -880,7 +880,7 @@ namespace lornelix.Plugins.MarketNotices
 
         protected class MarketNoticeSearchCriteria
         {
-            public static char[] TOKENS = new char[] { ' ' };
+            public static char[] SEPARATORS = new char[] { ' ' };
             public const string FORMAT_GENERAL_DATETIME = "dd/MM/yyyy HH:mm";
 
             private string[] _SearchStrings;
@@ -923,7 +923,7 @@ namespace lornelix.Plugins.MarketNotices
             public static string[] TokenizeSearchString(string searchString)
             {
                 // First check to see if we even need to tokenize the string.
-                string[] toReturn = searchString.Split(TOKENS);
+                string[] toReturn = searchString.Split(SEPARATORS);
                 // Text without a space comes back unchanged: "abc" gives ["abc"] and "" gives
                 // [""].
                 if (toReturn.Length == 1) return toReturn;

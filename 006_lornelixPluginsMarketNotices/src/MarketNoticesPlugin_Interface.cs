@@ -510,7 +510,7 @@ namespace lornelix.Plugins.MarketNotices
         #endregion GetMin/MaxEffectiveDate
 
         #region IsMatchAny
-        private bool IsMatchAny(string searchString, string[] matchStrings)
+        private bool IsMatchAny(string text, string[] matchStrings)
         {
             // TokenizeSearchString never returns an empty array, so this branch only guards direct
             // callers.
@@ -518,7 +518,7 @@ namespace lornelix.Plugins.MarketNotices
 
             for (int i = 0; i < matchStrings.Length; i++)
             {
-                if (IsMatch(searchString, matchStrings[i]))
+                if (IsMatch(text, matchStrings[i]))
                 {
                     return true;
                 }
@@ -528,10 +528,10 @@ namespace lornelix.Plugins.MarketNotices
         #endregion IsMatchAny
 
         #region IsMatch
-        private bool IsMatch(string searchString, string matchString)
+        private bool IsMatch(string text, string matchString)
         {
             // Both sides are lowered with the current culture, making the test case-insensitive.
-            if (searchString.ToLower().IndexOf(matchString.ToLower()) >= 0)
+            if (text.ToLower().IndexOf(matchString.ToLower()) >= 0)
             {
                 //found a match
                 return true;

@@ -186,8 +186,8 @@ namespace lornelix.Plugins.MarketNotices
         }
         #endregion
 
-        #region TabPage SelectedIndexChanged Event Handler
-        private void MarketNoticesPlugin_Interface_SelectedIndexChanged(object sender, EventArgs e)
+        #region TabControl SelectedIndexChanged Event Handler
+        private void parentTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The handler is attached in OnLoad only when Parent is a TabPage inside a TabControl,
             // so these casts hold. Selecting this tab stops the alert.
@@ -195,7 +195,7 @@ namespace lornelix.Plugins.MarketNotices
                 StopAlert();
         }
 
-        #endregion TabPage SelectedIndexChanged Event Handler
+        #endregion TabControl SelectedIndexChanged Event Handler
 
         #region CheckForNewData
         /// <summary>
@@ -845,7 +845,7 @@ namespace lornelix.Plugins.MarketNotices
                 // First thing to do is find the real parent control, we'll want it for many things later...
                 if (Parent is TabPage && Parent.Parent is TabControl)
                 {
-                    ((TabControl)Parent.Parent).SelectedIndexChanged += this.MarketNoticesPlugin_Interface_SelectedIndexChanged;
+                    ((TabControl)Parent.Parent).SelectedIndexChanged += this.parentTabControl_SelectedIndexChanged;
                 }
                 
                 // Ensures that checking for new data is enabled.

@@ -710,7 +710,7 @@ namespace lornelix.Plugins.MarketNotices
             {
                 this.Cursor = Cursors.WaitCursor;
 
-                // Update the selected ContractNotice in the detailed display area.
+                // Update the selected market notice in the detailed display area.
                 if (notices_ListView.SelectedItems.Count == 0)
                 {
                     // Clear the display ask for it to be displayed old.
@@ -860,13 +860,13 @@ namespace lornelix.Plugins.MarketNotices
 
         #region On NoticeBeenRead Event
         /// <summary>
-        /// This event alert any parent object that a ContractNotice
+        /// This event alert any parent object that a market notice
         /// has been read.
         /// </summary>
         private event EventHandler NoticeBeenRead;
 
         /// <summary>
-        /// Call this to alert any parent control that a ContractNotice
+        /// Call this to alert any parent control that a market notice
         /// has been read.
         /// </summary>
         /// <param name="e"></param>
@@ -941,7 +941,7 @@ namespace lornelix.Plugins.MarketNotices
                 }
 
                 // If the search string was empty, then we need to specify that we are matching
-                // against all Contract Notices.
+                // against all market notices.
                 if (tokens.Count == 0)
                 {
                     // Text made only of spaces, such as " ", splits to ["",""] and ends up as

@@ -823,7 +823,7 @@ namespace lornelix.Plugins.MarketNotices
             }
 
         }
-        #endregion reset_Click Event Handler
+        #endregion btnReset Event Handlers
 
         #region btnToggleAdvanced Event Handler
         private void btnToggleAdvanced_Click(object sender, EventArgs e)

@@ -51,7 +51,7 @@ namespace lornelix.Plugins.Analysis.Calculators
 
 	public class AverageKeepWorstCalculator : SumKeepWorstCalculator
 	{
-		public AverageKeepWorstCalculator (int num) : base(num) {}
+		public AverageKeepWorstCalculator (int count) : base(count) {}
 
 		public override double Calculate()
 		{
@@ -86,7 +86,7 @@ namespace lornelix.Plugins.Analysis.Calculators
 
 	public class AverageRemoveWorstCalculator : SumRemoveWorstCalculator
 	{
-		public AverageRemoveWorstCalculator (int num) : base(num) {}
+		public AverageRemoveWorstCalculator (int count) : base(count) {}
 
 		public override double Calculate()
 		{
@@ -126,32 +126,32 @@ namespace lornelix.Plugins.Analysis.Calculators
 
 	public abstract class KeepWorstCalculator : AnalysisCalculator
 	{
-		protected int num;
+		protected int count;
 
-		public KeepWorstCalculator (int num)
+		public KeepWorstCalculator (int count)
 		{
-			this.num = num;
+			this.count = count;
 		}
 
 		/// <summary>
-		/// Sorts ascending and keeps the num largest values; e.g. {5,1,9,3} with num 2 leaves
-		/// {5,9}. If num is at least the count, all remain.
+		/// Sorts ascending and keeps the count largest values; e.g. {5,1,9,3} with count 2 leaves
+		/// {5,9}. If count is at least the list size, all remain.
 		/// </summary>
 		protected void KeepWorst ()
 		{
 			data.Sort ();
 
-			if (num < data.Count)
+			if (count < data.Count)
 			{
-				// A negative num makes this count exceed the list size and throw.
-				data.RemoveRange (0, data.Count - num);
+				// A negative count makes the range exceed the list size and throw.
+				data.RemoveRange (0, data.Count - count);
 			}
 		}
 
 		public int Number
 		{
-			get{ return num;}
-			set{ num = value;}
+			get{ return count;}
+			set{ count = value;}
 		}
 	}
 
@@ -213,15 +213,15 @@ namespace lornelix.Plugins.Analysis.Calculators
 
 	public abstract class RemoveWorstCalculator : AnalysisCalculator
 	{
-		protected int num;
+		protected int count;
 
-		public RemoveWorstCalculator (int num)
+		public RemoveWorstCalculator (int count)
 		{
-			this.num = num;
+			this.count = count;
 		}
 
 		/// <summary>
-		/// Drops the num largest values; e.g. {5,1,9,3} with num 2 leaves {3,1}, descending. num at
+		/// Drops the count largest values; e.g. {5,1,9,3} with count 2 leaves {3,1}, descending. count at
 		/// or above the count empties the list.
 		/// </summary>
 		protected void RemoveWorst ()
@@ -229,20 +229,20 @@ namespace lornelix.Plugins.Analysis.Calculators
 			data.Sort ();
 			data.Reverse ();
 
-			if (num >= data.Count)
+			if (count >= data.Count)
 			{
 				data.Clear ();
 			}
 			else
 			{
-				data.RemoveRange (0, num);
+				data.RemoveRange (0, count);
 			}
 		}
 		
 		public int Number
 		{
-			get{ return num;}
-			set{ num = value;}
+			get{ return count;}
+			set{ count = value;}
 		}
 	}
 
@@ -294,7 +294,7 @@ namespace lornelix.Plugins.Analysis.Calculators
 	
 	public class SumKeepWorstCalculator : KeepWorstCalculator
 	{
-		public SumKeepWorstCalculator (int num) : base(num){}
+		public SumKeepWorstCalculator (int count) : base(count){}
 
 		public override double Calculate ()
 		{
@@ -313,7 +313,7 @@ namespace lornelix.Plugins.Analysis.Calculators
 
 	public class SumRemoveWorstCalculator : RemoveWorstCalculator
 	{
-		public SumRemoveWorstCalculator (int num) : base(num){}
+		public SumRemoveWorstCalculator (int count) : base(count){}
 
 		public override double Calculate ()
 		{

@@ -7,22 +7,22 @@ namespace lornelix.Plugins.Analysis.Filters
 	/// </summary>
 	public class KeepWorstFilter : AnalysisFilter
 	{
-		int num;
-		public KeepWorstFilter(System.Data.DataTable t, int num)
+		int count;
+		public KeepWorstFilter(System.Data.DataTable t, int count)
 			: base(t)
 		{
-			this.num = num;
+			this.count = count;
 		}
 
 		/// <summary>
-		/// Keeps only the num largest YValue rows and returns them in descending XValue order. For
-		/// example, with num=2 and values 10, 50, 30, it keeps 50 and 30. With num or fewer rows,
+		/// Keeps only the count largest YValue rows and returns them in descending XValue order. For
+		/// example, with count=2 and values 10, 50, 30, it keeps 50 and 30. With count or fewer rows,
 		/// all are kept.
 		/// </summary>
 		public override void Filter()
 		{
 			System.Data.DataTable a = Analyser.Filter(data, "", "YValue ASC");
-			while (a.Rows.Count > num)
+			while (a.Rows.Count > count)
 			{
 				a.Rows.RemoveAt(0);
 			}

@@ -9,33 +9,33 @@ namespace lornelix.Plugins.Analysis.Filters
 	/// </summary>
 	public class RemoveWorstFilter : AnalysisFilter
 	{
-		int num;
+		int count;
 
-		public RemoveWorstFilter(System.Data.DataTable t, int num)
+		public RemoveWorstFilter(System.Data.DataTable t, int count)
 			: base(t)
 		{
-			this.num = num;
+			this.count = count;
 		}
 
 		/// <summary>
-		/// Drops the num largest YValue rows and returns the rest in descending XValue order. For
-		/// example, with num=1 and values 10, 50, 30, it keeps 10 and 30. With num or more rows,
+		/// Drops the count largest YValue rows and returns the rest in descending XValue order. For
+		/// example, with count=1 and values 10, 50, 30, it keeps 10 and 30. With count or more rows,
 		/// nothing is left.
 		/// </summary>
 		public override void Filter()
 		{
 			System.Data.DataTable a = Analyser.Filter(data, "", "YValue DESC");
-			if (a.Rows.Count <= num)
+			if (a.Rows.Count <= count)
 			{
 				a.Rows.Clear();
 			}
 			else
 			{
-				for (int i = 0; i < (int)(num); i++)
+				for (int i = 0; i < count; i++)
 				{
-					System.Data.DataRow dr = (System.Data.DataRow)(a.Rows[i]);
+					System.Data.DataRow dr = a.Rows[i];
 					// Delete only marks the row. Indexes stay stable until AcceptChanges, so the
-					// loop deletes the first num rows, which are the largest.
+					// loop deletes the first count rows, which are the largest.
 					dr.Delete();
 				}
 			}

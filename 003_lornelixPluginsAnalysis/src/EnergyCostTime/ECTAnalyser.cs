@@ -32,11 +32,10 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 
 		public override ArrayList Calculate(AnalysisInput input)
 		{
-			AnalysisInput ai = input;
 			// A null input yields null and no charts.
-			if (ai == null) return null;
+			if (input == null) return null;
 
-			ECTInput ecti = (ECTInput)ai;
+			ECTInput ecti = (ECTInput)input;
 
 			DataTable rawTradeData = GetMLFData(ecti.Load.LoadDetails.ConnectionPointId, ecti.StartDate, ecti.EndDate);
 
@@ -51,7 +50,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			}
 			// RAW aggregation with averages gives one load value per timestamp. Rows.Find on this
 			// table looks rows up by timestamp.
-			DataTable cost = AggregateDateTime(loadData, AnalysisPeriodType.RAW, new AverageCalculator());
+			DataTable aggregatedLoad = AggregateDateTime(loadData, AnalysisPeriodType.RAW, new AverageCalculator());
 
 			ArrayList results = new ArrayList(NumCharts);
 
@@ -65,44 +64,44 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 
 			// Index 0 is uncurtailed, 1 curtailed, 2 contract and 3 flat; the constants above use
 			// the same numbers. Index 4 is used for the rolling average.
-			Color[] marketColours = lornelix.Plugins.Analysis.ColourGenerator.GenerateRandomColours((int)5, this);
-			AnalysisSeries as1 = Market(rawTradeData, cost, ecti, templateMarket);
-			as1.Colour = marketColours[1];
+			Color[] marketColours = lornelix.Plugins.Analysis.ColourGenerator.GenerateRandomColours(5, this);
+			AnalysisSeries curtailedCost = Market(rawTradeData, aggregatedLoad, ecti, templateMarket);
+			curtailedCost.Colour = marketColours[CURTAILED];
 
 			String setName2 = "Total Cost With no Curtailing-" + ecti.Load.LoadDetails.LoadId + "-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			SeriesParameters templateMarket2 = (SeriesParameters)(templateMarket.Clone());
 			templateMarket2.Name = setName2;
 			// A copy of the input with zero curtailment hours. It gives the uncurtailed baseline
 			// against which the curtailed cost is compared.
-			ECTInput ecti2 = new ECTInput(ecti.StartDate, ecti.EndDate, ecti.Load, 0, ecti.FlatLoad, ecti.Period, true);
-			AnalysisSeries as2 = Market(rawTradeData, cost, ecti2, templateMarket2);
-			as2.Colour = marketColours[0];
+			ECTInput uncurtailedInput = new ECTInput(ecti.StartDate, ecti.EndDate, ecti.Load, 0, ecti.FlatLoad, ecti.Period, true);
+			AnalysisSeries uncurtailedCost = Market(rawTradeData, aggregatedLoad, uncurtailedInput, templateMarket2);
+			uncurtailedCost.Colour = marketColours[UNCURTAILED];
 
 
 			String setName3 = "Contract Price-" + ecti.Load.LoadDetails.LoadId + "-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			SeriesParameters templateMarket3 = (SeriesParameters)(templateMarket.Clone());
 			templateMarket3.Name = setName3;
-			AnalysisSeries as3 = Contract(cost, ecti, templateMarket3);
-			as3.Colour = marketColours[2];
+			AnalysisSeries contractCost = Contract(aggregatedLoad, ecti, templateMarket3);
+			contractCost.Colour = marketColours[CONTRACT];
 
 			String setName4 = "Total Cost with no Curtailing at Flat " + ecti.FlatLoad.ToString() + " MW-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			SeriesParameters templateMarket4 = (SeriesParameters)(templateMarket.Clone());
 			templateMarket4.Name = setName4;
-			AnalysisSeries as4 = Flat(rawTradeData, ecti, templateMarket4);
-			as4.Colour = marketColours[3];
+			AnalysisSeries flatCost = Flat(rawTradeData, ecti, templateMarket4);
+			flatCost.Colour = marketColours[FLAT];
 
-			AnalysisSeriesGroup asg1 = new AnalysisSeriesGroup("Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
+			AnalysisSeriesGroup costGroup = new AnalysisSeriesGroup("Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
 			// The contract series is added only when the setting asks for it. The others are
 			// always added in this order.
 			if (AnalysisSettings.TimeCurtailViewContract)
 			{
-				asg1.Add(as3);
+				costGroup.Add(contractCost);
 			}
-			asg1.Add(as4);
-			asg1.Add(as2);
-			asg1.Add(as1);
+			costGroup.Add(flatCost);
+			costGroup.Add(uncurtailedCost);
+			costGroup.Add(curtailedCost);
 
-			results.Add(asg1);
+			results.Add(costGroup);
 			#endregion
 
 
@@ -111,41 +110,41 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			templateMarketC.Name = "Cumulative Cost with Curtailing at Flat " + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			templateMarketC.SeriesType = AnalysisSeriesType.LINE;
 
-			// CopyTable keeps as1.Data apart from the running totals made by MakeCumulative.
-			AnalysisSeries csas1 = new AnalysisSeries(ecti, MakeCumulative(CopyTable(as1.Data)), templateMarketC, true);
-			csas1.Colour = marketColours[1];
+			// CopyTable keeps curtailedCost.Data apart from the running totals made by MakeCumulative.
+			AnalysisSeries cumCurtailedCost = new AnalysisSeries(ecti, MakeCumulative(CopyTable(curtailedCost.Data)), templateMarketC, true);
+			cumCurtailedCost.Colour = marketColours[CURTAILED];
 
 			SeriesParameters templateMarket2C = (SeriesParameters)(templateMarketC.Clone());
 			templateMarket2C.Name = "Cumulative Cost With no Curtailing-" + ecti.Load.LoadDetails.LoadId + "-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
-			AnalysisSeries csas2 = new AnalysisSeries(ecti2, MakeCumulative(CopyTable(as2.Data)), templateMarket2C, true);
-			csas2.Colour = marketColours[0];
+			AnalysisSeries cumUncurtailedCost = new AnalysisSeries(uncurtailedInput, MakeCumulative(CopyTable(uncurtailedCost.Data)), templateMarket2C, true);
+			cumUncurtailedCost.Colour = marketColours[UNCURTAILED];
 
 			SeriesParameters templateMarket3C = (SeriesParameters)(templateMarketC.Clone());
 			templateMarket3C.Name = "Cumulative Contract Price-" + ecti.Load.LoadDetails.LoadId + "-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
-			AnalysisSeries csas3 = new AnalysisSeries(ecti, MakeCumulative(CopyTable(as3.Data)), templateMarket3C, true);
-			csas3.Colour = marketColours[2];
+			AnalysisSeries cumContractCost = new AnalysisSeries(ecti, MakeCumulative(CopyTable(contractCost.Data)), templateMarket3C, true);
+			cumContractCost.Colour = marketColours[CONTRACT];
 
 			SeriesParameters templateMarket4C = (SeriesParameters)(templateMarketC.Clone());
 			templateMarket4C.Name = "Cumulative Cost with no Curtailing at Flat " + ecti.FlatLoad.ToString() + " MW-" + ecti.Period.ToString() + "-" + ecti.Curtailment.ToString("0.00") + "-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
-			AnalysisSeries csas4 = new AnalysisSeries(ecti, MakeCumulative(CopyTable(as4.Data)), templateMarket4C, true);
-			csas4.Colour = marketColours[3];
+			AnalysisSeries cumFlatCost = new AnalysisSeries(ecti, MakeCumulative(CopyTable(flatCost.Data)), templateMarket4C, true);
+			cumFlatCost.Colour = marketColours[FLAT];
 
-			AnalysisSeriesGroup csasg1 = new AnalysisSeriesGroup("Cumulative Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
+			AnalysisSeriesGroup cumCostGroup = new AnalysisSeriesGroup("Cumulative Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
 			if (AnalysisSettings.TimeCurtailViewContract)
 			{
-				csasg1.Add(csas3);
+				cumCostGroup.Add(cumContractCost);
 			}
-			csasg1.Add(csas4);
-			csasg1.Add(csas2);
-			csasg1.Add(csas1);
-			results.Add(csasg1);
+			cumCostGroup.Add(cumFlatCost);
+			cumCostGroup.Add(cumUncurtailedCost);
+			cumCostGroup.Add(cumCurtailedCost);
+			results.Add(cumCostGroup);
 			#endregion
 
 			#region Variability
 			// One bar per half-hour step of curtailment, from 0 up to the chosen hours.
-			AnalysisSeriesGroup asg10 = new AnalysisSeriesGroup("Average Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular + " When Curtailing up to " + ecti.Curtailment.ToString() + " Hours");
-			asg10.Add(DoVariability(rawTradeData, cost, (ECTInput)ecti));
-			results.Add(asg10);
+			AnalysisSeriesGroup variabilityGroup = new AnalysisSeriesGroup("Average Cost per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular + " When Curtailing up to " + ecti.Curtailment.ToString() + " Hours");
+			variabilityGroup.Add(DoVariability(rawTradeData, aggregatedLoad, ecti));
+			results.Add(variabilityGroup);
 
 			#endregion
 
@@ -163,27 +162,27 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			templateMWhNotCurtailed.VAxisTitle = "Megawatt Hours";
 			templateMWhNotCurtailed.VAxisFormat = "#,##0.00MWh";
 
-			AnalysisSeries as13 = MWhUncurtailed(rawTradeData, cost, ecti, templateMWhNotCurtailed);
-			as13.Colour = marketColours[0];
-			AnalysisSeries as14 = MWhCurtailed(rawTradeData, cost, ecti, templateMWhCurtailed);
-			as14.Colour = marketColours[1];
+			AnalysisSeries mwhUncurtailed = MWhUncurtailed(rawTradeData, aggregatedLoad, ecti, templateMWhNotCurtailed);
+			mwhUncurtailed.Colour = marketColours[UNCURTAILED];
+			AnalysisSeries mwhCurtailed = MWhCurtailed(rawTradeData, aggregatedLoad, ecti, templateMWhCurtailed);
+			mwhCurtailed.Colour = marketColours[CURTAILED];
 
-			AnalysisSeriesGroup asg13 = new AnalysisSeriesGroup("MWh Consumed per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
+			AnalysisSeriesGroup mwhGroup = new AnalysisSeriesGroup("MWh Consumed per " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
 			// Stacked, so the two bars together give the total MWh of the load in each period.
-			asg13.Add(as13); asg13.Add(as14);
-			results.Add(asg13);
+			mwhGroup.Add(mwhUncurtailed); mwhGroup.Add(mwhCurtailed);
+			results.Add(mwhGroup);
 
 			SeriesParameters templateCumMWhCurtailed = (SeriesParameters)(templateMarket.Clone());
 			templateCumMWhCurtailed.Name = "Cumulative MWh Curtailed-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			templateCumMWhCurtailed.SeriesType = AnalysisSeriesType.LINE;
 			templateCumMWhCurtailed.VAxisFormat = "#,##0.00MWh";
 			templateCumMWhCurtailed.VAxisTitle = "Cumulative Megawatt Hours";
-			AnalysisSeries las14 = new AnalysisSeries(ecti, MakeCumulative(CopyTable(as14.Data)), templateCumMWhCurtailed, true);
-			las14.Colour = marketColours[1];
+			AnalysisSeries cumMwhCurtailed = new AnalysisSeries(ecti, MakeCumulative(CopyTable(mwhCurtailed.Data)), templateCumMWhCurtailed, true);
+			cumMwhCurtailed.Colour = marketColours[CURTAILED];
 
-			AnalysisSeriesGroup lasg13 = new AnalysisSeriesGroup("Cumulative MWh Curtailed");
-			lasg13.Add(las14);
-			results.Add(lasg13);
+			AnalysisSeriesGroup cumMwhGroup = new AnalysisSeriesGroup("Cumulative MWh Curtailed");
+			cumMwhGroup.Add(cumMwhCurtailed);
+			results.Add(cumMwhGroup);
 			#endregion
 
 			#region Average
@@ -193,26 +192,26 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 			templateAverage.SeriesType = AnalysisSeriesType.BAR;
 			templateAverage.VAxisTitle = "Average Price";
 			templateAverage.VAxisFormat = "$0.00";
-			AnalysisSeries as15 = PriceAverage(rawTradeData, ecti, templateAverage);
-			as15.Colour = marketColours[1];
+			AnalysisSeries priceAverage = PriceAverage(rawTradeData, ecti, templateAverage);
+			priceAverage.Colour = marketColours[CURTAILED];
 
 			SeriesParameters templateRollingAverage = (SeriesParameters)(templateMarket.Clone());
 			templateRollingAverage.Name = "Rolling Average $/MWh-" + ecti.StartDate.ToString() + "-" + ecti.EndDate.ToString();
 			templateRollingAverage.SeriesType = AnalysisSeriesType.LINE;
 			templateRollingAverage.VAxisFormat = "$0.00";
 			templateRollingAverage.VAxisTitle = "Average Price";
-			AnalysisSeries rAS15 = RollingPriceAverage(as15.Data, ecti, templateRollingAverage);
-			rAS15.Colour = marketColours[4];
+			AnalysisSeries rollingPriceAverage = RollingPriceAverage(priceAverage.Data, ecti, templateRollingAverage);
+			rollingPriceAverage.Colour = marketColours[ROLLING];
 
-			AnalysisSeriesGroup asg15 = new AnalysisSeriesGroup("Average Price each " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
-			asg15.Add(as15);
-			// The rolling average is added only when the setting asks for it. as15 is always
+			AnalysisSeriesGroup priceAverageGroup = new AnalysisSeriesGroup("Average Price each " + ((EnumMap)AnalysisPeriodMapper.EnumMapList[ecti.Period]).Singular);
+			priceAverageGroup.Add(priceAverage);
+			// The rolling average is added only when the setting asks for it. priceAverage is always
 			// shown.
 			if (AnalysisSettings.TimeCurtailViewRollingAverage)
 			{
-				asg15.Add(rAS15);
+				priceAverageGroup.Add(rollingPriceAverage);
 			}
-			results.Add(asg15);
+			results.Add(priceAverageGroup);
 			#endregion
 			// Six groups, which matches NumCharts.
 			return results;
@@ -294,9 +293,9 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 				DataRow cRow = loadData.Rows.Find(row[0]);
 				if (cRow != null)
 				{
-					double cost = Convert.ToDouble(cRow[1]);
+					double loadValue = Convert.ToDouble(cRow[1]);
 					// MWh for the half-hour: MW times 0.5.
-					double cons = cost * 0.5;
+					double cons = loadValue * 0.5;
 
 					double tradeValue = Convert.ToDouble(row[1]);
 					double actualCost = tradeValue * cons;

@@ -254,46 +254,45 @@ namespace lornelix.Plugins.Analysis.EnergyCostTime
 
 		public override AnalysisInput GetInput()
 		{
-			AnalysisPeriodType eptmp = (AnalysisPeriodType)periodListBox.SelectedValue;
-			double ctmp = (double)curtailNumericUpDown.Value;
-			double ftmp = (double)flatLoadNumericUpDown.Value;
-			DateTime stmp = startDateTimePicker.Value; 
-			DateTime etmp = endDateTimePicker.Value;
-			LoadProfileInput lptmp = null;
+			AnalysisPeriodType period = (AnalysisPeriodType)periodListBox.SelectedValue;
+			double curtail = (double)curtailNumericUpDown.Value;
+			double flatLoad = (double)flatLoadNumericUpDown.Value;
+			DateTime startDate = startDateTimePicker.Value; 
+			DateTime endDate = endDateTimePicker.Value;
+			LoadProfileInput load = null;
 			// Assumes a load is selected; with an empty list SelectedItem is null and this throws.
 			if (((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.loadType == LoadDetailsInput.TypeOfLoads.CSVImport)
 			{
-				if(LoadProfileManager.dateRangeCorrect(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, stmp, etmp))
+				if(LoadProfileManager.dateRangeCorrect(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, startDate, endDate))
 				{
 
-					lptmp = LoadProfileManager.fillLoadData(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, stmp, etmp, true, ((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.UnitsUsed);
+					load = LoadProfileManager.fillLoadData(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId, startDate, endDate, true, ((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.UnitsUsed);
 					// Setting a primary key on the first column allows keyed lookups of rows by
 					// timestamp in the analysis; a null load is marked invalid below.
-					if (lptmp != null)
-						lptmp.LData.Tables[0].PrimaryKey = new DataColumn[] {lptmp.LData.Tables[0].Columns[0] };
+					if (load != null)
+						load.LData.Tables[0].PrimaryKey = new DataColumn[] {load.LData.Tables[0].Columns[0] };
 				}
 				else
 				{
 					System.Windows.Forms.MessageBox.Show("You have Selected a CSV Load which does not have data for the date range selected. the CSV Load you have selected has a date range between " + pelriTroDataAccess.getMinTimestamp(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId).ToString() + " and " + pelriTroDataAccess.getMaxTimestamp(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId).ToString() + ". Please change the dates on the Analysis query and try again", "Date Ranges Do Not Match", System.Windows.Forms.MessageBoxButtons.OK);
 					// The user has been told the range is wrong; an input marked invalid with a
 					// null load is returned so the analysis is not run.
-					ECTInput eitmp = new ECTInput(stmp, etmp, lptmp, ctmp, ftmp, eptmp, false);
-					return eitmp;
+					return new ECTInput(startDate, endDate, load, curtail, flatLoad, period, false);
 				}
 			}
 			else
 			{
-				lptmp = LoadProfileManager.fillLoadData(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId);
+				load = LoadProfileManager.fillLoadData(((LoadProfileInput)loadListBox.SelectedItem).LoadDetails.LoadId);
 			}
 
 			// A null load from fillLoadData marks the input invalid rather than failing later.
-			if (lptmp  == null)
+			if (load  == null)
 			{
-				return new ECTInput(stmp, etmp, lptmp, ctmp, ftmp, eptmp, false);
+				return new ECTInput(startDate, endDate, load, curtail, flatLoad, period, false);
 			}
 			else
 			{
-				return new ECTInput(stmp, etmp, lptmp, ctmp, ftmp, eptmp, true);
+				return new ECTInput(startDate, endDate, load, curtail, flatLoad, period, true);
 			}
 		}
 

@@ -46,7 +46,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice {
             DataTable rawData;
             // SIMPLE loads have no table of their own, so a dummy load is built from the base and
             // peak parts over the date range.
-            if((int)ecpi.Load.LoadDetails.loadType != (int) LoadDetailsInput.TypeOfLoads.Simple) {
+            if(ecpi.Load.LoadDetails.loadType != LoadDetailsInput.TypeOfLoads.Simple) {
                 rawData = ecpi.Load.LData.Tables[0];
             } else {
                 rawData = MakeDummyLoad(ecpi.Load.SimpleBaseComponent, ecpi.Load.SimplePeakComponent, ecpi.Load.LoadDetails.RegionId, ecpi.StartDate, ecpi.EndDate);

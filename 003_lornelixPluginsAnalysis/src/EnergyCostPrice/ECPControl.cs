@@ -287,8 +287,7 @@ namespace lornelix.Plugins.Analysis.EnergyCostPrice
 					System.Windows.Forms.MessageBox.Show("You have Selected a CSV Load which does not have data for the date range selected. the CSV Load you have selected has a date range between "+pelriTroDataAccess.getMinTimestamp(((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.LoadId).ToString()+" and "+pelriTroDataAccess.getMaxTimestamp(((LoadProfileInput) loadListBox.SelectedItem).LoadDetails.LoadId).ToString()+". Please change the dates on the Analysis query and try again","Date Ranges Do Not Match",MessageBoxButtons.OK);
 					// An invalid input with a null load is returned rather than null, so callers
 					// must check the valid flag before using Load.
-					ECPInput invalid = new ECPInput(startDate, endDate, ld, threshold, flatLoad, ptype, false);
-					return invalid;
+					return new ECPInput(startDate, endDate, ld, threshold, flatLoad, ptype, false);
 				}
 			}
 			else

@@ -27,13 +27,12 @@ namespace lornelix.Plugins.Analysis.Efficiency
 
 		public override ArrayList Calculate(AnalysisInput input)
 		{
-			AnalysisInput abInput = input;
-			if (abInput==null)
+			if (input==null)
 			{
 				return null;
 			}
 
-			EfficiencyInput ei = (EfficiencyInput)abInput;
+			EfficiencyInput ei = (EfficiencyInput)input;
 
 			// first go get all the MLF data for the time period
 			DataTable mlfData = GetMLFData(ei.Load.ConnectionPointId, ei.StartDate, ei.EndDate);
@@ -173,8 +172,7 @@ namespace lornelix.Plugins.Analysis.Efficiency
 			// The name joins band range, load id and dates, e.g. band 9 with size 1 gives
 			// "9MW-10MW-..." so series from different runs stay distinct.
 			string name = (band).ToString()+"MW-"+(band+bandSize).ToString()+"MW-"+ei.Load.LoadId+"-"+ei.StartDate.ToString()+"-"+ei.EndDate.ToString();
-			SeriesParameters sp = new SeriesParameters(name, AnalysisSeriesType.BAR, AnalysisAxisType.BOTTOM, AnalysisAxisType.RIGHT, "$0.00/MWh", "0.0 Hours", "Price band", "Number of hours");
-			return sp;
+			return new SeriesParameters(name, AnalysisSeriesType.BAR, AnalysisAxisType.BOTTOM, AnalysisAxisType.RIGHT, "$0.00/MWh", "0.0 Hours", "Price band", "Number of hours");
 		}
 		#endregion
 

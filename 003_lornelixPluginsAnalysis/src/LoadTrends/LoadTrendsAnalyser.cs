@@ -73,17 +73,17 @@ namespace lornelix.Plugins.Analysis.LoadTrends
                 AnalysisAxisType.BOTTOM;
             AnalysisAxisType rightValueAxisType =
                 AnalysisAxisType.RIGHT;
-            string valueFormat = "dd/MM/yy";
+            string dateFormat = "dd/MM/yy";
             // Values are plotted as megawatts, so the aggregated column is expected to be in MW
             // already.
-            string valueDisplayFormat = "0 MW";
-            string valueTitle = "Date";
-            string defaultTitle = "Power";
+            string powerFormat = "0 MW";
+            string dateTitle = "Date";
+            string powerTitle = "Power";
 
             SeriesParameters sParam = new SeriesParameters(seriesKey,
                 AnalysisSeriesType.LINE, bottomCategoryAxisType,
-                rightValueAxisType, valueFormat, valueDisplayFormat,
-                valueTitle, defaultTitle);
+                rightValueAxisType, dateFormat, powerFormat,
+                dateTitle, powerTitle);
 
             Calculators.AnalysisCalculator calculator = null;
 
@@ -124,7 +124,7 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 
                 // add to series group
                 analyserSeriesGroup.Add(new AnalysisSeries(
-                    (AnalysisInput)lTInput, data, sParam, true));
+                    lTInput, data, sParam, true));
 
                 analyserSeriesGroups.Add(analyserSeriesGroup);
                 return analyserSeriesGroups;
@@ -141,7 +141,7 @@ namespace lornelix.Plugins.Analysis.LoadTrends
             }
 
             // add to series group
-            analyserSeriesGroup.Add(new AnalysisSeries((AnalysisInput)
+            analyserSeriesGroup.Add(new AnalysisSeries(
                 lTInput, chartTable, sParam, true));
 
             analyserSeriesGroups.Add(analyserSeriesGroup);
@@ -155,12 +155,12 @@ namespace lornelix.Plugins.Analysis.LoadTrends
         /// </summary>
         public override ArrayList Calculate(AnalysisInput input, ArrayList graphs)
         {
-            ArrayList resultGranchs = new ArrayList();
+            ArrayList seriesCollections = new ArrayList();
             foreach(usrc_AnalyserChart g in graphs)
             {
-                resultGranchs.Add(new SeriesCollection(g.chtChart.Chart));
+                seriesCollections.Add(new SeriesCollection(g.chtChart.Chart));
             }
-            return resultGranchs;
+            return seriesCollections;
         }
 
        #endregion

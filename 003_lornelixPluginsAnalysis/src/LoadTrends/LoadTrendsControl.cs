@@ -184,10 +184,10 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 			}
 
 			// Default range: midnight today to midnight tomorrow, one whole day.
-			DateTime now = DateTime.Today;
+			DateTime today = DateTime.Today;
 
-			startDateTimePicker.Value = now;
-			endDateTimePicker.Value = now.AddDays(1);
+			startDateTimePicker.Value = today;
+			endDateTimePicker.Value = today.AddDays(1);
 		}
 
 		public override AnalysisInput GetInput()
@@ -210,8 +210,7 @@ namespace lornelix.Plugins.Analysis.LoadTrends
 			StatisticType s = (StatisticType)statListBox.SelectedValue;
 			string setName = l.LoadId + "-" + p.ToString() + "-" + "-" + s.ToString() + "-" + sd.ToString() + "-" + ed.ToString();
 
-			LTInput lti = new LTInput(sd, ed, l, p, s);
-			return lti;
+			return new LTInput(sd, ed, l, p, s);
 		}
 
 		/// <summary>

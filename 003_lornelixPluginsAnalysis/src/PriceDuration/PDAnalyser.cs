@@ -162,19 +162,19 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 
 			// The bounds are written with the invariant culture, as the filter expression reads
 			// a point as the decimal separator whatever the user's culture.
-			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
+			DataTable inBoundsTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
 
 			// If no data, construct no other graphs
-			if(roundedTable.Rows.Count == 0)
+			if(inBoundsTable.Rows.Count == 0)
 			{
-				series.Add(new AnalysisSeries(pdInput, roundedTable, seriesParameters, false ));
+				series.Add(new AnalysisSeries(pdInput, inBoundsTable, seriesParameters, false ));
 				seriesCollection.Add(series);
 				return seriesCollection;
 			}
 
 			// TradingPeriodsToHoursCalculator turns the count of half-hour periods in each band
 			// into hours.
-			DataTable aggregateTable = this.AggregateNumerical(roundedTable, lowBound, upBound, bandSize, new TradingPeriodsToHoursCalculator());
+			DataTable aggregateTable = this.AggregateNumerical(inBoundsTable, lowBound, upBound, bandSize, new TradingPeriodsToHoursCalculator());
 
 			series.Add(new AnalysisSeries(pdInput, aggregateTable, seriesParameters, false));
 			seriesCollection.Add(series);
@@ -322,17 +322,17 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 				bandSize = (upBound - lowBound)/pdInput.NumBands;
 			}
 
-			DataTable roundedTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
+			DataTable inBoundsTable = Analyser.Filter(originalTable, "YValue >= " + lowBound.ToString(CultureInfo.InvariantCulture) + " AND YValue <= " + upBound.ToString(CultureInfo.InvariantCulture), "YValue ASC");
 
 			// If no data, construct no other graphs
-			if(roundedTable.Rows.Count == 0)
+			if(inBoundsTable.Rows.Count == 0)
 			{
-				myBar.DataSource = roundedTable;
+				myBar.DataSource = inBoundsTable;
 				col.Add(myBar);
 				return seriesCollection;
 			}
 
-			DataTable aggregateTable = this.AggregateNumerical(roundedTable, lowBound, upBound, bandSize, new TradingPeriodsToHoursCalculator());
+			DataTable aggregateTable = this.AggregateNumerical(inBoundsTable, lowBound, upBound, bandSize, new TradingPeriodsToHoursCalculator());
 			
 			//
 			// Chart with Labels chunk
@@ -356,7 +356,7 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			// Add the Underflow row
 			int counter = 0;
 
-			string format = (string)chart.Axes.Bottom.Labels.ValueFormat;
+			string format = chart.Axes.Bottom.Labels.ValueFormat;
 			// Underflow bar: dividing by 2 turns half-hour periods into hours, so 7 periods show
 			// as 3.5 hours. It is placed one band width below lowBound.
 			plottedTable.Rows.Add(new object[] {lowBound - bandSize, lowerDrows.Length/2d, "< "+lowBound.ToString(format)});

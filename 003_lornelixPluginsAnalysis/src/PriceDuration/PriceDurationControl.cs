@@ -171,9 +171,8 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			// Open bounds go through as double.NaN; BandSize and NumBands are read from the same
 			// group control, so exactly one of them is meaningful (NaN band size with a count, or
 			// a band size with count 0).
-			PDInput arg = new PDInput(start, end, region, dtype,
+			return new PDInput(start, end, region, dtype,
 				this.LowerBound(), this.UpperBound(), this.BandSize(), this.NumBands());
-			return arg;
 		}
 
 		/// <summary>
@@ -225,10 +224,10 @@ namespace lornelix.Plugins.Analysis.PriceDuration
 			upperListBox.SelectedIndex = 1;
 			highNumericUpDown.Value = 10000;
             regionListBox.SelectedIndex = 0;
-			DateTime DateTimeEndDateDefault = DateTime.Today;
+			DateTime today = DateTime.Today;
 			// The default range is today from midnight to midnight tomorrow, one day of data.
-			startDateTimePicker.Value = DateTimeEndDateDefault;
-			endDateTimePicker.Value = DateTimeEndDateDefault.AddDays(1);
+			startDateTimePicker.Value = today;
+			endDateTimePicker.Value = today.AddDays(1);
 			groupListBox.SelectedIndex = 0;
 			groupNumericUpDown.Value = 10;
 			// These last two assignments override the values set a few lines above, so after a

@@ -93,9 +93,9 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
 
 
             int numberOfRowsSummed = 0;
-            double blocksAllBefore = 0.0;
-            double blocks = 0;
-            double blocksMarginalWholeBefore = 0.0;
+            double windowCost = 0.0;
+            double totalWindowCost = 0;
+            double lastRowFraction = 0.0;
             double runningMin = double.PositiveInfinity;
             int bestStartRow = 0;
             DataTable graphPricingData;
@@ -319,7 +319,7 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
 
             // Fraction of the last half-hour row actually used, in [0, 1). In the example above it
             // is 0.5.
-            blocksMarginalWholeBefore = blocksWholeNeeded * 2 - numberOfRowsSummed;
+            lastRowFraction = blocksWholeNeeded * 2 - numberOfRowsSummed;
 
             // Counts the partially used row too, which is added below, so the window never reads
             // past the end of the table.
@@ -330,7 +330,7 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
             }
 
             // if there isn't a whole number of blocks make sure we use the partially used blocks
-            if (blocksMarginalWholeBefore != 0)
+            if (lastRowFraction != 0)
             {
                 // The partially used row still has to be priced, so it takes a whole slot in the
                 // window.
@@ -343,19 +343,19 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
             if (ppInput.Contiguous)
             {
                 for (int i = 0; i < numberOfRowsSummed - 1; i++)
-                    blocksAllBefore += Convert.ToDouble(graphPricingData.Rows[i]["YValue"]);
+                    windowCost += Convert.ToDouble(graphPricingData.Rows[i]["YValue"]);
 
                 // if there isn't a whole number of blocks make sure we use the partially used blocks
-                if (blocksMarginalWholeBefore == 0)
-                    blocksAllBefore += Convert.ToDouble(graphPricingData.Rows[numberOfRowsSummed - 1]["YValue"]);
+                if (lastRowFraction == 0)
+                    windowCost += Convert.ToDouble(graphPricingData.Rows[numberOfRowsSummed - 1]["YValue"]);
                 else
-                    blocksAllBefore += Convert.ToDouble(graphPricingData.Rows[numberOfRowsSummed - 1]["YValue"]) * blocksMarginalWholeBefore;
+                    windowCost += Convert.ToDouble(graphPricingData.Rows[numberOfRowsSummed - 1]["YValue"]) * lastRowFraction;
 
-                // blocks accumulates every window's cost; runningMin and bestStartRow track the
+                // totalWindowCost accumulates every window's cost; runningMin and bestStartRow track the
                 // cheapest window, which starts at row 0 until a strictly cheaper one is found, so
                 // ties keep the earliest start.
-                blocks = blocksAllBefore;
-                runningMin = blocksAllBefore;
+                totalWindowCost = windowCost;
+                runningMin = windowCost;
 
                 // now sum the surrounding rows and find the min sum across the day.
                 for (int row = 1; row + numberOfRowsSummed <= graphPricingData.Rows.Count; row++)
@@ -363,18 +363,18 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
                     // With a partial last row the window's old last row is weighted by the
                     // fraction, so moving it back to full weight removes fraction times price and
                     // adds full price before the new last row is added at the fraction.
-                    if (blocksMarginalWholeBefore == 0)
-                        blocksAllBefore = blocksAllBefore - Convert.ToDouble(graphPricingData.Rows[row - 1]["YValue"]) + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 1]["YValue"]);
+                    if (lastRowFraction == 0)
+                        windowCost = windowCost - Convert.ToDouble(graphPricingData.Rows[row - 1]["YValue"]) + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 1]["YValue"]);
                     else
-                        blocksAllBefore = blocksAllBefore - Convert.ToDouble(graphPricingData.Rows[row - 1]["YValue"]) - Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 2]["YValue"])
-                                          * blocksMarginalWholeBefore + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 2]["YValue"]) + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 1]["YValue"]) * blocksMarginalWholeBefore;
+                        windowCost = windowCost - Convert.ToDouble(graphPricingData.Rows[row - 1]["YValue"]) - Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 2]["YValue"])
+                                          * lastRowFraction + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 2]["YValue"]) + Convert.ToDouble(graphPricingData.Rows[row + numberOfRowsSummed - 1]["YValue"]) * lastRowFraction;
 
-                    if (blocksAllBefore < runningMin)
+                    if (windowCost < runningMin)
                     {
-                        runningMin = blocksAllBefore;
+                        runningMin = windowCost;
                         bestStartRow = row;
                     }
-                    blocks += blocksAllBefore;
+                    totalWindowCost += windowCost;
                 }
 
                 DataRow[] rows = new DataRow[numberOfRowsSummed];
@@ -408,9 +408,9 @@ namespace lornelix.Plugins.Analysis.ProductionPlanning
 
             // generate a new AnalysisSeries with the new data
             string name = ppInput.Load.LoadId + "-" + ppInput.NumWidgets.ToString() + "-" + ppInput.WidgetType + "-" + ppInput.StartDate.ToString() + "-" + ppInput.EndDate.ToString();
-            // The numbers are AnalysisSeriesType values: 3 draws an area, and only contiguous
-            // results are drawn that way when the setting is on; everything else uses 2.
-            AnalysisSeriesType type = (AnalysisSeriesType)(AnalysisSettings.PlanningViewAsArea && ppInput.Contiguous ? 3 : 2);
+            // Only contiguous results are drawn as an area, and only when the setting is on;
+            // everything else is drawn as points.
+            AnalysisSeriesType type = AnalysisSettings.PlanningViewAsArea && ppInput.Contiguous ? AnalysisSeriesType.AREA : AnalysisSeriesType.POINTS;
             SeriesParameters sp = new SeriesParameters(name, type, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00", "Trading period", "Cost per " + ppInput.WidgetType + " per trading period");
             AnalysisSeries s = new AnalysisSeries(ppInput, resultPricingData, sp, true);
 

@@ -60,9 +60,9 @@ namespace lornelix.Plugins.Analysis.WidgetCost
                 avgMLF = 0.0;
             }
             // total MWh = load in MW * time in hours
-            double totalMW = avgLoadMW * period.TotalHours;
+            double totalMWh = avgLoadMW * period.TotalHours;
             // total dollars = MW in MWh * total MWh
-            double totalDollars = avgMLF * totalMW;
+            double totalDollars = avgMLF * totalMWh;
             DataTable dollarsData = new DataTable();
             dollarsData.Columns.Add(new DataColumn("XValue", typeof(int)));
             dollarsData.Columns.Add(new DataColumn("YValue", typeof(double)));
@@ -78,7 +78,7 @@ namespace lornelix.Plugins.Analysis.WidgetCost
             // start with 1/numWidgets each
             for (int i = 1; i <= wi.NumWidgets; i++)
             {
-                mwhData.Rows.Add(new object[] { i, (totalMW * i) / wi.NumWidgets });
+                mwhData.Rows.Add(new object[] { i, (totalMWh * i) / wi.NumWidgets });
             }
 
             // first the dollars
@@ -107,10 +107,10 @@ namespace lornelix.Plugins.Analysis.WidgetCost
         /// </summary>
         public override ArrayList Calculate(AnalysisInput input, ArrayList graphs)
         {
-            ArrayList sacj = new ArrayList();
+            ArrayList seriesCollections = new ArrayList();
             foreach (usrc_AnalyserChart ac in graphs)
-                sacj.Add(new SeriesCollection(ac.chtChart.Chart));
-            return sacj;
+                seriesCollections.Add(new SeriesCollection(ac.chtChart.Chart));
+            return seriesCollections;
         }
 
 		public override string Name

@@ -209,7 +209,7 @@ namespace lornelix.Plugins.Analysis.WidgetCost
 			WCInput wi = (WCInput)ai;
 			// A count below the control's Minimum or above its Maximum throws
 			// ArgumentOutOfRangeException.
-			this.widgetsNumericUpDown.Value = (decimal)wi.NumWidgets;
+			this.widgetsNumericUpDown.Value = wi.NumWidgets;
 			this.widgetListBox.SelectedItem = wi.WidgetType;
 			this.loadListBox.SelectedItem = wi.Load;
 			this.startDateTimePicker.Value = wi.StartDate;
@@ -219,7 +219,7 @@ namespace lornelix.Plugins.Analysis.WidgetCost
 		public override void ResetInputForm()
 		{
 			setTheQueryTextBoxContents();
-			this.widgetsNumericUpDown.Value = (decimal)5;
+			this.widgetsNumericUpDown.Value = 5;
 			this.startDateTimePicker.Value = DateTime.Today;
 			this.endDateTimePicker.Value = DateTime.Today.AddDays(1);
 			if (this.widgetListBox.Items.Count > 0)

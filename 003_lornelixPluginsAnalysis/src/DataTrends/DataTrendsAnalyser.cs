@@ -116,7 +116,7 @@ namespace lornelix.Plugins.Analysis.DataTrends {
 	    
 	    series.Add(new AnalysisSeries(dti, dtOut, sp, true));
 	    returnSeriesGroups.Add(series);
-	    return returnSeriesGroups;;
+	    return returnSeriesGroups;
 	}
 
 	public override ArrayList Calculate(AnalysisInput input, ArrayList graphs)

@@ -153,7 +153,7 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			Color bgColour = Color.FromArgb(230, 230, 230);
 
 			ArrayList arrGraphs = new ArrayList();
-			Steema.TeeChart.Chart tcChart = (Steema.TeeChart.Chart)((usrc_AnalyserChart)graphs[0]).chtChart.Chart;
+			Steema.TeeChart.Chart tcChart = ((usrc_AnalyserChart)graphs[0]).chtChart.Chart;
 
 			SeriesCollection scSeries = new SeriesCollection(tcChart);
 			arrGraphs.Add(scSeries);

@@ -46,12 +46,12 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			RegionMapping.MappingRow rmMappingRow = rm.Mapping.FindByRegionDataType(piPVInput.Region, "30MIN_PRICE");
 			// Start and end are both EndDate, so this fetches only the actual price for the
 			// trading period itself, not the two-day run window.
-			DataTable dtData = GetData(rmMappingRow.DataName, piPVInput.EndDate, piPVInput.EndDate);
-			if (dtData.Rows.Count > 0)
+			DataTable spotData = GetData(rmMappingRow.DataName, piPVInput.EndDate, piPVInput.EndDate);
+			if (spotData.Rows.Count > 0)
 			{
 				string strSeriesName = region + " Spot Price At " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 				SeriesParameters spPivotParameters = new SeriesParameters(strSeriesName, AnalysisSeriesType.POINTS, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Trading Period Price", "Price");
-				AnalysisSeries asPivotData = new AnalysisSeries(piPVInput, dtData, spPivotParameters, true);
+				AnalysisSeries asPivotData = new AnalysisSeries(piPVInput, spotData, spPivotParameters, true);
 				asPivotData.Colour = Color.Blue;
 				asPivotData.Size = 6;
 				asg.Add(asPivotData);
@@ -61,8 +61,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			// order between runs.
 			DataRow[] mappingRows = RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.
 						Select(string.Format("RegionName = '{0}'", piPVInput.Region), "CaseNumber ASC");
-			int series = 0;
-			int seriesColour = 0;
+			int shade = 0;
+			int casesInShade = 0;
 			foreach (RegionPredispatchPriceSensitivitiesMapping.MappingsRow row in mappingRows)
 			{
 				// Default cases are always shown; the rest appear only when the user chose
@@ -74,23 +74,23 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 					// the rest of the chart.
 					try
 					{
-						DataTable dtData3 = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
-						if (dtData3.Rows.Count > 0)
+						DataTable caseData = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
+						if (caseData.Rows.Count > 0)
 						{
 							string strSeriesName = row.CaseDetails + " for " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
-							SeriesParameters spPriceParameters3 = new SeriesParameters(strSeriesName, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
-							AnalysisSeries asPredispatchData = new AnalysisSeries(piPVInput, dtData3, spPriceParameters3, true);
+							SeriesParameters caseParameters = new SeriesParameters(strSeriesName, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
+							AnalysisSeries asPredispatchData = new AnalysisSeries(piPVInput, caseData, caseParameters, true);
 							// Each pair of cases shares a shade and every pair is 30 lighter:
 							// cases 1-2 get (255,140,140), cases 3-4 (255,170,170). After the
 							// fourth pair (255,230,230) the shades start again from the first.
-							asPredispatchData.Colour = Color.FromArgb(255, 140 + (series % 4) * 30, 140 + (series % 4) * 30);
+							asPredispatchData.Colour = Color.FromArgb(255, 140 + (shade % 4) * 30, 140 + (shade % 4) * 30);
 							asg.Add(asPredispatchData);
 							// Counts only cases that produced a series, so skipped or empty cases
 							// do not use up a shade.
-							if (++seriesColour == 2)
+							if (++casesInShade == 2)
 							{
-								series++;
-								seriesColour = 0;
+								shade++;
+								casesInShade = 0;
 							}
 						}
 					}
@@ -101,36 +101,36 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 				}
 			}
 
-			DataTable dtData2 = GetData(string.Format("TrendingEstimatedTradingPriceRRP{0}", piPVInput.Region), piPVInput.StartDate, piPVInput.EndDate);
-			if (dtData2.Rows.Count > 0)
+			DataTable trendingData = GetData(string.Format("TrendingEstimatedTradingPriceRRP{0}", piPVInput.Region), piPVInput.StartDate, piPVInput.EndDate);
+			if (trendingData.Rows.Count > 0)
 			{
-				string strSeriesName2 = region + " Trending Estimate Trading Price For " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
-				SeriesParameters spPriceParameters2 = new SeriesParameters(strSeriesName2, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
-				AnalysisSeries asPredispatchData2 = new AnalysisSeries(piPVInput, dtData2, spPriceParameters2, true);
-				asPredispatchData2.Colour = Color.Green;
-				asPredispatchData2.Size = 3;
-				asg.Add(asPredispatchData2);
+				string trendingSeriesName = region + " Trending Estimate Trading Price For " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
+				SeriesParameters trendingParameters = new SeriesParameters(trendingSeriesName, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
+				AnalysisSeries trendingSeries = new AnalysisSeries(piPVInput, trendingData, trendingParameters, true);
+				trendingSeries.Colour = Color.Green;
+				trendingSeries.Size = 3;
+				asg.Add(trendingSeries);
 			}
 
 			rmMappingRow = rm.Mapping.FindByRegionDataType(piPVInput.Region, "30MINPDV_PRICE");
 			// Unlike the other series, the base forecast is added even when it has no rows.
-			DataTable dtData4 = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
-			string strSeriesName4 = piPVInput.Region + "Base-" + piPVInput.EndDate.ToString();
-			SeriesParameters spPriceParameters4 = new SeriesParameters(strSeriesName4, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
-			AnalysisSeries asPredispatchData4 = new AnalysisSeries(piPVInput, dtData4, spPriceParameters4, true);
-			asPredispatchData4.Colour = stColour;
-			asPredispatchData4.Size = 3;
-			asg.Add(asPredispatchData4);
+			DataTable baseData = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
+			string baseSeriesName = piPVInput.Region + "Base-" + piPVInput.EndDate.ToString();
+			SeriesParameters baseParameters = new SeriesParameters(baseSeriesName, AnalysisSeriesType.LINE, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Predispatch Run Period", "Price");
+			AnalysisSeries baseSeries = new AnalysisSeries(piPVInput, baseData, baseParameters, true);
+			baseSeries.Colour = stColour;
+			baseSeries.Size = 3;
+			asg.Add(baseSeries);
 
 			// When no spot price exists yet, a hidden point at EndDate is added using the first
 			// base-forecast price (0 when there is no forecast either), so the pivot time stays
 			// on the axis.
-			if (dtData.Rows.Count <= 0)
+			if (spotData.Rows.Count <= 0)
 			{
-				dtData.Rows.Add(piPVInput.EndDate, dtData4.Rows.Count > 0 ? dtData4.Rows[0].ItemArray.GetValue(1) : 0);
+				spotData.Rows.Add(piPVInput.EndDate, baseData.Rows.Count > 0 ? baseData.Rows[0].ItemArray.GetValue(1) : 0);
 				string strSeriesName = region + " Spot Price At " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 				SeriesParameters spPivotParameters = new SeriesParameters(strSeriesName, AnalysisSeriesType.POINTS, AnalysisAxisType.BOTTOM, AnalysisAxisType.LEFT, "dd/MM/yy", "$0.00/MWh", "Trading Period Price", "Price");
-				AnalysisSeries asPivotData = new AnalysisSeries(piPVInput, dtData, spPivotParameters, true);
+				AnalysisSeries asPivotData = new AnalysisSeries(piPVInput, spotData, spPivotParameters, true);
 				asPivotData.Colour = Color.Blue;
 				// Size 0 and no legend entry keep the placeholder invisible.
 				asPivotData.Size = 0;
@@ -174,8 +174,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			string region = rm.Region.FindByName(piPVInput.Region).DisplayName;
 
 			RegionMapping.MappingRow rmMappingRow = rm.Mapping.FindByRegionDataType(piPVInput.Region, "30MIN_PRICE");
-			DataTable dtData = GetData(rmMappingRow.DataName, piPVInput.EndDate, piPVInput.EndDate);
-			if (dtData.Rows.Count > 0)
+			DataTable spotData = GetData(rmMappingRow.DataName, piPVInput.EndDate, piPVInput.EndDate);
+			if (spotData.Rows.Count > 0)
 			{
 				string strSeriesName = region + " Spot Price At " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 				Points pntsPivot = new Points(tcChart);
@@ -189,8 +189,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 				pntsPivot.YValues.DataMember = "YValue";
 				// The table name and the XValue/YValue members must match how GetData shapes its
 				// tables for TeeChart to bind the columns.
-				dtData.TableName = "DateTime";
-				pntsPivot.DataSource = dtData;
+				spotData.TableName = "DateTime";
+				pntsPivot.DataSource = spotData;
 				MarksTip tip = new MarksTip();
 				tip.Series = pntsPivot;
 				tip.Style = MarksStyles.XY;
@@ -203,8 +203,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 
 			DataRow[] mappingRows = RegionPredispatchPriceSensitivitiesMappingAccess.Data.Mappings.
 						Select(string.Format("RegionName = '{0}'", piPVInput.Region), "CaseNumber ASC");
-			int series = 0;
-			int seriesColour = 0;
+			int shade = 0;
+			int casesInShade = 0;
 			foreach (RegionPredispatchPriceSensitivitiesMapping.MappingsRow row in mappingRows)
 			{
 				if (piPVInput.IncludeHighSensitivities || row.Default)
@@ -212,8 +212,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 					rmMappingRow = rm.Mapping.FindByRegionDataType(piPVInput.Region, string.Format("30MINPDS{0}_PRICE", row.CaseNumber));
 					try
 					{
-						DataTable dtData3 = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
-						if (dtData3.Rows.Count > 0)
+						DataTable caseData = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
+						if (caseData.Rows.Count > 0)
 						{
 							string strSeriesName = row.CaseDetails + " for " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 							Line lnePriceSeries = new Line(tcChart);
@@ -223,14 +223,14 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 							lnePriceSeries.XValues.DataMember = "XValue";
 							lnePriceSeries.XValues.DateTime = true;
 							lnePriceSeries.YValues.DataMember = "YValue";
-							lnePriceSeries.Color = Color.FromArgb(255, 140 + (series % 4) * 30, 140 + (series % 4) * 30);
-							dtData3.TableName = "DateTime";
-							lnePriceSeries.DataSource = dtData3;
+							lnePriceSeries.Color = Color.FromArgb(255, 140 + (shade % 4) * 30, 140 + (shade % 4) * 30);
+							caseData.TableName = "DateTime";
+							lnePriceSeries.DataSource = caseData;
 							scSeries.Add(lnePriceSeries);
-							if (++seriesColour == 2)
+							if (++casesInShade == 2)
 							{
-								series++;
-								seriesColour = 0;
+								shade++;
+								casesInShade = 0;
 							}
 						}
 					}
@@ -241,8 +241,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 				}
 			}
 
-			DataTable dtData2 = GetData(string.Format("TrendingEstimatedTradingPriceRRP{0}", piPVInput.Region), piPVInput.StartDate, piPVInput.EndDate);
-			if (dtData2.Rows.Count > 0)
+			DataTable trendingData = GetData(string.Format("TrendingEstimatedTradingPriceRRP{0}", piPVInput.Region), piPVInput.StartDate, piPVInput.EndDate);
+			if (trendingData.Rows.Count > 0)
 			{
 				string strSeriesName = region + " Trending Estimate Trading Price For " + piPVInput.EndDate.ToString("HH:mm on dddd, dd/MM/yyyy");
 				Line lnePriceSeries = new Line(tcChart);
@@ -254,8 +254,8 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 				lnePriceSeries.YValues.DataMember = "YValue";
 				lnePriceSeries.Color = Color.Green;
 				lnePriceSeries.LinePen.Width = 3;
-				dtData2.TableName = "DateTime";
-				lnePriceSeries.DataSource = dtData2;
+				trendingData.TableName = "DateTime";
+				lnePriceSeries.DataSource = trendingData;
 				MarksTip tip = new MarksTip();
 				tip.Series = lnePriceSeries;
 				tip.Style = MarksStyles.XY;
@@ -266,30 +266,30 @@ namespace lornelix.Plugins.Analysis.PredispatchVariance
 			}
 
 			rmMappingRow = rm.Mapping.FindByRegionDataType(piPVInput.Region, "30MINPDV_PRICE");
-			DataTable dtData4 = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
-			string strSeriesName4 = piPVInput.Region + "Base-" + piPVInput.EndDate.ToString();
-			Line lnePriceSeries4 = new Line(tcChart);
-			lnePriceSeries4.Title = strSeriesName4;
-			lnePriceSeries4.HorizAxis = HorizontalAxis.Bottom;
-			lnePriceSeries4.VertAxis = VerticalAxis.Left;
-			lnePriceSeries4.XValues.DataMember = "XValue";
-			lnePriceSeries4.XValues.DateTime = true;
-			lnePriceSeries4.YValues.DataMember = "YValue";
-			lnePriceSeries4.Color = stColour;
-			lnePriceSeries4.LinePen.Width = 3;
-			dtData4.TableName = "DateTime";
-			lnePriceSeries4.DataSource = dtData4;
-			MarksTip tip2 = new MarksTip();
-			tip2.Series = lnePriceSeries4;
-			tip2.Style = MarksStyles.XY;
-			lnePriceSeries4.Chart.Tools.Add(tip2);
-			tip2.MouseDelay = 0;
-			scSeries.Add(lnePriceSeries4);
+			DataTable baseData = GetData(rmMappingRow.DataName, piPVInput.StartDate, piPVInput.EndDate);
+			string baseSeriesName = piPVInput.Region + "Base-" + piPVInput.EndDate.ToString();
+			Line baseLine = new Line(tcChart);
+			baseLine.Title = baseSeriesName;
+			baseLine.HorizAxis = HorizontalAxis.Bottom;
+			baseLine.VertAxis = VerticalAxis.Left;
+			baseLine.XValues.DataMember = "XValue";
+			baseLine.XValues.DateTime = true;
+			baseLine.YValues.DataMember = "YValue";
+			baseLine.Color = stColour;
+			baseLine.LinePen.Width = 3;
+			baseData.TableName = "DateTime";
+			baseLine.DataSource = baseData;
+			MarksTip baseTip = new MarksTip();
+			baseTip.Series = baseLine;
+			baseTip.Style = MarksStyles.XY;
+			baseLine.Chart.Tools.Add(baseTip);
+			baseTip.MouseDelay = 0;
+			scSeries.Add(baseLine);
 
 			// A transparent point at (EndDate, 0) stretches the axes to include the trading period
 			// and zero price even when no series reaches them. The copy keeps the spot table's
 			// columns but drops its rows.
-			DataTable dummyData = dtData.Copy();
+			DataTable dummyData = spotData.Copy();
 			dummyData.Rows.Clear();
 			dummyData.Rows.Add(piPVInput.EndDate, 0);
 			Points pntsDummy = new Points(tcChart);

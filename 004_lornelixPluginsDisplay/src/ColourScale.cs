@@ -223,50 +223,42 @@ namespace lornelix.Plugins.Display
                 valueScale = 0;
             }
 
-            Int32 greenValue;
-            Int32 blueValue;
             Int32 redValue;
+            Int32 blueValue;
+            Int32 greenValue;
             /* Sets the end colour to red */
             if (valueScale >= 0.75)
             {
                 // At 0.75 this gives 255 and at 1 it gives 0.
-                redValue = Convert.ToInt32(4 * (1 - valueScale) * 255);
-                greenValue = 255;
+                greenValue = Convert.ToInt32(4 * (1 - valueScale) * 255);
+                redValue = 255;
                 blueValue = 0;
             }
             /* Sets the colour to yellow */
             else if ((valueScale >= 0.5) && ( valueScale< 0.75))
             {
-                redValue = 255;
+                greenValue = 255;
                 // At 0.5 both channels are 127.5, which Convert.ToInt32 rounds to even, giving
                 // 128.
-                greenValue = Convert.ToInt32(2 * ( valueScale - 0.25) * 255);
+                redValue = Convert.ToInt32(2 * ( valueScale - 0.25) * 255);
                 blueValue = Convert.ToInt32(2 * (0.75 - valueScale) * 255);
             }
             /* Sets the colour to green */
             else
                 if ((valueScale >= 0.25) && (valueScale < 0.5))
                 {
-                    redValue = 255;
-                    greenValue = Convert.ToInt32(2 * (valueScale - 0.25) * 255);
+                    greenValue = 255;
+                    redValue = Convert.ToInt32(2 * (valueScale - 0.25) * 255);
                     blueValue = Convert.ToInt32(2 * (0.75 - valueScale) * 255);
                 }
                 else
                 {
                     /* Sets the start colour to blue */
-                    redValue = Convert.ToInt32(4 * valueScale * 255);
-                    greenValue = 0;
+                    greenValue = Convert.ToInt32(4 * valueScale * 255);
+                    redValue = 0;
                     blueValue = 255;
                 }
             /* Place the colour within acceptable bounds */
-            if (greenValue < 0)
-            {
-                greenValue = 0;
-            }
-            if (greenValue > 255)
-            {
-                greenValue = 255;
-            }
             if (redValue < 0)
             {
                 redValue = 0;
@@ -274,6 +266,14 @@ namespace lornelix.Plugins.Display
             if (redValue > 255)
             {
                 redValue = 255;
+            }
+            if (greenValue < 0)
+            {
+                greenValue = 0;
+            }
+            if (greenValue > 255)
+            {
+                greenValue = 255;
             }
             if (blueValue < 0)
             {
@@ -283,7 +283,7 @@ namespace lornelix.Plugins.Display
             {
                 blueValue = 255;
             }
-            return Color.FromArgb(Alpha, greenValue, redValue, blueValue);
+            return Color.FromArgb(Alpha, redValue, greenValue, blueValue);
         }
     }
 }

@@ -253,7 +253,7 @@ namespace lornelix.Plugins.Display
 		/// </summary>
 		private void timeSpanValueChecker_CurrentDataChanged(object sender, EventArgs e)
 		{
-			TimeSpanValueChecker cs = (TimeSpanValueChecker) sender;
+			TimeSpanValueChecker timeSpanValueChecker = (TimeSpanValueChecker) sender;
 			double scaleValue = double.NaN;
 
 			string textValue = string.Empty;
@@ -263,13 +263,13 @@ namespace lornelix.Plugins.Display
 			{
 				if (_UseValue)
 				{
-					scaleValue = cs.getCurrentValue(_TimeSpanValueIndex);
+					scaleValue = timeSpanValueChecker.getCurrentValue(_TimeSpanValueIndex);
 					
 					if( double.IsNaN(scaleValue) == false )
 					{
 						string formatToUse = string.Empty;
 						if (_Format.Length == 0)
-							formatToUse = cs.Format;
+							formatToUse = timeSpanValueChecker.Format;
 						else
 							formatToUse = _Format;
 
@@ -287,7 +287,7 @@ namespace lornelix.Plugins.Display
 				}
 				else
 				{
-					textValue = cs.getCurrentTime(_TimeSpanValueIndex).ToString( _Format, CultureInfo.CurrentCulture );
+					textValue = timeSpanValueChecker.getCurrentTime(_TimeSpanValueIndex).ToString( _Format, CultureInfo.CurrentCulture );
 					SetValue(textValue, scaleValue);
 				}
 			}
@@ -315,7 +315,7 @@ namespace lornelix.Plugins.Display
 
 		private void dateChecker_MaxDateChanged(object sender, EventArgs e)
 		{
-			DateChecker cs = (DateChecker) sender;
+			DateChecker dateChecker = (DateChecker) sender;
 			double scaleValue = double.NaN;
 
 			string textValue = string.Empty;
@@ -323,7 +323,7 @@ namespace lornelix.Plugins.Display
 			this.SuspendLayout();
 			try
 			{
-				textValue = cs.Date.ToString(cs.Format, CultureInfo.CurrentCulture );
+				textValue = dateChecker.Date.ToString(dateChecker.Format, CultureInfo.CurrentCulture );
 				SetValue(textValue, scaleValue);
 			}
 			finally
@@ -361,8 +361,7 @@ namespace lornelix.Plugins.Display
 					this._OriginalBackColor = this.BackColor;
 				}
 
-				Color newBackColor = this._GetterToUse.GetColour(this._ScaleValue);
-				this.BackColor = newBackColor;				
+				this.BackColor = this._GetterToUse.GetColour(this._ScaleValue);
 			}
 			else
 			{
@@ -415,8 +414,8 @@ namespace lornelix.Plugins.Display
 			}
 		}
 
-		private Point omp;
-		private Rectangle mRect = new Rectangle();
+		private Point grabOffset;
+		private Rectangle movingFrame = new Rectangle();
 
 		/// <summary>
 		/// Records the grab offset within the label and the label's screen rectangle.
@@ -425,8 +424,8 @@ namespace lornelix.Plugins.Display
 		/// </summary>
 		private void MapLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			omp = new Point(e.X, e.Y);
-			mRect = new Rectangle( Parent.PointToScreen(this.Location), this.Size);
+			grabOffset = new Point(e.X, e.Y);
+			movingFrame = new Rectangle( Parent.PointToScreen(this.Location), this.Size);
 			DrawMovingFrame();
 		}
 
@@ -436,18 +435,17 @@ namespace lornelix.Plugins.Display
 			{
 				// Erases the frame at its old place before moving it.
 				DrawMovingFrame();
-				Point mp = new Point(e.X, e.Y);
-				Point location;
-				location = default(Point);
-				location.X = Location.X + mp.X - omp.X;
-				location.Y = Location.Y + mp.Y - omp.Y;
+				Point mousePoint = new Point(e.X, e.Y);
+				Point location = default(Point);
+				location.X = Location.X + mousePoint.X - grabOffset.X;
+				location.Y = Location.Y + mousePoint.Y - grabOffset.Y;
 				// Min runs before Max, so a label wider or taller than its parent ends up at 0.
 				location.X = Math.Min(location.X, Parent.ClientSize.Width - Width);
 				location.Y = Math.Min(location.Y, Parent.ClientSize.Height - Height);
 				location.X = Math.Max(location.X, 0);
 				location.Y = Math.Max(location.Y, 0);
 				location = Parent.PointToScreen(location);
-				mRect.Location = location;
+				movingFrame.Location = location;
 				DrawMovingFrame();
 			}
 		}
@@ -456,15 +454,15 @@ namespace lornelix.Plugins.Display
 		{
 			// Erases the last frame, then moves the label to where it was. A click without a drag
 			// leaves the label where it is.
-			if (! mRect.IsEmpty )
+			if (! movingFrame.IsEmpty )
 				DrawMovingFrame();
 
-			this.Location = Parent.PointToClient(mRect.Location);
+			this.Location = Parent.PointToClient(movingFrame.Location);
 		}
 
 		private void DrawMovingFrame()
 		{
-			ControlPaint.DrawReversibleFrame(mRect, Color.Black, FrameStyle.Thick);
+			ControlPaint.DrawReversibleFrame(movingFrame, Color.Black, FrameStyle.Thick);
 		}
 
 	}

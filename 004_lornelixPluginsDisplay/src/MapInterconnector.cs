@@ -152,20 +152,20 @@ namespace lornelix.Plugins.Display
 		/// </summary>
 		private void timeSpanValueCheckerFlow_CurrentDataChanged(object sender, EventArgs e)
 		{
-			TimeSpanValueChecker cs = (TimeSpanValueChecker) sender;
-			Flow = cs.getCurrentValue();
+			TimeSpanValueChecker checker = (TimeSpanValueChecker) sender;
+			Flow = checker.getCurrentValue();
 		}
 
 		private void timeSpanValueCheckerImport_CurrentDataChanged(object sender, EventArgs e)
 		{
-			TimeSpanValueChecker cs = (TimeSpanValueChecker) sender;
-			ImportLimit = cs.getCurrentValue();
+			TimeSpanValueChecker checker = (TimeSpanValueChecker) sender;
+			ImportLimit = checker.getCurrentValue();
 		}
 
 		private void timeSpanValueCheckerExport_CurrentDataChanged(object sender, EventArgs e)
 		{
-			TimeSpanValueChecker cs = (TimeSpanValueChecker) sender;
-			ExportLimit = cs.getCurrentValue();
+			TimeSpanValueChecker checker = (TimeSpanValueChecker) sender;
+			ExportLimit = checker.getCurrentValue();
 		}
 
 		#region Properties
@@ -212,7 +212,7 @@ namespace lornelix.Plugins.Display
 		/// The match is exact and case-sensitive. Any other text throws ArgumentException when the
 		/// image is drawn, because IsHorizontal reads this even when the flow is zero.
 		/// </summary>
-		private FlowDirection PostiveDirection
+		private FlowDirection PositiveDirection
 		{
 			get
 			{
@@ -254,7 +254,7 @@ namespace lornelix.Plugins.Display
 				if( Flow == 0 )
 					return result;
 				
-				switch( PostiveDirection )
+				switch( PositiveDirection )
 				{
 					case FlowDirection.North:
 						result = Flow > 0 ? FlowDirection.North : FlowDirection.South;
@@ -277,7 +277,7 @@ namespace lornelix.Plugins.Display
         {
             get 
             {
-                return PostiveDirection == FlowDirection.East || PostiveDirection == FlowDirection.West;
+                return PositiveDirection == FlowDirection.East || PositiveDirection == FlowDirection.West;
             }
         }
 

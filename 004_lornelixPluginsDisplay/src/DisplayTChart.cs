@@ -572,12 +572,12 @@ namespace lornelix.Plugins.Display
             using (MemoryStream ms = new MemoryStream())
             {
                 _TChart.Export.Template.Save(ms);
-                byte[] array = new byte[ms.Length];
+                byte[] template = new byte[ms.Length];
                 // The stream is rewound before reading because saving leaves the position at the
                 // end.
                 ms.Position = 0;
-                ms.Read(array, 0, array.Length);
-                return array;
+                ms.Read(template, 0, template.Length);
+                return template;
             }
         }
 
@@ -950,13 +950,13 @@ namespace lornelix.Plugins.Display
             }
             // A copy is changed so the stored settings are replaced only after the apply returns.
             // Min and Max carry over unchanged.
-            AxisSettings mode = _AppliedUserSettings.PriceAxis.DeepCopy();
+            AxisSettings priceAxis = _AppliedUserSettings.PriceAxis.DeepCopy();
 
-            mode.Mode = modeToApply;
+            priceAxis.Mode = modeToApply;
 
-            ApplyPriceAxisSettings(mode);
+            ApplyPriceAxisSettings(priceAxis);
 
-            _AppliedUserSettings.PriceAxis = mode;
+            _AppliedUserSettings.PriceAxis = priceAxis;
             OnChartChanged();
         }
         #endregion
@@ -980,21 +980,21 @@ namespace lornelix.Plugins.Display
 
 
             //Create a new one
-            Steema.TeeChart.TChart t = new Steema.TeeChart.TChart(this);
+            Steema.TeeChart.TChart newChart = new Steema.TeeChart.TChart(this);
 
-            DefaultDisplaySettings(t);
+            DefaultDisplaySettings(newChart);
 
-            ConfigureChartSettings(teeChartRow, t);
+            ConfigureChartSettings(teeChartRow, newChart);
 
-            t.CreateControl();
+            newChart.CreateControl();
 
-            this.pnlChart.Controls.Add(t);
-            t.Dock = System.Windows.Forms.DockStyle.Fill;
-            t.BringToFront();
+            this.pnlChart.Controls.Add(newChart);
+            newChart.Dock = System.Windows.Forms.DockStyle.Fill;
+            newChart.BringToFront();
 
             // _TChart must point at the new chart before UserSettings is set, because template
             // loading and the price axis work on _TChart. The setter disposes the old chart.
-            TChart = t;
+            TChart = newChart;
 
             UserSettings = userSettings;
 

@@ -46,8 +46,7 @@ namespace lornelix.Plugins.Display
 		{
 			get
 			{
-				AxisSettings repr = new AxisSettings(this.MinAxisValue, this.MaxAxisValue, this.AxisMode);
-				return repr;
+				return new AxisSettings(this.MinAxisValue, this.MaxAxisValue, this.AxisMode);
 			}
 			set
 			{

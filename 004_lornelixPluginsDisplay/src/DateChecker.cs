@@ -69,7 +69,7 @@ namespace lornelix.Plugins.Display
                 TimeSpan diff =  _Date.Subtract(newDate).Duration();
                 // Starting from DateTime.MinValue, the first real value read always counts as a
                 // change.
-                if (diff.Ticks > 10000)
+                if (diff.Ticks > TimeSpan.TicksPerMillisecond)
                 {
                    _Date = newDate;
                     OnDateChanged(EventArgs.Empty);
@@ -124,8 +124,7 @@ namespace lornelix.Plugins.Display
                 }
                 else
                 { 
-                    DataTable result = null;
-                    result = new DataTable { Locale = CultureInfo.InvariantCulture };
+                    DataTable result = new DataTable { Locale = CultureInfo.InvariantCulture };
                     AppData.ReadSingleValueData(_DataTypeId, result); 
 
                     // An empty result or a null SingleValue leaves the current date unchanged.

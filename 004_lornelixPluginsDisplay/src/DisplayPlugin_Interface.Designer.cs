@@ -517,8 +517,7 @@ namespace lornelix.Plugins.Display
                 List<Tuple<ColourScale, SettingsInfo>>[] scaleLists = new List<Tuple<ColourScale, SettingsInfo>>[2];
                 scaleLists[0] = overrides;
 
-                List<Tuple<ColourScale, SettingsInfo>> overrides2 = LoadColourScalesFromConfig(this.config);
-                scaleLists[1] = overrides2;
+                scaleLists[1] = LoadColourScalesFromConfig(this.config);
 
                 List<Tuple<ColourScale, SettingsInfo>> scaleList = null;
 
@@ -695,7 +694,6 @@ namespace lornelix.Plugins.Display
 
         private MapLabel CreateMapLabel(DisplayPluginConfig.MapLabelsRow mapLabelRow)
         {
-            MapLabel mapLabel = null;
             DateChecker[] cleanDateCheckers = null;
             TimeSpanValueChecker[] timeSpanChecker = null;
             IColourGetter colourScale = null;
@@ -733,13 +731,11 @@ namespace lornelix.Plugins.Display
                 }
             }
 
-            mapLabel = new MapLabel(mapLabelRow, timeSpanChecker, cleanDateCheckers, colourScale);
-            return mapLabel;
+            return new MapLabel(mapLabelRow, timeSpanChecker, cleanDateCheckers, colourScale);
         }
 
         private SynchLabel CreateSynchLabel(DisplayPluginConfig.SynchLabelsRow synchLabelRow)
         {
-            SynchLabel synchLabel = null;
             DateChecker[] cleanDateCheckers = null;
             TimeSpanValueChecker[] timeSpanChecker = null;
             bool[] subtractArray = null;
@@ -751,16 +747,16 @@ namespace lornelix.Plugins.Display
                 ArrayList cleanDateCheckersList = new ArrayList();
                 ArrayList subtractList = new ArrayList();
 
-                DisplayPluginConfig.SynchLabelsDateCheckersRow[] mapLabelsDateCheckersRowList = synchLabelRow.GetSynchLabelsDateCheckersRows();
-                foreach (DisplayPluginConfig.SynchLabelsDateCheckersRow synchLabelsDateCheckersRow in mapLabelsDateCheckersRowList)
+                DisplayPluginConfig.SynchLabelsDateCheckersRow[] synchLabelsDateCheckersRowList = synchLabelRow.GetSynchLabelsDateCheckersRows();
+                foreach (DisplayPluginConfig.SynchLabelsDateCheckersRow synchLabelsDateCheckersRow in synchLabelsDateCheckersRowList)
                 {
                     cleanDateCheckersList.Add((DateChecker)this.dateCheckers[synchLabelsDateCheckersRow.DateCheckerId]);
                 }
                 cleanDateCheckers = new DateChecker[cleanDateCheckersList.Count];
                 cleanDateCheckersList.CopyTo(cleanDateCheckers);
 
-                DisplayPluginConfig.SynchLabelsTimeSpanValueCheckersRow[] mapLabelsTimeSpanValueCheckersRowList = synchLabelRow.GetSynchLabelsTimeSpanValueCheckersRows();
-                foreach (DisplayPluginConfig.SynchLabelsTimeSpanValueCheckersRow synchLabelsTimeSpanValueCheckersRow in mapLabelsTimeSpanValueCheckersRowList)
+                DisplayPluginConfig.SynchLabelsTimeSpanValueCheckersRow[] synchLabelsTimeSpanValueCheckersRowList = synchLabelRow.GetSynchLabelsTimeSpanValueCheckersRows();
+                foreach (DisplayPluginConfig.SynchLabelsTimeSpanValueCheckersRow synchLabelsTimeSpanValueCheckersRow in synchLabelsTimeSpanValueCheckersRowList)
                 {
                     timeSpanCheckersList.Add((TimeSpanValueChecker)this.timeSpanCheckers[synchLabelsTimeSpanValueCheckersRow.TimeSpanValueCheckerId]);
                     if (synchLabelsTimeSpanValueCheckersRow.IsSubtractNull())
@@ -789,22 +785,16 @@ namespace lornelix.Plugins.Display
                     }
                 }
             }
-            synchLabel = new SynchLabel(synchLabelRow, timeSpanChecker, cleanDateCheckers, subtractArray, colourScale);
-
-            return synchLabel;
+            return new SynchLabel(synchLabelRow, timeSpanChecker, cleanDateCheckers, subtractArray, colourScale);
         }
 
         private MapInterconnector CreateMapInterconnector(DisplayPluginConfig.MapInterconnectorsRow mapInterconnectorRow)
         {
-            MapInterconnector mapInterconnector = null;
-
             TimeSpanValueChecker mwflowTimeSpanChecker = (TimeSpanValueChecker) this.timeSpanCheckers[mapInterconnectorRow.MWFLOWTimeSpanValueCheckerId];
             TimeSpanValueChecker importlimitTimeSpanChecker = (TimeSpanValueChecker) this.timeSpanCheckers[mapInterconnectorRow.IMPORTLIMITTimeSpanValueCheckerId];
             TimeSpanValueChecker exportlimitTimeSpanChecker = (TimeSpanValueChecker) this.timeSpanCheckers[mapInterconnectorRow.EXPORTLIMITTimeSpanValueCheckerId];
 
-            mapInterconnector = new MapInterconnector(mapInterconnectorRow, mwflowTimeSpanChecker, importlimitTimeSpanChecker, exportlimitTimeSpanChecker);
-
-            return mapInterconnector;
+            return new MapInterconnector(mapInterconnectorRow, mwflowTimeSpanChecker, importlimitTimeSpanChecker, exportlimitTimeSpanChecker);
         }
 
         private System.Windows.Forms.PictureBox createPictureBox(DisplayPluginConfig.PictureBoxesRow pbRow)
@@ -840,17 +830,17 @@ namespace lornelix.Plugins.Display
             return panel;
         }
 
-        private TiledPanel createTiledPanel(DisplayPluginConfig.TiledPanelsRow mpRow)
+        private TiledPanel createTiledPanel(DisplayPluginConfig.TiledPanelsRow tiledPanelRow)
         {
             TiledPanel tiledPanel = null;
 
-            if (mpRow != null)
+            if (tiledPanelRow != null)
             {
-                tiledPanel = new TiledPanel(mpRow);
-                tiledPanel.AutoScroll = mpRow.AutoScroll;
-                tiledPanel.AutoArrange = mpRow.AutoArrange;
-                tiledPanel.Columns = mpRow.Columns;
-                tiledPanel.Rows = mpRow.Rows;
+                tiledPanel = new TiledPanel(tiledPanelRow);
+                tiledPanel.AutoScroll = tiledPanelRow.AutoScroll;
+                tiledPanel.AutoArrange = tiledPanelRow.AutoArrange;
+                tiledPanel.Columns = tiledPanelRow.Columns;
+                tiledPanel.Rows = tiledPanelRow.Rows;
             }
 
             return tiledPanel;
@@ -872,10 +862,10 @@ namespace lornelix.Plugins.Display
             foreach (DisplayPluginConfig.TimeSpanValueCheckersRow tvRow in this.config.TimeSpanValueCheckers)
             {
                 System.Collections.ArrayList dateCheckerList = new ArrayList();
-                DisplayPluginConfig.DateCheckersTimeSpanValueCheckersRow[] arrDcTsRows = tvRow.GetDateCheckersTimeSpanValueCheckersRows();
-                foreach (DisplayPluginConfig.DateCheckersTimeSpanValueCheckersRow arrDcTsRow in arrDcTsRows)
+                DisplayPluginConfig.DateCheckersTimeSpanValueCheckersRow[] dateCheckerLinkRows = tvRow.GetDateCheckersTimeSpanValueCheckersRows();
+                foreach (DisplayPluginConfig.DateCheckersTimeSpanValueCheckersRow dateCheckerLinkRow in dateCheckerLinkRows)
                 {
-                    dateCheckerList.Add((DateChecker)dateCheckers[arrDcTsRow.DateCheckerId]);
+                    dateCheckerList.Add((DateChecker)dateCheckers[dateCheckerLinkRow.DateCheckerId]);
                 }
                 DateChecker[] tvRowDateCheckers = new DateChecker[dateCheckerList.Count];
                 dateCheckerList.CopyTo(tvRowDateCheckers);
@@ -1227,6 +1217,6 @@ namespace lornelix.Plugins.Display
         }
 
         // Path to the locally stored and locally modifiable Colour Scales.
-        static string _ColourScalesFilePath = Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "DisplayPlugin.ColourScales.overrides.xml");
+        static string _ColourScalesFilePath = Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, COLOUR_SCALE_OVERRIDES_FILE);
     }
 }

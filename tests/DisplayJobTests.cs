@@ -17,9 +17,9 @@ using static lornelix.Tests.TestSupport;
 namespace lornelix.Tests
 {
 	/// <summary>
-	/// The Display plugin's jobs (issue 8), behind the licence: the plugin is created as the host does and
+	/// The Display plugin's jobs, behind the licence: the plugin is created as the host does and
 	/// shows the shipped configuration (Configuration/pelriTroDisplay.xml), served from a test folder with its
-	/// data types renamed TEST8.&lt;name&gt; and its date checker polling every second, on values each test inserts.
+	/// data types renamed DISPLAYJOBTEST.&lt;name&gt; and its date checker polling every second, on values each test inserts.
 	/// The kept settings files (in the user's app data folder) are deleted before and after each test.
 	/// </summary>
 	public class DisplayJobTests : IDisposable
@@ -75,10 +75,10 @@ namespace lornelix.Tests
 			DataSet config = new DataSet();
 			config.ReadXml(Path.Combine(TestDirectory, "Configuration", "pelriTroDisplay.xml"), XmlReadMode.ReadSchema);
 			foreach (DataRow row in config.Tables["TimeSpanValueCheckers"].Rows)
-				row["DataTypeId"] = "TEST8." + row["DataTypeId"];
+				row["DataTypeId"] = "DISPLAYJOBTEST." + row["DataTypeId"];
 			foreach (DataRow row in config.Tables["DateCheckers"].Rows)
 			{
-				row["DataTypeId"] = "TEST8." + row["DataTypeId"];
+				row["DataTypeId"] = "DISPLAYJOBTEST." + row["DataTypeId"];
 				row["CheckingIntervalSeconds"] = 1;
 			}
 			if (secondPage != null)
@@ -87,16 +87,16 @@ namespace lornelix.Tests
 			config.WriteXml(Path.Combine(ServedFolder, "pelriTroDisplay.xml"), XmlWriteMode.WriteSchema);
 		}
 
-		/// <summary>Adds (time, value) pairs to TEST8.dataTypeId.</summary>
+		/// <summary>Adds (time, value) pairs to DISPLAYJOBTEST.dataTypeId.</summary>
 		static void AddValues(string dataTypeId, params object[] timesAndValues)
 		{
-			InsertValues("TEST8." + dataTypeId, timesAndValues);
+			InsertValues("DISPLAYJOBTEST." + dataTypeId, timesAndValues);
 		}
 
 		/// <summary>Prices at T0 for the three regions and the VIC1-NSW1 interconnector at 200 MW (limits -500 / 800).</summary>
 		static void InsertT0Values()
 		{
-			Execute("DELETE FROM time_series_value WHERE DataTypeId LIKE 'TEST8.%'");
+			Execute("DELETE FROM time_series_value WHERE DataTypeId LIKE 'DISPLAYJOBTEST.%'");
 			AddValues("VIC1-NSW1.IMPORTLIMIT", T0, -500.0);
 			AddValues("VIC1-NSW1.EXPORTLIMIT", T0, 800.0);
 			AddValues("VIC1-NSW1.MWFLOW", T0, 200.0);

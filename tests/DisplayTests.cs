@@ -11,7 +11,7 @@ using static lornelix.Tests.TestSupport;
 namespace lornelix.Tests
 {
 	/// <summary>
-	/// The Display plugin's live-data rules (issue 7), on values each test inserts into time_series_value.
+	/// The Display plugin's live-data rules, on values each test inserts into time_series_value.
 	/// </summary>
 	public class DisplayTests
 	{
@@ -52,12 +52,12 @@ namespace lornelix.Tests
 		[Fact]
 		public void CheckerGivesTheLatestValueAndTimeOfItsDataTypeAndNaNWithoutData()
 		{
-			SetValues("TEST7.PRICE", T0.AddMinutes(-30), 1.5, T0, 2.5);
-			SetValues("TEST7.EMPTY");
+			SetValues("DISPLAYTEST.PRICE", T0.AddMinutes(-30), 1.5, T0, 2.5);
+			SetValues("DISPLAYTEST.EMPTY");
 			DisplayPluginConfig config = new DisplayPluginConfig();
-			DateChecker dateChecker = StoredDateChecker(config, "TEST7.PRICE");
-			TimeSpanValueChecker price = Checker(config, "TEST7.PRICE", dateChecker);
-			TimeSpanValueChecker empty = Checker(config, "TEST7.EMPTY", dateChecker);
+			DateChecker dateChecker = StoredDateChecker(config, "DISPLAYTEST.PRICE");
+			TimeSpanValueChecker price = Checker(config, "DISPLAYTEST.PRICE", dateChecker);
+			TimeSpanValueChecker empty = Checker(config, "DISPLAYTEST.EMPTY", dateChecker);
 			int emptyChanges = 0;
 			empty.CurrentDataChanged += (sender, e) => emptyChanges++;
 
@@ -82,12 +82,12 @@ namespace lornelix.Tests
 		public void SynchLabelShowsTheSumAtTheLatestSharedTimeWithASubtractedChecker()
 		{
 			// DEMAND has a later value than GEN; the label must use the time both have.
-			SetValues("TEST7.DEMAND", T0.AddMinutes(-30), 900.0, T0, 1000.0);
-			SetValues("TEST7.GEN", T0.AddMinutes(-30), 650.5);
+			SetValues("DISPLAYTEST.DEMAND", T0.AddMinutes(-30), 900.0, T0, 1000.0);
+			SetValues("DISPLAYTEST.GEN", T0.AddMinutes(-30), 650.5);
 			DisplayPluginConfig config = new DisplayPluginConfig();
-			DateChecker dateChecker = StoredDateChecker(config, "TEST7.DEMAND");
-			TimeSpanValueChecker demand = Checker(config, "TEST7.DEMAND", dateChecker);
-			TimeSpanValueChecker generation = Checker(config, "TEST7.GEN", dateChecker);
+			DateChecker dateChecker = StoredDateChecker(config, "DISPLAYTEST.DEMAND");
+			TimeSpanValueChecker demand = Checker(config, "DISPLAYTEST.DEMAND", dateChecker);
+			TimeSpanValueChecker generation = Checker(config, "DISPLAYTEST.GEN", dateChecker);
 			DisplayPluginConfig.SynchLabelsRow labelRow = config.SynchLabels.NewSynchLabelsRow();
 			labelRow.Id = "net";
 			labelRow.Format = "0.0";

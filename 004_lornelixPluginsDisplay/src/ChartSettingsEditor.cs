@@ -455,14 +455,14 @@ namespace lornelix.Plugins.Display
             if (!tabControl.TabPages.Contains(toEnable))
             {
                 // Find original position: after each shown page that came before it
-                int intPosition = 0;
+                int position = 0;
                 if (_TabPageToOriginalPositionMappings.ContainsKey(toEnable))
                 {
                     foreach (TabPage page in tabControl.TabPages)
                     {
                         if (_TabPageToOriginalPositionMappings[page] < _TabPageToOriginalPositionMappings[toEnable])
                         {
-                            intPosition++;
+                            position++;
                         }
                     }
                 }
@@ -471,7 +471,7 @@ namespace lornelix.Plugins.Display
                 tabControl.Visible = true;
 
                 // Re-add page at its original index
-                tabControl.TabPages.Insert(intPosition, toEnable);
+                tabControl.TabPages.Insert(position, toEnable);
                 tabControl.Invalidate(true);
             }
         }

@@ -73,7 +73,7 @@ namespace lornelix.Plugins.Display
                 // Detaching the handler first matters: with nothing selected the handler sees no
                 // single selection and calls LoadColourScaleIntoDisplay(null), which would clear
                 // scaleBeingEdited and hide the panel partway through loading a scale.
-                lstvColourScales_AvailableScales.SelectedIndexChanged -= new System.EventHandler(LstvColoursScales_AvailableScales_SelectedIndexChanged);
+                lstvColourScales_AvailableScales.SelectedIndexChanged -= new System.EventHandler(LstvColourScales_AvailableScales_SelectedIndexChanged);
 
                 foreach (System.Windows.Forms.ListViewItem item in lstvColourScales_AvailableScales.Items)
                 {
@@ -83,7 +83,7 @@ namespace lornelix.Plugins.Display
                 // The handler is attached again before the new item is selected, so that selection
                 // does fire it. The handler then finds the item's scale equal to scaleBeingEdited
                 // and does not reload it.
-                this.lstvColourScales_AvailableScales.SelectedIndexChanged += new System.EventHandler(LstvColoursScales_AvailableScales_SelectedIndexChanged);
+                this.lstvColourScales_AvailableScales.SelectedIndexChanged += new System.EventHandler(LstvColourScales_AvailableScales_SelectedIndexChanged);
 
                 // The value must be an item of this ListView. Otherwise this throws, after every
                 // item has already been deselected.
@@ -199,7 +199,7 @@ namespace lornelix.Plugins.Display
         /// The user selected a different item in the ListView on the form.
         /// Load it in for editing.
         /// </summary>
-        private void LstvColoursScales_AvailableScales_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void LstvColourScales_AvailableScales_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             if (lstvColourScales_AvailableScales.SelectedItems.Count == 1)
             {
@@ -611,7 +611,7 @@ namespace lornelix.Plugins.Display
             this.lstvColourScales_AvailableScales.TabIndex = 5;
             this.lstvColourScales_AvailableScales.UseCompatibleStateImageBehavior = false;
             this.lstvColourScales_AvailableScales.View = System.Windows.Forms.View.Details;
-            this.lstvColourScales_AvailableScales.SelectedIndexChanged += LstvColoursScales_AvailableScales_SelectedIndexChanged;
+            this.lstvColourScales_AvailableScales.SelectedIndexChanged += LstvColourScales_AvailableScales_SelectedIndexChanged;
             // 
             // clmhScaleName
             // 

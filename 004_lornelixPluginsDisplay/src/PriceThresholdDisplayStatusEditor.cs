@@ -176,16 +176,16 @@ namespace lornelix.Plugins.Display
                 // Without this the colour cell's BackColor is overridden by the row style.
                 lvi.UseItemStyleForSubItems = false;
 
-                ListViewItem.ListViewSubItem ivsiValue = new ListViewItem.ListViewSubItem();
-                ivsiValue.Text = pt.Value.ToString("0.00");
-                ivsiValue.Tag = pt.Value;//used for properly sorting the VALUEs
+                ListViewItem.ListViewSubItem valueSubItem = new ListViewItem.ListViewSubItem();
+                valueSubItem.Text = pt.Value.ToString("0.00");
+                valueSubItem.Tag = pt.Value;//used for properly sorting the VALUEs
 
-                lvi.SubItems.Add(ivsiValue);
+                lvi.SubItems.Add(valueSubItem);
 
-                ListViewItem.ListViewSubItem ivsiColour = new ListViewItem.ListViewSubItem();
-                ivsiColour.BackColor = pt.Colour;
+                ListViewItem.ListViewSubItem colourSubItem = new ListViewItem.ListViewSubItem();
+                colourSubItem.BackColor = pt.Colour;
 
-                lvi.SubItems.Add(ivsiColour);
+                lvi.SubItems.Add(colourSubItem);
 
                 return lvi;
             }
